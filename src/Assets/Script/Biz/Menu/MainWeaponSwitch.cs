@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class MianWeaponSwitch : MonoBehaviour, IPointerClickHandler 
+{
+	public int m_index = 0;
+	protected AudioSource m_Audio;
+	
+	void Start()
+	{
+		m_Audio = this.gameObject.GetComponent<AudioSource> ();
+	}
+	
+	public void OnPointerClick(PointerEventData eventData)
+	{
+		AudioMusicManager.PlayEffectByID("UI_button");
+
+		int index = PlayerDataManager.GetInstance().GetFirstWeaponIDs () / 1000 % 100 - 1;
+		switch(m_index)
+		{
+		case 1:
+			index = PlayerDataManager.GetInstance().GetSecondWeaponIDs () / 1000 % 100 - 1;
+			break;
+		case 2:
+			index = PlayerDataManager.GetInstance().GetThirdWeaponIDs () / 1000 % 100 - 1;
+			break;
+		}
+		if(index >= 0)
+		{
+			MainFunc.gotoWeapon(m_index, index);
+		}
+        else
+        {
+            MainFunc.gotoShop(GameDefine.EN_GoodType.GoodWeapen);
+        }
+		
+		vp_GlobalEvent.Send(EventName.EXITEQUIPMODEL);
+
+	}
+}

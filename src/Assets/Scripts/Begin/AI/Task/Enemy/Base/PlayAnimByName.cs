@@ -1,0 +1,36 @@
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using BehaviorDesigner.Runtime.Tasks.Enemy;
+
+using UnityEngine;
+using Time = UnityEngine.Time;
+using TaskStatus = BehaviorDesigner.Runtime.Tasks.TaskStatus;
+using Tasks = BehaviorDesigner.Runtime.Tasks;
+using Decorators;
+using DarkTonic.MasterAudio;
+using UnityEngine.AI;
+using LogSystem;
+
+
+
+namespace BehaviorDesigner.Runtime.Tasks.Enemy
+{
+    [TaskCategory("Enemy")]
+    public class PlayAnimByName : Action
+    {
+        public string m_AnimName;
+        private global::EnemyModel m_enemyModel;
+        private Animator m_animator;
+        public override void OnAwake()
+        {
+            m_enemyModel = GetComponent<global::EnemyModel>();
+            m_animator = m_enemyModel.Animator;
+        }
+
+        public override TaskStatus OnUpdate()
+        {
+            m_animator.Play(m_AnimName);
+            return base.OnUpdate();
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using BehaviorDesigner.Runtime.Tasks.Enemy;
+using UnityEngine;
+using Time = UnityEngine.Time;
+using TaskStatus = BehaviorDesigner.Runtime.Tasks.TaskStatus;
+using Tasks = BehaviorDesigner.Runtime.Tasks;
+using Decorators;
+using LogSystem;
+using UnityEngine.AI;
+using DarkTonic.MasterAudio;
+
+namespace BehaviorDesigner.Runtime.Tasks.Enemy
+{
+    [TaskCategory("Enemy/Cannon")]
+    public class AICannonInit : Action
+    {
+        [SerializeField]
+        public bool m_IsShowGun;
+
+        private global::Cannon m_cannon;
+
+        public override void OnAwake()
+        {
+            m_cannon = GetComponent<global::Cannon>();
+        }
+
+        public override TaskStatus OnUpdate()
+        {
+            TaskStatus ret = TaskStatus.Failure;
+            if (m_cannon.Loaded)
+            {
+                ret = TaskStatus.Success;
+            }
+            return ret;
+        }
+    }
+}

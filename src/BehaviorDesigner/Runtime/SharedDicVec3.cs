@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+
+namespace BehaviorDesigner.Runtime
+{
+	[System.Serializable]
+	public class SharedDicVec3 : SharedVariable
+	{
+		[UnityEngine.SerializeField]
+		private Dictionary<UnityEngine.Vector3, Blindage> mValue;
+
+		public Dictionary<UnityEngine.Vector3, Blindage> Value
+		{
+			get { return mValue; }
+			set { mValue = value; }
+		}
+
+		/// <summary>
+		/// Clone the variable.
+		/// </summary>
+		public override object GetValue()
+		{
+			return mValue;
+		}
+
+		/// <summary>
+		/// Sets the value of the SharedVariable.
+		/// </summary>
+		/// <param name="value">The value to set the SharedVariable to.</param>
+		public override void SetValue(object value)
+		{
+			mValue = (Dictionary<UnityEngine.Vector3, Blindage>)value;
+		}
+
+		/// <summary>
+		/// Allows the value object to be displayed in the inspector.
+		/// </summary>
+		/// <returns>The name of the value object.</returns>
+		public override string ToString() { return ((mValue == null) ? "null" : mValue.Count + " Objects"); }
+		
+		public static implicit operator SharedDicVec3(Dictionary<UnityEngine.Vector3, Blindage> value)
+		{
+			SharedDicVec3 sharedDic = new SharedDicVec3();
+			sharedDic.SetValue(value);
+			return sharedDic;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SGood
+{
+    public int m_id;
+    public int m_count;
+}

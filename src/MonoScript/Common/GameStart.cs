@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class GameStart : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+		GuideManager.Instance ();
+	}
+
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class SceneCannon : MonoBehaviour {
+    public int m_tag = 0;
+}
