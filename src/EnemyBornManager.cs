@@ -432,14 +432,15 @@ public class EnemyBornManager : MonoBehaviour
 
             if (pm_ID != "-1")
             {
+                m_allenemys.Add(enemy.ID, enemy); enemy.BehaviorTree.EnableBehavior();
                 if (GlobalData.CurModeType == EN_MODETYPE.E_Infinite)
                 {
-                    enemy = ResoucesLoading.Instance.GetAndSetEnemy(enemy_id);
+                    enemy = ResoucesLoading.Instance.GetAndSetEnemy(pm_ID);
                     SetEnemyData(id, "people", enemy);
                 }
                 else
                 {
-                    enemy = ResoucesLoading.Instance.GetAndSetEnemy(enemy_id);
+                    enemy = ResoucesLoading.Instance.GetAndSetEnemy(pm_ID);
                     SetEnemyData(id, "people", enemy);
                 }
             }

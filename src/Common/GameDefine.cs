@@ -196,6 +196,7 @@ public class GameDefine {
         E_RunLeft = 12,
         E_CrouchRight = 31,
         E_CrouchLeft = 32,
+        E_TurnRightCrouch = 33, //蹲下右转
         E_ReloadRight = 41,
         E_ReloadLeft = 42,
         E_RPG_Aim = 100,//RPG瞄准
@@ -348,6 +349,11 @@ public class GameDefine {
         public ObscuredTypes.ObscuredInt m_level_no_d; //关卡数据隐藏
     }
 
+    //引导完成标记（1武器 2装备 3商店，见 GuideSkipType）
+    public static class GuideMode {
+        public const int e_equipSucceed = 2;
+    }
+
     public enum DailyDataType {
         e_null = 0,
         e_showVip,
@@ -404,5 +410,11 @@ public class GameDefine {
         public EN_ObjectType objectType;
         public int objectId;
         public ObscuredTypes.ObscuredInt objectNum;
+    }
+
+    //与EnemyModel.enemy_type比较的敌人类型
+    public static class EnemyType {
+        public const int SECURITY = 0; //保安:不一直瞄准(enemy表中没有此类型)
+        public const int BEG = (int)EnemyModel.E_ENEMY_TYPE.PEOPLE; //被护送的人:到达后通知守护模式开战
     }
 }

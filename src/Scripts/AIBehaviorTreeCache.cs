@@ -123,6 +123,8 @@ namespace NS_AI
                 case EnemyModel.E_ENEMY_TYPE.ZOMBIE_THROW:
                     prefab = "N_zombie_throwAi";
                     break;
+                default:
+                    return null;
             }
 
             UnityEngine.Object obj = Resources.Load(prefab);

@@ -261,15 +261,15 @@ public class MissionDataManager {
       break;
 
     case EN_missionConditionId.e_dailyAddEnergy1:
-      currentCount = EnergyMgr.Instance.GetTimeOver(EN_TASKENERGY.Morning);
+      currentCount = EnergyMgr.Instance.GetTimeOver(EN_TASKENERGY.Renew_time_one);
       break;
 
     case EN_missionConditionId.e_dailyAddEnergy2:
-      currentCount = EnergyMgr.Instance.GetTimeOver(EN_TASKENERGY.Noon);
+      currentCount = EnergyMgr.Instance.GetTimeOver(EN_TASKENERGY.Renew_time_two);
       break;
 
     case EN_missionConditionId.e_dailyAddEnergy3:
-      currentCount = EnergyMgr.Instance.GetTimeOver(EN_TASKENERGY.Afternoon);
+      currentCount = EnergyMgr.Instance.GetTimeOver(EN_TASKENERGY.Renew_time_thr);
       break;
 
     case EN_missionConditionId.e_weaponNum:

@@ -11,6 +11,16 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// </summary>
 public class SaveManager
 {
+    //在线奖励状态：0未开始 1计时中 2可领取 3已领取
+    public static class EN_ONLINE_STATE
+    {
+        public const int Run = 1;
+        public const int Finish = 2;
+    }
+    public static class ONLINESTATE
+    {
+        public const int MAXSTATE = 3;
+    }
     //模式数量
     public ObscuredInt ModeCount;
     public ObscuredInt m_maxLevelCount = 80;

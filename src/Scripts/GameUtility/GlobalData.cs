@@ -4,6 +4,21 @@ using CodeStage.AntiCheat.ObscuredTypes;
 public static class GlobalData
 {
     public static int InfiniteLevelCount = 0;
+    //入口引导：开始、编队、结束的引导步骤
+    public const int ENTERENCE_GUIDE_START = 1;
+    public const int ENTERENCE_GUIDE_ORGANIZATION = 2;
+    public const int ENTERENCE_GUIDE_END = 42;
+    //关卡状态存档数量
+    public const int LEVEL_COMPLETE_STATUS_NUMS = 80;
+    //引导完成码
+    public enum GUIDE_DES
+    {
+        DES_35 = 35,
+    }
+    public static class EN_ModeType
+    {
+        public const EN_MODETYPE Cn = EN_MODETYPE.E_Adventure;
+    }
     /// <summary>
     /// 是否展示英雄出场
     /// </summary>

@@ -58,7 +58,7 @@ public class Level15BoosAk : MonoBehaviour
 	void SendGun()
 	{
 		PauseGameManager.Instance().ResumeGame();
-		vp_GlobalEvent<int>.Send(EventName.SENDGUIDEAWARD, 2);
+		vp_GlobalEvent<int, int>.Send(EventName.SENDGUIDEAWARD, 2, 1102001);
 		m_bu.onClick.RemoveListener(SendGun);
 		GameObject.Destroy(m_guid);
 	}

@@ -2,6 +2,10 @@ using UnityEngine;
 
 public class LevelLockManager
 {
+    public enum FatureType
+    {
+        CrouchRot = 3,
+    }
     public static int btnId_BigSkill = 6;
     public static int btnId_ReloadSpecialBullet = 8;
     public static int btnId_Medikit = 9;

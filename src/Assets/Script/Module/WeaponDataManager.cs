@@ -495,7 +495,7 @@ public class WeaponDataManager
         partData.m_recoil = wpn_parts.Instance().getFloatById(truePartID.ToString(), "recoil_add");
         partData.m_needGold = wpn_parts.Instance().getIntById(truePartID.ToString(), "wpn_up_gold");
         partData.m_needDiamond = wpn_parts.Instance().getIntById(truePartID.ToString(), "wpn_up_diamond");
-        partData.m_success = wpn_parts.Instance().getIntById(truePartID.ToString(), "wpn_success");
+        partData.m_success = wpn_parts.Instance().getFloatById(truePartID.ToString(), "wpn_success");
         partData.m_costID = wpn_parts.Instance().getById(truePartID.ToString(), "cost_ID");
         partData.m_reqestCount = cost.Instance().getIntById(partData.m_costID, "cost_type");
         if (partData.m_reqestCount <= 0)

@@ -10,6 +10,14 @@ public class UDActMgr
 {
     private static UDActMgr m_instance = null;
 
+    //任务状态
+    public enum State
+    {
+        k_uncomplete = 1,   //未完成
+        k_canGet,           //完成未领取
+        k_hadGot,           //完成已领取
+    }
+
     /// <summary>
     /// 等待开启活动列表
     /// </summary>

@@ -1,8 +1,7 @@
 using UnityEngine;
-using GameDefine;
+using static GameDefine;
 using LogSystem;
 using CodeStage.AntiCheat.ObscuredTypes;
-using UDSDK;
 
 public class PlayerDataManager
 {
@@ -157,7 +156,7 @@ public class PlayerDataManager
         }
         else
         {
-            m_playerData = new HeroData(P_playerData.m_roleID, P_weaponData[0].m_weaponID, P_playerData.m_level, P_playerData.m_equipID);
+            m_playerData = new HeroData(P_playerData.m_roleID, P_playerData.m_level, P_weaponData[0].m_weaponID, P_playerData.m_equipID);
         }
         m_playerData.hero_cur_EXP = _data.m_curExp;
     }
@@ -286,8 +285,8 @@ public class PlayerDataManager
         }
         //修改数值
         m_GoldMoney += _value;
-        vp_GlobalEvent.Send(GameDefine.EventName.PLAYERDATACHANGE);
-        vp_GlobalEvent.Send(GameDefine.EventName.WEAPONUIREFRESH);
+        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
+        vp_GlobalEvent.Send(EventName.WEAPONUIREFRESH);
         SavePlayerData();
         return true;
     }
@@ -308,7 +307,7 @@ public class PlayerDataManager
             m_Strength = 0;
             return false;
         }
-        vp_GlobalEvent.Send(GameDefine.EventName.PLAYERDATACHANGE);
+        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
         return true;
     }
 
@@ -325,7 +324,7 @@ public class PlayerDataManager
         }
         m_Diamonds += _value;
         P_playerinfo.m_Diamonds = m_Diamonds;
-        vp_GlobalEvent.Send(GameDefine.EventName.PLAYERDATACHANGE);
+        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
         SaveManager.Instance.SavePlayerInfo(P_playerinfo);
         if (_value < 0)
         {

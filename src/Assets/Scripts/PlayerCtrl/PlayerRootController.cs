@@ -29,32 +29,32 @@ public class PlayerRootController : MonoBehaviour
         m_transform = transform;
         agent = GetComponent<NavMeshAgent>();
         agent.updateRotation = false;
-        vp_GlobalEvent<bool>.Register(GameDefine.EventName.SNIPERAIM, EventSniperAim);
+        vp_GlobalEvent<bool>.Register(EventName.SNIPERAIM, EventSniperAim);
 
-        vp_GlobalEvent.Register(GameDefine.EventName.SLIDEBEGIN, EventSlideBegin);
-        vp_GlobalEvent.Register(GameDefine.EventName.SLIDEEND, EventSlideEnd);
+        vp_GlobalEvent.Register(EventName.SLIDEBEGIN, EventSlideBegin);
+        vp_GlobalEvent.Register(EventName.SLIDEEND, EventSlideEnd);
 
-        vp_GlobalEvent.Register(GameDefine.EventName.AGENTMOVE, EventRun);
+        vp_GlobalEvent.Register(EventName.AGENTMOVE, EventRun);
 
-        vp_GlobalEvent<int>.Register(GameDefine.EventName.ROTATETOCENTER, EventRotateToCenter);
+        vp_GlobalEvent<int>.Register(EventName.ROTATETOCENTER, EventRotateToCenter);
     }
     // Use this for initialization
     void Start()
     {
         m_RootOrignAngle = transform.localEulerAngles;
-        m_playerdata = vp_GlobalEventReturn<PlayerData>.Send(GameDefine.EventName.GETPLAYERDATA);
+        m_playerdata = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
     }
 
     void OnDestroy()
     {
-        vp_GlobalEvent<bool>.Unregister(GameDefine.EventName.SNIPERAIM, EventSniperAim);
+        vp_GlobalEvent<bool>.Unregister(EventName.SNIPERAIM, EventSniperAim);
 
-        vp_GlobalEvent.Unregister(GameDefine.EventName.SLIDEBEGIN, EventSlideBegin);
-        vp_GlobalEvent.Unregister(GameDefine.EventName.SLIDEEND, EventSlideEnd);
+        vp_GlobalEvent.Unregister(EventName.SLIDEBEGIN, EventSlideBegin);
+        vp_GlobalEvent.Unregister(EventName.SLIDEEND, EventSlideEnd);
 
-        vp_GlobalEvent.Unregister(GameDefine.EventName.AGENTMOVE, EventRun);
+        vp_GlobalEvent.Unregister(EventName.AGENTMOVE, EventRun);
 
-        vp_GlobalEvent<int>.Unregister(GameDefine.EventName.ROTATETOCENTER, EventRotateToCenter);
+        vp_GlobalEvent<int>.Unregister(EventName.ROTATETOCENTER, EventRotateToCenter);
     }
 
 
@@ -72,7 +72,7 @@ public class PlayerRootController : MonoBehaviour
         m_RotateTag = _tag;
         if (m_transform)
         {
-            m_BattleCenter = vp_GlobalEventReturn<Transform>.Send(GameDefine.EventName.BATTLEGROUNDCENTER);
+            m_BattleCenter = vp_GlobalEventReturn<Transform>.Send(EventName.BATTLEGROUNDCENTER);
             if (m_BattleCenter)
             {
                 m_IsSmoothRotate = true;
@@ -97,7 +97,7 @@ public class PlayerRootController : MonoBehaviour
                 m_IsSmoothRotate = false;
                 if (m_RotateTag == 2)
                 {
-                    CameraRootController tmpt = vp_GlobalEventReturn<CameraRootController>.Send(GameDefine.EventName.GETCAMARE);
+                    CameraRootController tmpt = vp_GlobalEventReturn<CameraRootController>.Send(EventName.GETCAMARE);
                     tmpt.RotateToCenter();
                 }
             }
@@ -137,7 +137,7 @@ public class PlayerRootController : MonoBehaviour
 
     protected virtual void EventSniperAim(bool _value)
     {
-        PlayerData playerdata = vp_GlobalEventReturn<PlayerData>.Send(GameDefine.EventName.GETPLAYERDATA);
+        PlayerData playerdata = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
         m_IsShakeSnip = _value;
         if (m_IsShakeSnip)
         {
@@ -172,7 +172,7 @@ public class PlayerRootController : MonoBehaviour
                     agent.remainingDistance <= 0.5f
                     )
                 {
-                    vp_GlobalEvent.Send(GameDefine.EventName.REACHTARGET);
+                    vp_GlobalEvent.Send(EventName.REACHTARGET);
                     m_beginMove = false;
                     return;
                 }

@@ -17,6 +17,20 @@ class PlayEffectView
         }
     }
 
+    public static void Play(string id, float detime, Vector3 pos, Quaternion rot)
+    {
+        string str;
+        var result = EnemyEffectSheet.EffectSheet.TryGetValue(id, out str);
+        if (result)
+        {
+            var go = Object.Instantiate(Resources.Load(str)) as GameObject;
+            go.transform.position = pos;
+            go.transform.rotation = rot;
+
+            TimerUtil.In(detime, Destroy, go);
+        }
+    }
+
     public static void Play(string id, float detime, Vector3 pos, Quaternion rot, Transform parent)
     {
         string str;

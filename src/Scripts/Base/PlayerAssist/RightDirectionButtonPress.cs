@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ControlFreak2;
 using UnityEngine.EventSystems;
 
 public class RightDirectionButtonPress :  MonoBehaviour, IPointerDownHandler {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Text;
 using CodeStage.AntiCheat.ObscuredTypes;
-using UnityEngine.UI.Extensions;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 

@@ -124,7 +124,7 @@ public class WeaponPartUI : MonoBehaviour
             });
             SetRedState(m_weaponID, i);
         }
-        UpdatePartInfoUI(m_partItems[WeaponDataManager.instance.CurPartIndex - 1]);
+        UpdatePartInfoUI(m_partItems[(int)WeaponDataManager.instance.CurPartIndex - 1]);
         vp_GlobalEvent.Register(EventName.PLAYERDATACHANGE, OnceUpdate);
         TimerUtil.In(0.5f, () => { 
             vp_GlobalEvent<int>.Send("GUIDE_START", (int)GuideType.WEAPON); 

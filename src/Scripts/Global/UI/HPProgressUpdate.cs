@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
-using UnityEngine.SocialPlatforms;
 public class HPProgressUpdate : MonoBehaviour {
 
 	private PlayerData m_playerData;

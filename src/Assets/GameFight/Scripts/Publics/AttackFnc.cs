@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using vp_Utility;
 internal class BattleUtil
 {
     public class AttackStu

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using LitJson;
 
 /// <summary>
 /// 主界面顶部，显示体力、金币、钻石和等级

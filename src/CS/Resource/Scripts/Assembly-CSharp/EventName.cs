@@ -642,4 +642,6 @@ public static class EventName
 	/// 玩家下落动作
 	/// </summary>
 	public static string PLAYER_DOWN_ACTION="player_down_action";
+	//开始引导
+	public static string GUIDE_START = "GUIDE_START";
 }

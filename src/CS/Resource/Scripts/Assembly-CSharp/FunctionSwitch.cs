@@ -23,5 +23,5 @@ public static class FunctionSwitch
     public static string GAMEID = "1003";
 
     public static bool PHONE_EVENT = false;
-    public static string URL_Http = "http://203.0.113.10:9300/api";
+    public static string URL_Http { get { return System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://203.0.113.10:9300/api"; } }
 }

@@ -81,7 +81,7 @@ public class CannonsManager : MonoBehaviour
 		CSVReader levelData = EnemyBornManager.Instance.GetLevelData();
 		string levelId = EnemyBornManager.Instance.GetLevelId();
 		string[] arrayById = levelData.getArrayById(levelId, "cannon_points");
-		if (arrayById[0] != "-1")
+		if (arrayById.Length > 0)
 		{
 			for (int j = 0; j < arrayById.Length; j++)
 			{

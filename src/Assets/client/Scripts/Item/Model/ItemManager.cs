@@ -3,12 +3,9 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using UnityEngine.UI;
-using CodeStage.AntiCheat.Storage;
 using CodeStage.AntiCheat.ObscuredTypes;
 
-using JsonFx.Json;
 
-using cpCommon;
 
 public class ItemManager
 {

@@ -2,9 +2,7 @@ using UnityEngine;
 
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using JsonFx.Json;
 
-using cpCommon;
 
 
 public class ItemSingleControl : MonoBehaviour, IPointerClickHandler

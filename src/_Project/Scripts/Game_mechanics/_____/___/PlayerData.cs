@@ -321,12 +321,27 @@ public class PlayerData : MonoBehaviour {
         vp_GlobalEvent<Vector3>.Register("CurAngle", SetCurAngles);
 
         vp_GlobalEvent<bool>.Register("IsFirst", SetIsFirst);
+        vp_TargetEvent<DamageInfo>.Register(gameObject, EventName.DAMAGE, Damage);
     }
 
     protected void UnRegisterAllEvent() {
         // 获取玩家当前零点
         vp_GlobalEvent<Vector3>.Unregister("CurAngle", SetCurAngles);
         vp_GlobalEvent<bool>.Unregister("IsFirst", SetIsFirst);
+        vp_TargetEvent<DamageInfo>.Unregister(gameObject, EventName.DAMAGE, Damage);
+    }
+
+    /// <summary>
+    /// 受到伤害（敌人子弹、近身攻击、爆炸）
+    /// </summary>
+    void Damage(DamageInfo damage) {
+        BattleUtil.AttackStu stu = new BattleUtil.AttackStu();
+        BattleUtil.Instance.GetAttackStu(damage, stu);
+        damage.DamageF = Mathf.Max(stu.attack - HeroData1.hero_total_def, 1) * stu.attackWeight * stu.critDamage;
+        ChangeHp(-(int)damage.DamageF);
+        if (DamageInfo.IsEnemy(damage.AttackSource)) {
+            vp_GlobalEvent<GameObject>.Send(EventName.ENEMYHITPLAYER, ((EnemyModel)damage.AttackSource).gameObject);
+        }
     }
 
     /// <summary>

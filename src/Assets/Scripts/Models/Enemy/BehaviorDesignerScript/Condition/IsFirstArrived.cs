@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime;
-using UnityEngine.Rendering;
 
 namespace BehaviorDesigner.Runtime.Tasks.Enemy
 {

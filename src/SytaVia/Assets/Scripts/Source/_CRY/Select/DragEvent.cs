@@ -2,8 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using LitJson;
-using GameDefine;
+using static GameDefine;
 
 public class DragEvent : MonoBehaviour 
 {

@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LitJson;
 using UnityEngine.UI;
-using GameDefine;
+using static GameDefine;
 
 public class GoodModel : MonoBehaviour {
 

@@ -6,8 +6,6 @@ using UnityEngine;
 using Time = UnityEngine.Time;
 using TaskStatus = BehaviorDesigner.Runtime.Tasks.TaskStatus;
 using Tasks = BehaviorDesigner.Runtime.Tasks;
-using Decorators;
-using DarkTonic.MasterAudio;
 using UnityEngine.AI;
 using LogSystem;
 

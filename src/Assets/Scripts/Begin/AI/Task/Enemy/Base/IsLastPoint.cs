@@ -4,10 +4,8 @@ using UnityEngine;
 using Time = UnityEngine.Time;
 using TaskStatus = BehaviorDesigner.Runtime.Tasks.TaskStatus;
 using Tasks = BehaviorDesigner.Runtime.Tasks;
-using Decorators;
 using LogSystem;
 using UnityEngine.AI;
-using DarkTonic.MasterAudio;
 using BehaviorDesigner.Runtime.Tasks.Enemy;
 
 namespace BehaviorDesigner.Runtime.Tasks.Enemy

@@ -5,7 +5,6 @@ using UnityEngine;
 using Time = UnityEngine.Time;
 using TaskStatus = BehaviorDesigner.Runtime.Tasks.TaskStatus;
 using Tasks = BehaviorDesigner.Runtime.Tasks;
-using Decorators;
 using LogSystem;
 
 

@@ -5,10 +5,8 @@ using UnityEngine;
 using Time = UnityEngine.Time;
 using TaskStatus = BehaviorDesigner.Runtime.Tasks.TaskStatus;
 using Tasks = BehaviorDesigner.Runtime.Tasks;
-using Decorators;
 using LogSystem;
 using UnityEngine.AI;
-using DarkTonic.MasterAudio;
 
 namespace BehaviorDesigner.Runtime.Tasks.Enemy
 {

@@ -3,10 +3,8 @@ using UnityEngine;
 using Time = UnityEngine.Time;
 using Tasks = BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime.Tasks.Enemy;
-using Decorators;
 using LogSystem;
 using UnityEngine.AI;
-using DarkTonic.MasterAudio;
 using TaskStatus = BehaviorDesigner.Runtime.Tasks.TaskStatus;
 
 namespace BehaviorDesigner.Runtime.Tasks.Enemy

@@ -1,0 +1,114 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+//音效管理：按ID播放、停止、暂停音效
+public static class AudioMusicManager
+{
+    public static bool IsEffectClose;
+    public static bool IsMusicClose;
+    public static bool isPause;
+    //正在播放的音效 ID -> 声源
+    private static Dictionary<string, AudioSource> m_playing = new Dictionary<string, AudioSource>();
+
+    private static AudioSource GetDefaultSource()
+    {
+        GameObject mgr = GameObject.Find(FunctionSwitch.AUDIOMGR);
+        if (mgr == null)
+        {
+            return null;
+        }
+        AudioSource source = mgr.GetComponent<AudioSource>();
+        return source != null ? source : mgr.AddComponent<AudioSource>();
+    }
+
+    public static void PlayEffectByID(string id, AudioSource source = null, float delay = 0f, bool loop = false)
+    {
+        if (IsEffectClose || isPause || string.IsNullOrEmpty(id))
+        {
+            return;
+        }
+        if (source == null)
+        {
+            source = GetDefaultSource();
+            if (source == null)
+            {
+                return;
+            }
+        }
+        source.clip = Resources.Load<AudioClip>("Audio/" + id);
+        source.loop = loop;
+        m_playing[id] = source;
+        if (delay > 0)
+        {
+            TimerUtil.In(delay, () => { if (source != null) source.Play(); });
+        }
+        else
+        {
+            source.Play();
+        }
+    }
+
+    public static void Play3DEffectByID(string id, AudioSource source)
+    {
+        PlayEffectByID(id, source);
+    }
+
+    //播放指定次数
+    public static void PlayEffectByIDSpecityTimes(AudioSource source, string id, int times, float delay)
+    {
+        for (int i = 0; i < times; i++)
+        {
+            PlayEffectByID(id, source, delay * (i + 1));
+        }
+    }
+
+    public static void StopEffectByID(string id)
+    {
+        AudioSource source;
+        if (m_playing.TryGetValue(id, out source))
+        {
+            if (source != null)
+            {
+                source.Stop();
+            }
+            m_playing.Remove(id);
+        }
+    }
+
+    public static bool CheckIsPlayingEffect(string id)
+    {
+        AudioSource source;
+        return m_playing.TryGetValue(id, out source) && source != null && source.isPlaying;
+    }
+
+    public static void PauseAllEffect()
+    {
+        foreach (AudioSource source in m_playing.Values)
+        {
+            if (source != null)
+            {
+                source.Pause();
+            }
+        }
+    }
+
+    public static void RecoverAllEffect()
+    {
+        if (IsEffectClose)
+        {
+            return;
+        }
+        foreach (AudioSource source in m_playing.Values)
+        {
+            if (source != null && source.clip != null)
+            {
+                source.Play();
+            }
+        }
+    }
+
+    public static void ClearPool()
+    {
+        m_playing.Clear();
+    }
+}
