@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 public static class Program
 {
@@ -48,7 +47,8 @@ public static class Program
         SceneTable.Register();
     }
 
-    // A tap on the live object at a path (or a name): the pointer handlers, then a button's onClick.
+    // A tap on the live object at a path (or the end of one): pressed (so it is the selected object),
+    // released and clicked, as Unity's event system delivers it; a Button or Toggle is its own click handler.
     public static bool Tap(string path)
     {
         GameObject go = Find(path);
@@ -57,14 +57,10 @@ public static class Program
             return false;
         }
         PointerEventData data = new PointerEventData(EventSystem.current);
+        EventSystem.current.SetSelectedGameObject(go);
         foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
         foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
         foreach (IPointerClickHandler h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
-        Button button = go.GetComponent<Button>();
-        if (button != null && button.interactable && button.enabled)
-        {
-            button.onClick.Invoke();
-        }
         return true;
     }
 

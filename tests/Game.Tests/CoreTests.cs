@@ -49,6 +49,8 @@ public class CoreTests
         Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1101));
         Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1201));
         Assert.Equal(3, SaveManager.Instance.OnlineStates.Length);
+        Assert.Equal(6, RankManager.Instance.RankAwards.Length);
+        Assert.NotNull(EnergyMgr.Instance.m_myData);
         Assert.Equal("1.0.0", title.transform.Find("TitleCanvas/MainPanel/versionsText").GetComponent<Text>().text);
 
         Pdm.MoneyChange(7);

@@ -20,7 +20,10 @@ public class MenuTests
     // A prefab as Resources gives it (an asset: no lifecycle until instantiated), with a script on it.
     static T Prefab<T>(string path) where T : Component => Resources.Load<GameObject>(path).AddComponent<T>();
 
-    static GameObject Shop()
+    static GameObject Open(string path) => Object.Instantiate(Resources.Load<GameObject>(path));
+
+    // The screen prefabs MainSceneControl loads, holding the game's scripts as the prefabs would.
+    static void Screens()
     {
         var cell = Prefab<GoodModel>("test/goodCell");
         Set(cell, "m_spriteUnit", new Sprite[4]);
@@ -28,25 +31,65 @@ public class MenuTests
         EngineLoop.Assets["mainUI/ShopCanvas"] = g =>
         {
             g.AddComponent<ShopManager>();
-            var all = new GameObject("allScoll");
-            all.transform.SetParent(g.transform);
-            all.AddComponent<GoodScollManager>().m_goodPrefab = cell.gameObject;
-            var drag = new GameObject("dragEvent");
-            drag.transform.SetParent(g.transform);
-            drag.AddComponent<DragEvent>();
+            g.transform.Find("allScoll").gameObject.AddComponent<GoodScollManager>().m_goodPrefab = cell.gameObject;
+            g.transform.Find("dragEvent").gameObject.AddComponent<DragEvent>();
         };
-        return Object.Instantiate(Resources.Load<GameObject>("mainUI/ShopCanvas"));
+        var itemCell = Prefab<ItemSingleControl>("test/itemCell");
+        var getRow = Prefab<ItemSingleGet>("test/itemGetRow");
+        EngineLoop.Assets["mainUI/ItemCanvas"] = g =>
+        {
+            g.AddComponent<ItemUiControl>().m_itemPrefab = itemCell.gameObject;
+            g.transform.Find("ItemGetUi").gameObject.AddComponent<ItemGet>().m_itemGetPrefab = getRow.gameObject;
+            g.transform.Find("ItemSellUi").gameObject.AddComponent<ItemSell>();
+        };
+        EngineLoop.Assets["mainUI/RoleCanvas"] = g => g.AddComponent<RoleUI>();
+        EngineLoop.Assets["mainUI/WeaponCanvas"] = g =>
+        {
+            Set(g.AddComponent<WeaponMainUi>(), "m_sprite", new Sprite[10]);
+            g.transform.Find("ImagePowerUp").GetComponent<Image>().sprite = new Sprite();
+            var part = g.transform.Find("partUI");
+            for (int i = 1; i <= 6; i++) part.Find("start/star" + i);
+            part.Find("partInfo/grid/materItem").gameObject.AddComponent<EquipMaterItem>();
+            part.gameObject.AddComponent<WeaponPartUI>().UpgradeEffectPrefab = Resources.Load<GameObject>("effect/upgrade");
+        };
     }
 
     static GoodModel Cell(GameObject shop, int tab, int i) =>
         shop.transform.Find("allScoll/scoll" + tab + "/content").GetChild(i).GetComponent<GoodModel>();
+
+    static Text TextAt(Component c, string path) => c.transform.Find(path).GetComponent<Text>();
+
+    static Text Named(string name) => GameObject.Find(name).GetComponent<Text>();
+
+    // The menu scene's root objects with their scripts.
+    static GameObject Menu()
+    {
+        Screens();
+        EngineLoop.Scenes["MenuTestScene"] = () =>
+        {
+            var main = new GameObject("MainCanvas");
+            Set(main.AddComponent<MainUiControl>(), "m_sprite", new Sprite[6]);
+            main.AddComponent<AnimationPosition>();
+            for (int i = 1; i <= 6; i++) main.transform.Find("PanelBtm/Imagefuc" + i).gameObject.AddComponent<MainFunc>();
+            main.transform.Find("PanelInfo").gameObject.AddComponent<PlayerDetail>();
+            new GameObject("MainSceneControl").AddComponent<MainSceneControl>();
+            new GameObject("ActivityCanvas").AddComponent<UIActivity>();
+            var top = new GameObject("TopCanvas");
+            top.AddComponent<MainUiTop>();
+            top.transform.Find("BackBtn").gameObject.AddComponent<MenuBack>();
+        };
+        EngineLoop.LoadSceneNow("MenuTestScene");
+        EngineLoop.RunFrames(2);
+        return GameObject.Find("MainCanvas");
+    }
 
     [Fact]
     public void ShopListsTabsPagesBuysAndRefuses()
     {
         TestSupport.NewGame();
         Boot();
-        var shop = Shop();
+        Screens();
+        var shop = Open("mainUI/ShopCanvas");
         var scoll = shop.GetComponentInChildren<GoodScollManager>();
         Assert.Equal(5, shop.transform.Find("allScoll/scoll3/content").childCount);
         var m4 = Cell(shop, 3, 0);
@@ -87,5 +130,143 @@ public class MenuTests
         Assert.Equal(BuyManager.EN_KindType.e_M4A1, last.m_goodInfo.kindsId);
         Assert.Equal("Already Owned", last.transform.Find("haveImg/haveText").GetComponent<Text>().text);
         Assert.False(last.transform.Find("buy").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void ItemBagLoadsListsSellsAndShowsWhereToGet()
+    {
+        TestSupport.NewGame();
+        Boot();
+        ItemManager.instance.AddItem(3001, 4);
+        ItemManager.instance.initItems();
+        Assert.Equal(4, ItemManager.instance.getItemNumById(3001));
+
+        Screens();
+        var bag = Open("mainUI/ItemCanvas").GetComponent<ItemUiControl>();
+        bag.changeShowType(2);
+        Assert.Equal(3001, ItemManager.instance.getCurrentItemId());
+        Assert.Equal("枪械零件", TextAt(bag, "Panel/Panel/PanelItemDes/TextItemName1").text);
+        Assert.Equal("4", TextAt(bag, "Panel/Panel/PanelItemDes/TextItemNum1").text);
+
+        vp_GlobalEvent.Send(EventName.ITEMSHOWSELL);
+        var sell = bag.GetComponentInChildren<ItemSell>();
+        sell.changeSellNum(1);
+        sell.sell();
+        Assert.Equal(5010, (int)Pdm.GoldMoney);
+        Assert.Equal(2, ItemManager.instance.getItemNumById(3001));
+        Assert.Equal("2", TextAt(bag, "Panel/Panel/PanelItemDes/TextItemNum1").text);
+        ItemManager.instance.initItems();
+        Assert.Equal(2, ItemManager.instance.getItemNumById(3001));
+
+        vp_GlobalEvent.Send(EventName.ITEMSHOWGET);
+        var rows = GameObject.Find("PanelItemGet").GetComponentsInChildren<ItemSingleGet>();
+        Assert.Equal(2, rows.Length);
+        Assert.Equal("1-1 第一关", TextAt(rows[0], "TextGetLevel").text);
+        Assert.Equal("<color=#00ff00>[一般]</color>", TextAt(rows[0], "TypeText").text);
+    }
+
+    [Fact]
+    public void WeaponScreenAndPartUpgrade()
+    {
+        TestSupport.NewGame();
+        Boot();
+        WeaponDataManager.instance.weponChangeType(0);
+        WeaponDataManager.instance.weaponGotoIndex(0);
+        Screens();
+        var screen = Open("mainUI/WeaponCanvas");
+        Assert.Equal("AK47", GameObject.Find("TextWpName").GetComponent<Text>().text);
+        Assert.Equal("120", GameObject.Find("TextPower").GetComponent<Text>().text);
+
+        var part = screen.transform.Find("partUI");
+        Assert.Equal("1", TextAt(part, "partInfo/level/curText").text);
+        Assert.Equal("2", TextAt(part, "partInfo/level/nextText").text);
+        Assert.Equal("5", TextAt(part, "partInfo/fire/curText").text);
+        Assert.Equal("10", TextAt(part, "partInfo/fire/nextText").text);
+        Assert.Equal("<color=#ffffff>100</color>", TextAt(part, "partInfo/buttonGrid/upgradeButton/gold/costGoldNumber").text);
+        var mater = part.Find("partInfo/grid").GetComponentsInChildren<EquipMaterItem>()[1];
+        Assert.Equal("0/1", TextAt(mater, "count").text);
+
+        var upgrade = part.Find("partInfo/buttonGrid/upgradeButton").GetComponent<Button>();
+        upgrade.onClick.Invoke();
+        Assert.Equal("1", TextAt(part, "partInfo/level/curText").text);
+        Assert.Equal("升级材料不足，请去关卡获取！", GameObject.Find("DialogBoard(Clone)").transform.Find("CurUi/PanelBg/shopSuccess/buySuccessText").GetComponent<Text>().text);
+
+        ItemManager.instance.AddItem(3001, 1);
+        upgrade.onClick.Invoke();
+        Assert.Equal("2", TextAt(part, "partInfo/level/curText").text);
+        Assert.Equal("10", TextAt(part, "partInfo/fire/curText").text);
+        Assert.Equal(4900, (int)Pdm.GoldMoney);
+        Assert.Equal(0, ItemManager.instance.getItemNumById(3001));
+
+        Assert.Equal("20", TextAt(part, "partInfo/buttonGrid/diamondUpgrade/numText").text);
+        part.Find("partInfo/buttonGrid/diamondUpgrade").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal("3", TextAt(part, "partInfo/level/curText").text);
+        Assert.Equal(80, (int)Pdm.Diamonds);
+    }
+
+    [Fact]
+    public void MainScreenNavigatesBackAndShowsTopBarAndRedDots()
+    {
+        TestSupport.NewGame();
+        Boot();
+        var main = Menu();
+        Assert.Equal("5000", Named("TextGold").text);
+        Assert.Equal("100", Named("TextDiamond").text);
+        Assert.Equal("1", Named("TextLvl").text);
+        Assert.Equal("30 / 30", TextAt(GameObject.Find("TopCanvas").transform, "PanelTop/Energy/TextVit").text);
+        Pdm.AddExp(50);
+        Pdm.DiamondsChange(-10);
+        Assert.Equal("90", Named("TextDiamond").text);
+        Assert.Equal(0.5f, GameObject.Find("ImagePlayerExp").GetComponent<Image>().fillAmount, 3);
+
+        var weaponRed = main.transform.Find("PanelBtm/Imagefuc1/weaponRedState").gameObject;
+        Assert.False(weaponRed.activeSelf);
+        ItemManager.instance.AddItem(3001, 1);
+        Pdm.MoneyChange(1);
+        Assert.True(weaponRed.activeSelf);
+
+        foreach (var (button, screen) in new[] { ("Imagefuc1", "WeaponCanvas"), ("Imagefuc3", "ItemCanvas"), ("Imagefuc5", "ShopCanvas"), ("Imagefuc6", "RoleCanvas") })
+        {
+            Program.Tap(button);
+            EngineLoop.RunSeconds(0.5f);
+            var opened = MainFunc.m_currentMenu;
+            Assert.Equal(screen, opened.name);
+            Assert.True(opened.activeSelf);
+            Assert.False(main.activeSelf);
+            Program.Tap("BackBtn");
+            Assert.True(main.activeSelf);
+            Assert.False(opened.activeSelf);
+            Assert.Same(main, MainFunc.m_currentMenu);
+        }
+    }
+
+    [Fact]
+    public void RoleDetailAndLevelUpBoard()
+    {
+        TestSupport.NewGame();
+        Boot();
+        var main = Menu();
+        main.GetComponent<MainUiControl>().ShowPlayerDetail();
+        EngineLoop.RunSeconds(0.5f);
+        var info = main.transform.Find("PanelInfo");
+        Assert.True(info.gameObject.activeSelf);
+        Assert.Equal(Pdm.m_playerData.hero_total_HP.ToString(), TextAt(info, "roleInfoBoard/PanelPropertyInfo/TextHp/hpInfoPanel/greenInfo").text);
+        Assert.Equal("1-1", TextAt(info, "roleInfoBoard/PanelStatisInfo/TextMaxLevel/maxLevelPanel/greenInfo").text);
+        Assert.False(main.transform.Find("PanelBtm").gameObject.activeSelf);
+
+        EngineLoop.Assets["common/PlayerLvUpUi"] = g => Set(g.transform.Find("lvUp").gameObject.AddComponent<PlayLvUp>(), "m_effect", Resources.Load<GameObject>("effect/lvup"));
+        PopUiManager.GetInstance().m_exeLv = 1;
+        Pdm.AddExp(150);
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_LevelUp);
+        EngineLoop.RunFrames(1);
+        var board = GameObject.Find("PlayerLvUpUi(Clone)").GetComponentInChildren<PlayLvUp>();
+        Assert.Equal("1", TextAt(board, "lvUpBg/lvUpMatel/bmBeforeLvup").text);
+        Assert.Equal("2", TextAt(board, "lvUpBg/lvUpMatel/bmAfterLvup").text);
+        int before = Pdm.GetHeroDataByLevel(1).hero_total_HP, after = Pdm.GetHeroDataByLevel(2).hero_total_HP;
+        Assert.True(after > before);
+        Assert.Equal(before.ToString(), TextAt(board, "lvUpBg/lvUpInfoBg/hpbeforfText").text);
+        Assert.Equal(after.ToString(), TextAt(board, "lvUpBg/lvUpInfoBg/hpafterText").text);
+        board.RemoveSelf();
+        Assert.False(GameObject.Find("PlayerLvUpUi(Clone)") != null);
     }
 }

@@ -31,7 +31,7 @@ public class AttendanceManager : MonoBehaviour {
             JSONNode jsonData = null;
             try
             {
-                jsonData = JSONNode.Parse(response.DataAsText);
+                jsonData = JSONNode.Parse(Ionic.Zlib.ZlibStream.UncompressString(response.Data));
                 UDActMgr.Instance.RequestAct(jsonData);
                 UDActMgr.Instance.OpenAct();
                 UDActMgr.Instance.InitTaskState();
