@@ -2,7 +2,9 @@
 // and its asset table: for a prefab the game loads, the game's scripts it holds.
 using System;
 using System.Reflection;
+using BehaviorDesigner.Runtime;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.UI;
 
 public static class SceneTable
@@ -21,12 +23,46 @@ public static class SceneTable
         };
         EngineLoop.Scenes["MenuScene"] = MenuScene;
         MenuAssets();
+        // Every battle scene the level table names (GlobalData.levelNum), and the endless one (GetCurModeData).
+        level levels = level.Instance();
+        for (int i = 0; i < levels.num(); i++) EngineLoop.Scenes[GlobalData.PRE_BATTLESCENE_NAME + levels.get(i, "playscene")] = PlayScene;
+        EngineLoop.Scenes[GlobalData.PRE_BATTLESCENE_NAME + "Base"] = PlayScene;
+        BattleAssets();
     }
 
     // The menu: the main screen with its bottom buttons and mode select, the top bar, the level map, the
     // equipment, rank and activity screens, the UI cameras, and the managers MainFunc and others find.
     static void MenuScene()
     {
+        Put("LevelCanvas", typeof(LevelCanvasManager));
+        Transform info = Put("LevelCanvas/background/infoBoard", typeof(InfoBoardManager)).transform;
+        ItemChooseManager shop = Put(info.gameObject, "itemChoose/chooseBoard/items", typeof(ItemChooseManager)).GetComponent<ItemChooseManager>();
+        Put(shop.gameObject, "itemChooseBoard_4/buffEffect", typeof(BufferEffect));
+        for (int i = 1; i <= 4; i++)
+        {
+            int n = i;
+            Click(Put(shop.gameObject, "itemChooseBoard_" + n + "/buy"), g => { if (n < 4) shop.addItemNum(n); else shop.buyBuff(); });
+        }
+        GameObject fight = Put(info.gameObject, "itemBattleButton", typeof(StartBattle));
+        Click(fight, g => { shop.setPlayerBuffStatus(); g.GetComponent<StartBattle>().StartLoading(); });
+        // The level's start button opens the item choice (the reverse of LevelCanvasManager.ItemChooseReturn).
+        Click(Put(info.gameObject, "unlockInfo/battleStart", typeof(EnterChoose)), g =>
+        {
+            g.GetComponent<EnterChoose>().EnterChooseItem();
+            Show(info, true, "itemChoose", "itemBattleButton");
+            Show(info, false, "info", "unlockInfo");
+        });
+        Show(info, false, "itemChoose", "itemBattleButton");
+        Put("LevelCanvas/background/chapterPoint", typeof(LevelPointManager));
+        Put("LevelCanvas/background/directionButton", typeof(DirectionButtonEvent));
+        Put("LevelCanvas/background/scollNode", typeof(LevelScollManager));
+        LevelManager map = Put("LevelCanvas/background/scollNode/allMap/level", typeof(LevelManager)).GetComponent<LevelManager>();
+        for (int i = 1; i <= 40; i++)
+        {
+            int n = i;
+            Click(Put("LevelCanvas/background/scollNode/allMap/level/level_" + n), g => map.ChooseLevel(n));
+        }
+
         Put("MainSceneControl", typeof(MainSceneControl));
         Put("AttendanceManager", typeof(AttendanceManager));
         Put("GetNetTime", typeof(GetNetTime));
@@ -40,20 +76,10 @@ public static class SceneTable
         Put("TopCanvas", typeof(MainUiTop));
         Put("TopCanvas/BackBtn", typeof(MenuBack));
 
-        Put("LevelCanvas", typeof(LevelCanvasManager));
-        Put("LevelCanvas/background/infoBoard", typeof(InfoBoardManager));
-        Click(Put("LevelCanvas/background/infoBoard/itemBattleButton", typeof(StartBattle)), g => g.GetComponent<StartBattle>().StartLoading());
-        Put("LevelCanvas/background/directionButton", typeof(DirectionButtonEvent));
-        Put("LevelCanvas/background/chapterPoint", typeof(LevelPointManager));
-        Put("LevelCanvas/background/scollNode", typeof(LevelScollManager));
-        LevelManager map = Put("LevelCanvas/background/scollNode/allMap/level", typeof(LevelManager)).GetComponent<LevelManager>();
-        for (int i = 1; i <= 40; i++)
-        {
-            int n = i;
-            Click(Put("LevelCanvas/background/scollNode/allMap/level/level_" + n), g => map.ChooseLevel(n));
-        }
-
-        Set(Put("EquipCanvas/Panel", typeof(AudioSource), typeof(EquipManager)).GetComponent<EquipManager>(), "m_sprite", new Sprite[5]);
+        EquipManager equip = Put("EquipCanvas/Panel", typeof(AudioSource), typeof(EquipManager)).GetComponent<EquipManager>();
+        Set(equip, "m_sprite", new Sprite[5]);
+        Set(equip, "m_effect", Prefab("effect"));
+        Set(equip, "m_effectSmall", Prefab("effect"));
         Put("RankCanvas/root/notice/grid/rankItem", typeof(RankItem)).GetComponent<RankItem>().m_rankIcons = new Sprite[3];
         Put("RankCanvas/root/popAward/awardItem", typeof(AwardItem));
         Put("RankCanvas/root/getPowerAward/awardItem", typeof(AwardItem));
@@ -78,6 +104,99 @@ public static class SceneTable
             g.transform.Find("board/leftBoard/month/scroll");
             Put(g, "board/leftBoard/month", typeof(AttendanceMonth)).GetComponent<AttendanceMonth>().m_itemPrefab = Prefab("attendace/attItem", typeof(AttendanceItem));
         };
+    }
+
+    // A battle: the player's rig (Player/Police with the camera root), its covers and cannons, the enemies'
+    // spawn points and covers, and the managers; the battle UI comes with EnemyBornManager's battleui/sceneUI.
+    static void PlayScene()
+    {
+        Put("ResoucesLoading", typeof(ResoucesLoading));
+        Put("BattleGroundCenter", typeof(BattleGroundCenter));
+        GameObject cam = Put("CameraRoot/Main Camera", typeof(Camera), typeof(AudioSource), typeof(Shoot), typeof(FPSCameraController));
+        cam.tag = "MainCamera";
+        cam.GetComponent<Shoot>().MuzzleFlashPrefab = Prefab("muzzleFlash");
+        Put("CameraRoot", typeof(CameraRootController));
+        Put("CameraRoot/Main Camera/gun", typeof(MuzzleFlashOwer));
+        Put("Player", typeof(NavMeshAgent), typeof(PlayerRootController));
+        GameObject police = Put("Player/Police", typeof(Animator), typeof(AudioSource), typeof(PlayerData), typeof(CoversManager), typeof(CannonsManager), typeof(RoleController), typeof(ActionManager));
+        police.transform.localPosition = new Vector3(0, 0, -10);
+        Put(police, "RightHand", typeof(RightHand));
+        Put(police, "LeftHand", typeof(LeftHand));
+        Put(police, "RightHand/PlayerGun", typeof(MeshFilter), typeof(Renderer), typeof(PlayerGun));
+        Put(police, "RightHand/fire", typeof(MuzzleFireOwer));
+        Hitbox(police, "body", Layers.Police, 1, typeof(BodyPoint));
+        Hitbox(police, "head", Layers.Police, 2, typeof(HitPoint));
+        for (int i = 1; i <= 2; i++)
+        {
+            Put("barrier/cover" + i, typeof(SceneCover)).GetComponent<SceneCover>().m_tag = i;
+            Put("barrier/cover" + i).transform.position = new Vector3(i * 6 - 9, 0, 0);
+        }
+        Put("cannons/cannon1", typeof(SceneCannon), typeof(Cannon)).GetComponent<SceneCannon>().m_tag = 1;
+        Put("cannons/cannon1/hand", typeof(RightHand), typeof(AudioSource), typeof(Shooter), typeof(MuzzleFlashOwer));
+        for (int i = 1; i <= 7; i++) Put("bornPoint/spawnPoint_" + i).transform.position = new Vector3(i * 4 - 16, 0, 30);
+        for (int i = 1; i <= 3; i++) Put("blindage/blindage_" + i).transform.position = new Vector3(i * 6 - 12, 0, 20);
+        Put("EnemyBornManager", typeof(EnemyBornManager));
+    }
+
+    static void BattleAssets()
+    {
+        CSVReader pool = new CSVReader("PREFEB_CONFIG");
+        for (int i = 0; i < pool.num(); i++)
+            if (pool.get(i, "name").StartsWith("enemy")) EngineLoop.Assets[pool.get(i, "path") + pool.get(i, "name")] = Enemy;
+        foreach (string c in "enemy_normal enemy_bust enemy_people1 enemy_kidnap enemy_escape Boss_Shooter enemy_dunwang enemy_niuzai enemy_uav enemy_zombie_nf1 enemy_zombie_nm1 enemy_zombie_bomb enemy_zombie_sheild enemy_zombie_boss1".Split(' '))
+            EngineLoop.AssetTypes[c] = typeof(RuntimeAnimatorController);
+        EngineLoop.Assets["battleui/sceneUI"] = SceneUI;
+        EngineLoop.Assets["PlayerGunBullet"] = g => Put(g, "", typeof(AudioSource), typeof(Renderer), typeof(HitScanBullet));
+        EngineLoop.Assets["EnemyGunBullet"] = g => Put(g, "", typeof(AudioSource), typeof(Renderer), typeof(HitScanBullet));
+        EngineLoop.Assets["PlayerGrenade"] = g => Put(g, "", typeof(Grenades));
+        EngineLoop.Assets["RP_projectile"] = g => Put(Put(g, "", typeof(RPGProjectile)), "tail", typeof(RPGTail));
+        EngineLoop.Assets["items/RPG_Gun"] = g => Put(g, "", typeof(RPGGun));
+        EngineLoop.Assets["AvatarBomb"] = g => Put(g, "", typeof(AudioSource), typeof(AvatarBomb));
+        EngineLoop.Assets["effect/ef_gunfire"] = g => Put(g, "laser", typeof(LaserOwer));
+    }
+
+    // An enemy model: its agent, tree and animator, hit boxes for body and head, and its gun.
+    static void Enemy(GameObject g)
+    {
+        Put(g, "", typeof(AudioSource), typeof(NavMeshAgent), typeof(BehaviorTree), typeof(EnemyModel), typeof(HitHand));
+        Put(g, "model", typeof(Animator));
+        Hitbox(g, "model/body", Layers.Enemy, 1, typeof(BodyPoint));
+        Hitbox(g, "model/head", Layers.Enemy, 2, typeof(HitPoint));
+        Put(g, "gun", typeof(AudioSource), typeof(Shooter));
+        Put(g, "gun/flash", typeof(MuzzleFlashOwer));
+        Put(g, "gun/laser", typeof(LaserOwer));
+    }
+
+    // The battle UI: the joystick panel with its buttons, crosshair, weapon slots, items and HUD.
+    static void SceneUI(GameObject ui)
+    {
+        Put(ui, "", typeof(SceneUI));
+        Put(ui, "UICamera", typeof(Camera));
+        GameObject j = Put(ui, "Canvas/joyStickControl", typeof(BattleUIManager), typeof(Joystick), typeof(SceneUIManager));
+        Put(j, "Crosshair", typeof(CrossHairSight));
+        Put(j, "fireButton", typeof(FireButtonPress));
+        Put(j, "addBulletButton", typeof(AddBulletButtonPress));
+        Put(j, "ReloadSpecialBullet", typeof(SpecialBulletButtonPress));
+        Put(j, "crouchButton", typeof(CrouchButtonPress));
+        Put(j, "leftDirection", typeof(LeftDirectionButtonPress));
+        Put(j, "rightDirection", typeof(RightDirectionButtonPress));
+        Put(j, "wp_change", typeof(ChangeWeapon));
+        for (int i = 1; i <= 3; i++) Put(j, "wp_change/weapon_" + i).GetComponent<Image>().sprite = new Sprite();
+        Put(j, "itemManager/item_1", typeof(ThrowGrenades));
+        Put(j, "itemManager/item_2", typeof(ThrowGrenades));
+        Put(j, "itemManager/item_3", typeof(AddHpButton));
+        Put(j, "hpProgress", typeof(HPProgressUpdate));
+        Put(j, "hurt", typeof(PlayerHurtEffect));
+        Put(j, "commbo", typeof(CommboStatus));
+        Put(j, "time", typeof(PlayTimeCount));
+        Put(j, "skill", typeof(PlaySkills));
+    }
+
+    static void Hitbox(GameObject parent, string path, int layer, float height, Type point)
+    {
+        GameObject g = Put(parent, path, typeof(BoxCollider), point);
+        g.layer = layer;
+        g.transform.localPosition = new Vector3(0, height, 0);
     }
 
     // ---- helpers ----
@@ -107,6 +226,11 @@ public static class SceneTable
     static void Click(GameObject go, Action<GameObject> call)
     {
         go.GetComponent<Button>().onClick.AddListener(() => call(go));
+    }
+
+    static void Show(Transform parent, bool on, params string[] children)
+    {
+        foreach (string c in children) parent.Find(c).gameObject.SetActive(on);
     }
 
     // A serialized field the scene sets.

@@ -5,6 +5,7 @@ using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.UI;
 using Xunit;
 
 // Enemy and role AI: each behaviour runs as the game's tasks in the BehaviorTree of an enemy of level 9
@@ -17,6 +18,7 @@ public class AiTests : IDisposable
     public void Dispose() { foreach (var u in m_undo) u(); }
 
     void On<T>(string name, vp_GlobalCallback<T> c) { vp_GlobalEvent<T>.Register(name, c); m_undo.Add(() => vp_GlobalEvent<T>.Unregister(name, c)); }
+    void On<T, U>(string name, vp_GlobalCallback<T, U> c) { vp_GlobalEvent<T, U>.Register(name, c); m_undo.Add(() => vp_GlobalEvent<T, U>.Unregister(name, c)); }
 
     static T Place<T>(string path, Vector3 pos, float yaw = 0) where T : Component
     {
@@ -90,6 +92,8 @@ public class AiTests : IDisposable
         Prefab("battleui/sceneUI", ui =>
         {
             Place<AddBulletButtonPress>("Canvas/joyStickControl/addBulletButton", Vector3.zero);
+            Place<Transform>("Canvas/joyStickControl/BossUI/BossBlood/bg", Vector3.zero);
+            for (int i = 0; i < 4; i++) Place<Slider>("Canvas/joyStickControl/BossUI/BossBlood/s" + i, Vector3.zero);
             Place<BattleUIManager>("Canvas/joyStickControl", Vector3.zero).gameObject.AddComponent<Joystick>().transform.parent.SetParent(ui.transform);
         });
         Prefab("actor/common/CountDownView", g => g.AddComponent<CountDownView>());
@@ -105,9 +109,14 @@ public class AiTests : IDisposable
         Place<NavMeshAgent>("PlayerRoot", Vector3.zero).gameObject.AddComponent<PlayerRootController>();
         m_player = Place<PlayerData>("PlayerRoot/Player", Vector3.zero);
         var box = m_player.gameObject.AddComponent<BoxCollider>();
-        box.center = Vector3.up * 0.5f; box.size = new Vector3(1, 2, 1); m_player.gameObject.layer = Layers.Police;
+        box.center = Vector3.up * 0.9f; box.size = new Vector3(1, 2, 1); m_player.gameObject.layer = Layers.Police;
         Place<HitPoint>("PlayerRoot/Player/HitPoint", Vector3.up * 1.6f);
         Place<BodyPoint>("PlayerRoot/Player/BodyPoint", Vector3.up);
+        WeaponDataManager.instance.weaponDataInitLocal();
+        ItemManager.instance.initItems();
+        var pdm = PlayerDataManager.GetInstance();
+        pdm.initDefaultData(); pdm.initPlayerData(); pdm.initWeapenData();
+        m_player.initAll(pdm.P_playerData, pdm.P_weaponData, pdm.P_itemData);
         vp_GlobalCallbackReturn<PlayerData> get = () => m_player;
         vp_GlobalEventReturn<PlayerData>.Register(EventName.GETPLAYERDATA, get);
         m_undo.Add(() => vp_GlobalEventReturn<PlayerData>.Unregister(EventName.GETPLAYERDATA, get));
@@ -143,7 +152,7 @@ public class AiTests : IDisposable
     static T V<T>(Behavior b, string name) { return (T)b.GetVariable(name).GetValue(); }
 
     static string State(EnemyModel e, int layer) { return Names.FirstOrDefault(n => e.Animator.GetCurrentAnimatorStateInfo(layer).IsName(n)); }
-    static readonly string[] Names = { "Run", "StandingAimed", "CrouchAimed", "StandReload", "CrouchReload", "heavy6", "light5", "die", "jump2", "atk", "Empty0" };
+    static readonly string[] Names = { "Run", "StandingAimed", "CrouchAimed", "StandReload", "CrouchReload", "heavy6", "light5", "die", "jump2", "atk", "Empty0", "RunTree" };
 
     static void Hurt(EnemyModel e, float damage) { vp_TargetEvent<DamageInfo>.Send(e.gameObject, EventName.DAMAGE, new DamageInfo(null, DamageInfo.DamageType.AllExplosion, e.transform, damage)); }
 
@@ -177,5 +186,277 @@ public class AiTests : IDisposable
         Assert.False(e.Loaded);
         Assert.False(e.Animator.gameObject.activeSelf);
         Assert.Equal(5, EnemyBornManager.Instance.GetAvtiveEnemyCount());
+    }
+
+    [Fact]
+    public void MedicHealsTheWounded()
+    {
+        Battle();
+        var medic = E("1"); var patient = E("2");
+        Hurt(patient, 60);
+        float hp = patient.Enemy_CurrentHp;
+        Once(medic.BehaviorTree, T("AcCureEnemys"), T("SetAiState", "m_status", 7));
+        Assert.Equal(hp + 50, patient.Enemy_CurrentHp);
+        Assert.Equal(7, V<int>(medic.BehaviorTree, "m_aiState"));
+    }
+
+    [Fact]
+    public void BombPlanterWalksItsPathAndPlantsATimedBomb()
+    {
+        Battle();
+        var e = E("1"); var b = e.BehaviorTree;
+        EnemyModel failed = null; On<EnemyModel>(EventName.GAMEFAIL_MODE, m => failed = m);
+        Once(b, T("PointInit"));
+        var points = V<List<Vector3>>(b, "m_allTarget");
+        Assert.Equal(new[] { -6f, 0f, 6f }, points.Select(p => p.x));
+        Run(b, 200, T("IsArriveDestination"), T("SetNextPoint"), T("MoveToPoint"));
+        Assert.True(Near(e.transform.position, points[2]));
+        Once(b, T("IsArriveDestination"), T("IsLastPoint"), T("PlantBomb"));
+        Assert.Equal(e.BodyPoint[0].transform.position, GameObject.FindObjectsOfType<BombModel>().Single().transform.position);
+        EngineLoop.RunSeconds(3.5f);
+        Assert.Null(failed);
+        EngineLoop.RunSeconds(1);
+        Assert.Same(e, failed);
+    }
+
+    [Fact]
+    public void EscapeeTakesItsWaypointsUpAndDownThenEscapes()
+    {
+        Battle();
+        var e = E("1"); var b = e.BehaviorTree;
+        EnemyModel failed = null; On<EnemyModel>(EventName.GAMEFAIL_MODE, m => failed = m);
+        Once(b, T("PointInit"));
+        var points = V<List<Vector3>>(b, "m_allTarget");
+        b.SetVariableValue("NextPointDir", 1);
+        Run(b, 0, T("SetNextPointByType", "m_nextPointType", BehaviorDesigner.Runtime.Tasks.Enemy.SetNextPointByType.PointType.T_OrderUpAndDowm));
+        var seq = new List<int>();
+        for (int i = 0; i < 6; i++) { EngineLoop.Frame(); seq.Add(points.IndexOf(e.NextTarget)); }
+        Assert.Equal(new[] { 0, 1, 2, 1, 0, 1 }, seq);
+        Once(b, T("EscapeSucess"));
+        Assert.Same(e, failed);
+    }
+
+    [Fact]
+    public void KidnapperSeizesItsHostageAndExecutesItWhenTheCountdownEnds()
+    {
+        Battle();
+        var e = E("2"); var b = e.BehaviorTree; var hostage = EnemyBornManager.Instance.GetPeople("2");
+        EnemyModel killed = null; System.Action<EnemyModel> dead = m => killed = m;
+        vp_TargetEvent<EnemyModel>.Register(hostage, EventName.ENEMYDEAD, dead);
+        m_undo.Add(() => vp_TargetEvent<EnemyModel>.Unregister(hostage, EventName.ENEMYDEAD, dead));
+        Run(b, 150, T("kidnapInit"), T("KidnapPeople"), T("AcMove"), T("IsAiArrived"));
+        Assert.Equal(1, V<int>(hostage.BehaviorTree, "m_aiState"));
+        Assert.Same(hostage.gameObject, V<GameObject>(b, "SurrenderGo"));
+        Assert.True(Near(e.transform.position, hostage.transform.position - hostage.transform.forward));
+        Once(b, T("DelayKill"));
+        Assert.Equal(2, V<int>(hostage.BehaviorTree, "m_aiState"));
+        EngineLoop.RunSeconds(2.5f);
+        Assert.Null(killed);
+        EngineLoop.RunSeconds(1);
+        Assert.Same(hostage, killed);
+    }
+
+    [Fact]
+    public void DronePatrolsItsPointsAndUsesItsItem()
+    {
+        Battle();
+        var e = E("3"); var b = e.BehaviorTree; var patient = E("2");
+        Once(b, T("FlyPointInit"));
+        var points = V<List<Vector3>>(b, "m_allTarget");
+        Assert.Equal(new[] { new Vector3(-6, 0, 18.5f), new Vector3(0, 0, 18.5f) }, points);
+        Once(b, T("SetFlyNextPoint"), T("FlyMoveToPoint"));
+        EngineLoop.RunSeconds(5.2f);
+        Assert.True(Near(e.transform.position, points[0], 0.01f));
+        Once(b, T("IsFlyAiArrived"), T("SetFlyNextPoint"), T("FlyMoveToPoint"));
+        EngineLoop.RunSeconds(5.2f);
+        Assert.True(Near(e.transform.position, points[1], 0.01f));
+        Hurt(patient, 60);
+        Once(b, T("IsHaveItemId"), T("IsHaveLifeAdd"), T("AcUseItem"), T("SetAiState", "m_status", 7));
+        Assert.Equal(7, V<int>(b, "m_aiState"));
+        Assert.Contains(patient.GetComponentsInChildren<Transform>(), t => t.name.StartsWith("cure"));
+    }
+
+    [Fact]
+    public void BossChoosesItsSkillsAsTheirCooldownsEnd()
+    {
+        Battle();
+        var b = E("4").BehaviorTree;
+        Once(b, T("SetSkillId", "m_skillNum", 3), T("SetAllSkillCdBegin", "m_param", "skill_cd"));
+        Assert.Equal(new[] { "1301", "1302", "1303" }, V<List<string>>(b, "m_lskillIds"));
+        Run(b, 60, T("SetCurSkillId"), T("SetCurSkillCdBegin", "m_param", "skill_cd"), T("SetKingSkillStatus", "m_shieldState", 10, "m_axeState", 11, "m_jumpState", 12));
+        Assert.Equal("-1", V<string>(b, "m_curSkillId"));
+        EngineLoop.RunSeconds(1.1f);
+        Assert.Equal("1301", V<string>(b, "m_curSkillId"));
+        Assert.Equal(10, V<int>(b, "m_aiState"));
+        EngineLoop.RunSeconds(2);
+        Assert.Equal("1302", V<string>(b, "m_curSkillId"));
+        Assert.Equal(11, V<int>(b, "m_aiState"));
+    }
+
+    [Fact]
+    public void KingShieldShieldsItsMenThrowsItsAxeAndJumps()
+    {
+        Battle();
+        var e = E("4"); var b = e.BehaviorTree;
+        int shake = 0; On<int, Vector3>(EventName.SHAKECAMERA, (i, p) => shake++);
+        b.SetVariableValue("m_curSkillId", "1301");
+        Once(b, T("IsShieldOk", "m_param", "param_1"), T("SetKingShildStatu", "m_sKingStatu", 1), T("SetShieldDown", "m_delay", 0.5f));
+        EngineLoop.RunSeconds(1.1f);
+        Assert.True(E("1").transform.Find("wudi").gameObject.activeSelf);
+        Assert.Equal(1, shake);
+
+        b.SetVariableValue("m_curSkillId", "1302");
+        Vector3 hand = e.Rhand.position, head = m_player.HitPoint.transform.position;
+        Once(b, T("SetTargetWarn"), T("SetAxeTimeBegin", "m_skillId", "1302", "m_param", "param_1"), T("AcThrowAxe"));
+        Assert.Equal(head, V<Vector3>(b, "m_target"));
+        var axe = GameObject.Find("KingShieldAxe");
+        EngineLoop.RunSeconds(0.5f);
+        Assert.True(Near(axe.transform.position, (hand + head) / 2, 0.2f));
+        EngineLoop.RunSeconds(0.6f);
+        Assert.False(axe.activeSelf);
+        Once(b, T("SetAxeEnd"));
+        Assert.Equal(Vector3.zero, V<Vector3>(b, "m_target"));
+
+        b.SetVariableValue("m_curSkillId", "1303");
+        var from = e.transform.position;
+        Once(b, T("SetCrackWarn", "m_effId", "crack", "m_delay", 1f), T("SetFlyTimeBegin", "m_param", "param_2"), T("JumpToTarget", "m_bToTar", true, "m_high", 0.5f));
+        EngineLoop.RunSeconds(1.1f);
+        Assert.True(Near(e.transform.position, new Vector3(0, 0, 2), 0.01f));
+        Once(b, T("IsFlyTimeEnd"), T("JumpToTarget", "m_bToTar", false, "m_high", 0.5f));
+        EngineLoop.RunSeconds(1.1f);
+        Assert.True(Near(e.transform.position, from, 0.01f));
+    }
+
+    [Fact]
+    public void BossShooterFiresItsRpgAndShrapnelAtThePlayer()
+    {
+        Battle();
+        var e = E("5"); var b = e.BehaviorTree;
+        Once(b, T("SetAiRpgTarget"), T("AcAimRpgTarget"), T("InitRPG"));
+        var body = m_player.BodyPoint.transform.position;
+        Assert.Equal(body, V<Vector3>(b, "m_rpg_target"));
+        var shell = e.RpgGun.transform.Find("RP_projectile_enemy").gameObject;
+        Vector3 fired = Vector3.zero; System.Action<Vector3> f = v => fired = v;
+        vp_TargetEvent<Vector3>.Register(shell, EventName.RPG_FIRE, f);
+        m_undo.Add(() => vp_TargetEvent<Vector3>.Unregister(shell, EventName.RPG_FIRE, f));
+        Once(b, T("FireRPG"));
+        Assert.Equal(body, fired);
+        Once(b, T("DestoryRPG"));
+        Assert.False(e.RpgGun.gameObject.activeSelf);
+        Once(b, T("AcCreateShrapnelGun"), T("AcFireShrapnel"));
+        Assert.True(e.ShrapnelGun.m_IsShrapnelFireOut);
+        Once(b, T("AcDestoryShrapnel"));
+        Assert.False(e.ShrapnelGun.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void CowBoyThrowsABurningFireBomb()
+    {
+        Battle();
+        var e = E("5"); var b = e.BehaviorTree;
+        b.SetVariableValue("m_curSkillId", "1501");
+        int hp = m_player.Hero_CurHP;
+        Once(b, T("SetCowBoySkillStatus", "m_shootState", 7, "m_burnState", 8, "m_rpgState", 9), T("SetAiRpgTarget"), T("AcCreateFireBomb", "m_itemParam", "param_1"), T("AcFireFireBomb"));
+        Assert.Equal(8, V<int>(b, "m_aiState"));
+        EngineLoop.RunSeconds(2f);
+        Assert.Equal(hp, (int)m_player.Hero_CurHP);
+        EngineLoop.RunSeconds(3f);
+        Assert.True(m_player.Hero_CurHP < hp);
+    }
+
+    [Fact]
+    public void ZombieSpreadsOverTheCoversAndAttacksWithItsHands()
+    {
+        Battle();
+        var e = E("6"); var b = e.BehaviorTree;
+        m_player.gameObject.AddComponent<Animator>();
+        var covers = m_player.gameObject.AddComponent<CoversManager>();
+        covers.AddSceneCover(0, Place<Transform>("barrier/cover1", new Vector3(-3, 0, 10)));
+        covers.AddSceneCover(1, Place<Transform>("barrier/cover2", new Vector3(3, 0, 10)));
+        EnemyModel attacker = null; int hand = 0; On<EnemyModel, int>(EventName.SHOW_ZOMBIE_ATTACK, (m, i) => { attacker = m; hand = i; });
+        Once(b, T("SetAiBlindageAllTarget"), T("SetNextTargetIndex"), T("SetMoveNextTarget"), T("ZombieAcMove"));
+        var spots = V<List<Vector3>>(b, "m_allBlindageTarget");
+        Assert.Equal(20, spots.Count);
+        Assert.All(spots.Take(10), p => Assert.True(Mathf.Abs(p.z - 8.75f) < 0.01f && Mathf.Abs(p.x + 3) <= 1.5f));
+        Assert.Contains(V<Vector3>(b, "m_nextTarget"), spots.Take(10));
+        EngineLoop.RunSeconds(6);
+        Assert.True(Near(e.transform.position, V<Vector3>(b, "m_nextTarget")));
+        Once(b, T("IsCanAttack"), T("SetAttactIndex"), T("AcHandAttack"));
+        Assert.Same(e, attacker);
+        Assert.Equal(V<int>(b, "m_attactId"), hand);
+        Assert.InRange(hand, 1, 2);
+    }
+
+    [Fact]
+    public void ZombieBossCastsStormAndVenomThenExplodes()
+    {
+        Battle();
+        var e = E("6"); var b = e.BehaviorTree;
+        b.SetVariableValue("m_curSkillId", "2103");
+        Once(b, T("SetStateBySkillID"), T("AcPlayStormSkill"));
+        Assert.Equal(12, V<int>(b, "m_aiState"));
+        var storm = GameObject.Find("Storm");
+        Assert.Equal(Vector3.one * 2, storm.transform.localScale);
+        EngineLoop.RunSeconds(3.2f);
+        Assert.False(storm.activeSelf);
+
+        var head = m_player.HitPoint.transform;
+        b.SetVariableValue("m_aimTarget", head);
+        Once(b, T("AcSprayVenom"));
+        EngineLoop.RunSeconds(2);
+        Assert.Contains(GameObject.FindObjectsOfType<ZombieBomb>(), z => Near(z.transform.position, head.position));
+
+        var at = e.transform.position;
+        Once(b, T("AcZombieExplosion"));
+        Assert.Contains(GameObject.FindObjectsOfType<ZombieBomb>(), z => z.transform.position == at);
+        Assert.Equal(0, e.Enemy_CurrentHp);
+        Assert.False(e.Loaded);
+        Assert.False(e.Animator.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void CannonScansForTheNearestEnemyAimsAndFires()
+    {
+        Battle();
+        var go = new GameObject("cannon1");
+        go.transform.position = new Vector3(1, 0, 1);
+        var hand = Place<RightHand>("hand", Vector3.zero).gameObject;
+        hand.AddComponent<AudioSource>(); hand.AddComponent<Shooter>(); hand.AddComponent<MuzzleFlashOwer>(); hand.transform.SetParent(go.transform, false);
+        var turret = Place<Transform>("m010_cannon/up", Vector3.zero);
+        turret.localRotation = Quaternion.Euler(-90, 0, 0); turret.parent.SetParent(go.transform, false);
+        var cannon = go.AddComponent<Cannon>();
+        var b = go.AddComponent<BehaviorTree>();
+        Once(b, T("AICannonInit"), T("IsCheckedTarget"), T("AcScan"), T("AcCannonAim"), T("AcCannonFire"));
+        var king = E("4").transform;
+        Assert.Same(king, cannon.m_scanTarget);
+        Assert.True(Near(turret.position - turret.up * Vector3.Distance(king.position, turret.position), king.position, 0.05f));
+        Assert.Contains(GameObject.FindObjectsOfType<Transform>(), t => t.name == "PlayerGunBullet");
+    }
+
+    // Stands in for BehaviorDesigner's own NavMeshAgent SetDestination task, which the role's tree asset uses.
+    class SeekTarget : BehaviorDesigner.Runtime.Tasks.Action
+    {
+        public SharedVector3 m_nextTarget;
+        public override TaskStatus OnUpdate() { GetComponent<NavMeshAgent>().SetDestination(m_nextTarget.Value); return TaskStatus.Success; }
+    }
+
+    [Fact]
+    public void RoleRunsAlongItsPathFromWaypointToWaypoint()
+    {
+        Battle();
+        var role = Place<Animator>("role", new Vector3(0, 0, 30)).gameObject;
+        role.AddComponent<NavMeshAgent>(); role.AddComponent<BaseEnemy>();
+        var path = role.AddComponent<PathManager>(); var b = role.AddComponent<BehaviorTree>();
+        b.SetVariableValue("m_allTarget", new List<Vector3>()); b.SetVariableValue("WayIndex", 0);
+        b.SetVariableValue("m_nextTarget", Vector3.zero); b.SetVariableValue("m_lastTarget", Vector3.zero);
+        Run(b, 1, T("RoleInit"), T("SetRoleMoveTarget"), T("SetNavMeshAgent", "IsEnableAgent", true), T("RoleActByType", "m_Acttype", GameDefine.RoleActionType.E_Run), new SeekTarget(), T("IsRoleArrived"));
+        Assert.Equal(3, V<List<Vector3>>(b, "m_allTarget").Count);
+        Assert.Equal(path.GetMovePoint(1), V<Vector3>(b, "m_nextTarget"));
+        Assert.True(role.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("RunTree"));
+        EngineLoop.RunSeconds(3.5f);
+        Assert.Equal(2, V<int>(b, "WayIndex"));
+        Assert.Equal(path.GetMovePoint(2), V<Vector3>(b, "m_nextTarget"));
+        EngineLoop.RunSeconds(2.5f);
+        Assert.True(Near(role.transform.position, path.GetMovePoint(2), 1));
     }
 }

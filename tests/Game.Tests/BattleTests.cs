@@ -56,8 +56,11 @@ public class BattleTests
         EngineLoop.Assets["RP_projectile"] = g => { g.AddComponent<RPGProjectile>(); Go("tail", g.transform, typeof(RPGTail)); };
         EngineLoop.Assets["items/RPG_Gun"] = g => g.AddComponent<RPGGun>();
         EngineLoop.Assets["AvatarBomb"] = g => { g.AddComponent<AudioSource>(); g.AddComponent<AvatarBomb>(); };
+        EngineLoop.Assets["effect/Laser_Player"] = g => g.AddComponent<PlayerLaser>();
         EngineLoop.Assets["effect/ef_gunfire"] = g => Go("laser", g.transform, typeof(LaserOwer));
         EngineLoop.Assets["battleui/sceneUI"] = SceneUI;
+        EngineLoop.Assets["battleui/hitHead"] = g => g.AddComponent<HitHeadEffect>();
+        EngineLoop.Assets["battleui/hitDead"] = g => { g.AddComponent<AudioSource>(); g.AddComponent<HitDeadEffect>(); };
     }
 
     static void SceneUI(GameObject ui)
@@ -65,7 +68,8 @@ public class BattleTests
         Go("UICamera", ui.transform, typeof(Camera));
         Transform canvas = Go("Canvas", ui.transform).transform;
         Transform j = Go("joyStickControl", canvas, typeof(BattleUIManager), typeof(Joystick)).transform;
-        Go("Crosshair", j, typeof(CrossHairSight));
+        Transform cross = Go("Crosshair", j, typeof(CrossHairSight)).transform;
+        Go("FireCrosshair", cross, typeof(FireCrosshairEffect));
         UI("fireButton", j, typeof(FireButtonPress));
         UI("addBulletButton", j, typeof(AddBulletButtonPress));
         UI("ReloadSpecialBullet", j, typeof(SpecialBulletButtonPress));
@@ -88,17 +92,19 @@ public class BattleTests
     static void Scene()
     {
         Go("ResoucesLoading", null, typeof(ResoucesLoading));
-        Go("GameModeManager", null, typeof(GameModeManager));
-        Transform root = Go("CameraRoot", null, typeof(CameraRootController)).transform;
+        CameraRootController rootCtl = Go("CameraRoot", null, typeof(CameraRootController)).GetComponent<CameraRootController>();
+        rootCtl.m_limitAnglesUp = rootCtl.m_limitAnglesDown = new Vector3(20, 40, 0);
+        Transform root = rootCtl.transform;
         GameObject cam = Go("Main Camera", root, typeof(Camera), typeof(AudioSource), typeof(Shoot), typeof(FPSCameraController));
         cam.tag = "MainCamera";
-        cam.GetComponent<Shoot>().MuzzleFlashPrefab = Go("flash", null);
+        cam.GetComponent<Shoot>().MuzzleFlashPrefab = cam.GetComponent<Shoot>().ProjectilePrefab = Go("flash", null);
         Go("gun", cam.transform, typeof(MuzzleFlashOwer));
         GameObject player = Go("Player", null, typeof(NavMeshAgent), typeof(PlayerRootController));
+        player.transform.position = new Vector3(0, 0, -10);
         GameObject police = Go("Police", player.transform, typeof(Animator), typeof(AudioSource), typeof(PlayerData),
             typeof(CoversManager), typeof(CannonsManager), typeof(RoleController), typeof(ActionManager));
-        police.transform.localPosition = new Vector3(0, 0, -10);
         Transform p = police.transform;
+        police.GetComponent<RoleController>().m_RoleID = police.GetComponent<ActionManager>().m_RoleID = police.GetComponent<CoversManager>().m_RoleID = 11;
         Go("ZJ001", p, typeof(Renderer));
         GameObject hand = Go("RightHand", p, typeof(RightHand));
         Go("LeftHand", p, typeof(LeftHand));
@@ -120,13 +126,20 @@ public class BattleTests
         Go("hand", cannon.transform, typeof(RightHand), typeof(AudioSource), typeof(Shooter), typeof(MuzzleFlashOwer));
         Transform born = Go("bornPoint", null).transform;
         for (int i = 1; i <= 2; i++) Go("spawnPoint_" + i, born).transform.position = new Vector3(i * 4 - 6, 0, 30);
-        Go("blindage", null);
+        GameObject brick = Go("break_1", Go("wall", Go("blindage", null).transform, typeof(BlindageHP)).transform, typeof(BoxCollider), typeof(BlindageDamage));
+        brick.transform.position = new Vector3(12, 1, 20);
+        GameObject crate = Go("crate", null, typeof(BoxCollider), typeof(Renderer));
+        crate.layer = Layers.Crate;
+        crate.transform.position = new Vector3(-12, 1, 20);
+        crate.AddComponent<SimpleDamage>().m_itemId = "701";
         Go("EnemyBornManager", null, typeof(EnemyBornManager));
     }
 
     static void Battle(int level, EN_MODETYPE mode = EN_MODETYPE.E_Normal)
     {
         TestSupport.NewGame();
+        PrefabCache.Instance.Clear();
+        GameStatistics.ResetData();
         WeaponDataManager.instance.weaponDataInitLocal();
         ItemManager.instance.initItems();
         PlayerDataManager.GetInstance().initDefaultData();
@@ -182,5 +195,137 @@ public class BattleTests
         Assert.True(c.Loaded);
         Hurt(c, 1000);
         Assert.True(won);
+    }
+
+    [Fact]
+    public void HostageDeathFailsRescueLevel()
+    {
+        Battle(2);
+        bool failed = false;
+        vp_GlobalEvent.Register(EventName.POPFAILBOARD, () => failed = true);
+        EngineLoop.RunSeconds(5);
+        EnemyModel hostage = EnemyBornManager.Instance.GetPeople("1");
+        Assert.True(hostage.Loaded && EnemyBornManager.Instance.GetEnemy("1").Loaded);
+        Hurt(hostage, 1000);
+        Assert.True(failed);
+    }
+
+    static int State(string p = "State") { return Find<Animator>("Police").GetInteger(p); }
+
+    // ---- 3. movement and action states ----
+
+    [Fact]
+    public void ButtonsDriveCoverMovesAndActionStates()
+    {
+        Battle(1);
+        Transform police = GameObject.Find("Police").transform;
+        EngineLoop.RunSeconds(4);
+        Assert.Equal((int)GameDefine.RoleActionType.E_TurnRightCrouch, State());
+        Assert.Equal(-3f, police.position.x, 1);
+        Program.Tap("rightDirection");
+        EngineLoop.RunSeconds(0.5f);
+        Assert.Equal((int)GameDefine.RoleActionType.E_RunRight, State());
+        EngineLoop.RunSeconds(3);
+        Assert.Equal((int)GameDefine.RoleActionType.E_Crouch, State());
+        Assert.Equal(3f, police.position.x, 1);
+        Program.Tap("fireButton");
+        EngineLoop.RunFrames(2);
+        Assert.Equal((int)GameDefine.RoleActionType.E_Idle, State());
+        FireButtonPress fire = Find<FireButtonPress>("fireButton");
+        EngineLoop.RunSeconds(0.5f);
+        fire.OnPointerDown(null);
+        EngineLoop.RunFrames(2);
+        Assert.Equal((int)GameDefine.RoleActionType.E_Fire, State());
+        fire.OnPointerUp(null);
+        EngineLoop.RunFrames(5);
+        Assert.Equal((int)GameDefine.RoleActionType.E_Idle, State());
+        Program.Tap("addBulletButton");
+        EngineLoop.RunFrames(2);
+        Assert.Contains(State("UpState"), new[] { 41, 42 });
+        Program.Tap("crouchButton");
+        EngineLoop.RunFrames(2);
+        Assert.Equal((int)GameDefine.RoleActionType.E_Crouch, State());
+        vp_GlobalEvent.Send(EventName.GAMEFAIL_ROLEDEAD);
+        EngineLoop.RunFrames(2);
+        Assert.Equal((int)GameDefine.RoleActionType.E_Dead, State());
+    }
+
+    // ---- 4. aim ----
+    [Fact]
+    public void DragAimsWithClampAndSensitivityAssistScopeAndRecoil()
+    {
+        Battle(1);
+        EngineLoop.RunSeconds(4);
+        CameraRootController root = Find<CameraRootController>("CameraRoot");
+        PlayerData pd = Find<PlayerData>("Police");
+        float yaw = pd.m_cureentOrAngles.y;
+        root.UpDateCameraRoot(new Vector2(0.01f, 0));
+        Assert.Equal(yaw + 0.01f * 100 * Mathf.Pow(2, PlayerDataManager.GetInstance().P_playerinfo.m_TouchSen / 50f), pd.m_cureentOrAngles.y, 2);
+        root.UpDateCameraRoot(new Vector2(5f, 0));
+        Assert.Equal(40f, pd.m_cureentOrAngles.y, 2);
+        Program.Tap("fireButton");
+        EngineLoop.RunSeconds(1);
+        Assert.Equal(40f, Camera.main.fieldOfView, 1);
+        Transform cam = Camera.main.transform;
+        Vector3 before = cam.localEulerAngles;
+        vp_GlobalEvent.Send(EventName.FIRE);
+        EngineLoop.RunFrames(3);
+        Assert.NotEqual(before, cam.localEulerAngles);
+        root.transform.rotation = Quaternion.LookRotation(EnemyBornManager.Instance.GetEnemy("1").transform.position + Vector3.up * 2.5f - cam.position);
+        Quaternion start = root.transform.rotation;
+        EngineLoop.RunSeconds(1);
+        Assert.NotEqual(start, root.transform.rotation);
+    }
+
+    // ---- 5. firing ----
+    static void Shot(Vector3 target)
+    {
+        Transform gun = GameObject.Find("gun").transform;
+        gun.rotation = Quaternion.LookRotation(target - gun.position);
+        vp_GlobalEvent.Send(EventName.FIRE);
+        EngineLoop.RunFrames(2);
+    }
+
+    [Fact]
+    public void ShotsHurtKillAndCountHeadshotsAndBreakCoversAndCrates()
+    {
+        Battle(1);
+        EngineLoop.RunSeconds(4);
+        EnemyModel e = EnemyBornManager.Instance.GetEnemy("1");
+        Shot(e.BodyPoint[0].transform.position);
+        Assert.InRange(e.Enemy_CurrentHp, 100 - 30 * 1.5f - 5, 100 - 30);
+        Shot(e.HitPoint.transform.position);
+        Shot(e.HitPoint.transform.position);
+        Assert.Equal(0f, e.Enemy_CurrentHp);
+        Assert.Equal(1, GameStatistics.GetKillEnemyCount());
+        Assert.Equal(1, GameStatistics.GetHitHeadCount());
+        BlindageDamage brick = Find<BlindageDamage>("break_1");
+        Shot(brick.transform.position);
+        Assert.True(brick.CurrentHp < brick.MaxHp);
+        GameObject crate = GameObject.Find("crate");
+        Shot(crate.transform.position);
+        Shot(crate.transform.position);
+        Assert.False(crate.GetComponent<Renderer>().enabled);
+        Assert.Equal(1, GameStatistics.GetCrateCount());
+    }
+
+    [Fact]
+    public void Dbg()
+    {
+        Battle(1);
+        EngineLoop.RunSeconds(4);
+        EnemyModel e = EnemyBornManager.Instance.GetEnemy("1");
+        Transform gun = GameObject.Find("gun").transform;
+        Vector3 target = e.BodyPoint[0].transform.position;
+        gun.rotation = Quaternion.LookRotation(target - gun.position);
+        Console.WriteLine("gun " + gun.position + " target " + target + " e " + e.transform.position + " loaded " + e.Loaded + " active " + e.BodyPoint[0].gameObject.activeInHierarchy);
+        RaycastHit h;
+        Console.WriteLine("ray " + Physics.Raycast(new Ray(gun.position, gun.forward), out h, 200, Layers.Mask.PlayerBlockers) + " " + (h.collider ? h.collider.name : "-"));
+        vp_GlobalEvent.Register(EventName.FIRE, () => Console.WriteLine("FIRE seen state " + State()));
+        vp_GlobalEvent.Send(EventName.FIRE);
+        EngineLoop.RunFrames(1);
+        Console.WriteLine("state " + State() + " hp " + e.Enemy_CurrentHp + " wpn " + Find<PlayerData>("Police").HeroData1.hero_total_wpn + " fp " + Find<PlayerData>("Police").WeaponData.Weapon_fire_power);
+        EngineLoop.RunFrames(1);
+        Console.WriteLine("state " + State() + " hp " + e.Enemy_CurrentHp);
     }
 }

@@ -7,11 +7,15 @@ public class MenuTests
 {
     static PlayerDataManager Pdm => PlayerDataManager.GetInstance();
 
+    // A player past the guide, as the title scene starts the game.
     static void Boot()
     {
         TitleMain.m_isInit = true;
         new GameObject("Title").AddComponent<TitleMain>();
         EngineLoop.RunFrames(2);
+        GuideManager.Instance().SetCurrentID(GlobalData.ENTERENCE_GUIDE_END + 1);
+        GuideManager.is_guideing = false;
+        VipManage.GetInstance().SetIsBuyVip(false);
     }
 
     static void Set(object target, string field, object value) =>
@@ -61,6 +65,26 @@ public class MenuTests
 
     static Text Named(string name) => GameObject.Find(name).GetComponent<Text>();
 
+    static readonly Sprite Passed = new Sprite(), Current = new Sprite(), Locked = new Sprite();
+
+    // The level select canvas of the menu scene (children made before those that find them when enabled).
+    static void Levels()
+    {
+        EngineLoop.Assets["mainUI/StarAward"] = g => g.AddComponent<StarAwardManager>().m_sprites = new Sprite[2];
+        EngineLoop.Assets["mainUI/StarAwardPg"] = g => g.transform.Find("StarAwardPg").gameObject.AddComponent<StarAwardPg>();
+        var canvas = new GameObject("LevelCanvas");
+        canvas.AddComponent<LevelCanvasManager>();
+        var bg = canvas.transform.Find("background");
+        bg.Find("chapterPoint").gameObject.AddComponent<LevelPointManager>();
+        bg.Find("infoBoard").gameObject.AddComponent<InfoBoardManager>();
+        bg.Find("infoBoard/itemBattleButton").gameObject.AddComponent<StartBattle>();
+        var level = bg.Find("scollNode/allMap/level").gameObject.AddComponent<LevelManager>();
+        level.m_nornalImage = Passed;
+        level.m_pressImage = Current;
+        level.m_disableImage = Locked;
+        bg.Find("directionButton").gameObject.AddComponent<DirectionButtonEvent>();
+    }
+
     // The menu scene's root objects with their scripts.
     static GameObject Menu()
     {
@@ -74,6 +98,7 @@ public class MenuTests
             main.transform.Find("PanelInfo").gameObject.AddComponent<PlayerDetail>();
             new GameObject("MainSceneControl").AddComponent<MainSceneControl>();
             new GameObject("ActivityCanvas").AddComponent<UIActivity>();
+            Levels();
             var top = new GameObject("TopCanvas");
             top.AddComponent<MainUiTop>();
             top.transform.Find("BackBtn").gameObject.AddComponent<MenuBack>();
@@ -121,7 +146,9 @@ public class MenuTests
         m4.BuyGood();
         Assert.Equal(80, (int)Pdm.Diamonds);
         Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1102));
-        Cell(shop, 3, 0).BuyGood();
+        var ak = Cell(shop, 3, 0);
+        Assert.True(ak.transform.Find("starPanel/z_star5").gameObject.activeSelf);
+        ak.BuyGood();
         Assert.Equal(2000, (int)Pdm.GoldMoney);
         Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1106));
         Assert.Equal(BuyManager.EN_KindType.e_AWP, Cell(shop, 3, 0).m_goodInfo.kindsId);
@@ -130,6 +157,20 @@ public class MenuTests
         Assert.Equal(BuyManager.EN_KindType.e_M4A1, last.m_goodInfo.kindsId);
         Assert.Equal("Already Owned", last.transform.Find("haveImg/haveText").GetComponent<Text>().text);
         Assert.False(last.transform.Find("buy").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void VipPaysFourFifthsOfDiamondPrices()
+    {
+        TestSupport.NewGame();
+        Boot();
+        VipManage.GetInstance().SetIsBuyVip(true);
+        Screens();
+        var m4 = Cell(Open("mainUI/ShopCanvas"), 3, 0);
+        Assert.Equal("96", m4.transform.Find("vipmoneyNum").GetComponent<Text>().text);
+        m4.BuyGood();
+        Assert.Equal(4, (int)Pdm.Diamonds);
+        Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1102));
     }
 
     [Fact]
@@ -266,7 +307,141 @@ public class MenuTests
         Assert.True(after > before);
         Assert.Equal(before.ToString(), TextAt(board, "lvUpBg/lvUpInfoBg/hpbeforfText").text);
         Assert.Equal(after.ToString(), TextAt(board, "lvUpBg/lvUpInfoBg/hpafterText").text);
+        var root = board.transform.parent.gameObject;
         board.RemoveSelf();
-        Assert.False(GameObject.Find("PlayerLvUpUi(Clone)") != null);
+        Assert.True(root == null);
+    }
+
+    [Fact]
+    public void LevelSelectPagesInfoStarChestAndBattleStart()
+    {
+        TestSupport.NewGame();
+        Boot();
+        SaveManager.Instance.saveLevelStatus(1, 2);
+        SaveManager.Instance.saveLevelStar(1, 3);
+        SaveManager.Instance.saveLevelStatus(2, 1);
+        Menu();
+        EngineLoop.Assets["common/BuyEnergyBoard"] = g => g.transform.Find("board").gameObject.AddComponent<UIBuyEnergy>();
+        vp_GlobalEvent<EN_MODETYPE>.Send(EventName.MAINUI_ANIM, EN_MODETYPE.E_Adventure);
+        EngineLoop.RunSeconds(0.5f);
+        var bg = GameObject.Find("LevelCanvas").transform.Find("background");
+        Assert.True(bg.gameObject.activeInHierarchy);
+        var map = bg.Find("scollNode/allMap/level");
+        Assert.Same(Passed, map.Find("level_1").GetComponent<Image>().sprite);
+        Assert.True(map.Find("level_1/starUnderboard_3/star_3").gameObject.activeSelf);
+        Assert.Same(Current, map.Find("level_2").GetComponent<Image>().sprite);
+        Assert.True(map.Find("level_2").GetComponent<Button>().interactable);
+        Assert.Same(Locked, map.Find("level_3").GetComponent<Image>().sprite);
+        Assert.False(map.Find("level_3").GetComponent<Button>().interactable);
+        Assert.False(bg.Find("scollNode/allMap/lock/lockImage1").gameObject.activeSelf);
+        Assert.True(bg.Find("scollNode/allMap/lock/lockImage2").gameObject.activeSelf);
+        Assert.Equal(2, (int)GlobalData.levelNum);
+        Assert.Equal("1-2 第二关", TextAt(bg, "infoBoard/Image/info_text").text);
+        Assert.Equal("120", TextAt(bg, "infoBoard/unlockInfo/award/coinBoard/coinNumber").text);
+
+        var pages = bg.Find("directionButton").GetComponent<DirectionButtonEvent>();
+        pages.rightButtonClick();
+        EngineLoop.RunSeconds(0.6f);
+        Assert.Equal(1, pages.getCurrentPage());
+        Assert.True(bg.Find("infoBoard/lockInfo").gameObject.activeSelf);
+        Assert.Equal("第二章 港口争夺", TextAt(bg, "infoBoard/Image/info_text").text);
+        Assert.Equal("通关第一章\n解锁本章", TextAt(bg, "infoBoard/lockInfo/lock_tips").text);
+        pages.leftButtonClick();
+        EngineLoop.RunSeconds(0.6f);
+
+        for (int i = 2; i <= 5; i++)
+        {
+            SaveManager.Instance.saveLevelStatus(i, 2);
+            SaveManager.Instance.saveLevelStar(i, 3);
+        }
+        map.GetComponent<LevelManager>().ChooseLevel(1);
+        Assert.Equal("15/15", TextAt(bg, "StarAward/StarCount").text);
+        bg.Find("StarAward").GetComponent<StarAwardManager>().BoxBtnClick();
+        var chest = bg.Find("StarAwardPg/StarAwardPg").GetComponent<StarAwardPg>();
+        Assert.Equal("X30", TextAt(chest, "Diamond/count").text);
+        chest.GetDiamond();
+        Assert.Equal(130, (int)Pdm.Diamonds);
+        Assert.Equal(2, SaveManager.Instance.GetChapterDimandFlag(1));
+
+        var start = bg.Find("infoBoard/itemBattleButton").GetComponent<StartBattle>();
+        EnergyMgr.Instance.UseEnergy(EnergyMgr.Instance.getCurrentEnergy() - 2);
+        start.StartLoading();
+        EngineLoop.RunFrames(1);
+        Assert.Equal(2, EnergyMgr.Instance.getCurrentEnergy());
+        Assert.NotNull(Object.FindObjectOfType<UIBuyEnergy>());
+        Assert.Equal("MenuTestScene", EngineLoop.CurrentScene);
+        EnergyMgr.Instance.AddEnergy(10);
+        start.StartLoading();
+        EngineLoop.RunFrames(1);
+        Assert.Equal(7, EnergyMgr.Instance.getCurrentEnergy());
+        Assert.Equal(EN_MODETYPE.E_Adventure, GlobalData.CurModeType);
+        Assert.Equal("loading", EngineLoop.CurrentScene);
+    }
+
+    [Fact]
+    public void PreBattleItemShopBuysItemsAndBuff()
+    {
+        TestSupport.NewGame();
+        Boot();
+        EngineLoop.Assets["test/infoBoard"] = g =>
+        {
+            var items = g.transform.Find("itemChoose/board/items");
+            items.Find("itemChooseBoard_4/buffEffect").gameObject.AddComponent<BufferEffect>();
+            items.gameObject.AddComponent<ItemChooseManager>();
+        };
+        var board = Open("test/infoBoard");
+        EngineLoop.RunFrames(1);
+        var shop = board.GetComponentInChildren<ItemChooseManager>();
+        var grenade = shop.transform.Find("itemChooseBoard_1");
+        Assert.Equal("手雷", TextAt(grenade, "name").text);
+        Assert.Equal("10", TextAt(grenade, "buy/Text").text);
+        Assert.False(grenade.Find("greyShader").gameObject.activeSelf);
+        int grenades = ItemManager.instance.getItemNumById(401), rpgs = ItemManager.instance.getItemNumById(402);
+
+        shop.addItemNum(1);
+        Assert.Equal(90, (int)Pdm.Diamonds);
+        Assert.Equal(grenades + 1, ItemManager.instance.getItemNumById(401));
+        Assert.Equal((grenades + 1).ToString(), TextAt(board.transform, "itemChoose/battleItem/battleItem_1/itemNumBoard/Text").text);
+        Pdm.DiamondsChange(-85);
+        shop.addItemNum(2);
+        Assert.Equal(5, (int)Pdm.Diamonds);
+        Assert.Equal(rpgs, ItemManager.instance.getItemNumById(402));
+
+        Pdm.DiamondsChange(100);
+        shop.buyBuff();
+        EngineLoop.RunSeconds(1f);
+        Assert.Equal(75, (int)Pdm.Diamonds);
+        Assert.Equal(1, SaveManager.Instance.loadDailyDataByType(GameDefine.DailyDataType.e_useBuff));
+        Assert.True(board.transform.Find("itemBattleButton/bufferBoard").gameObject.activeSelf);
+        shop.setPlayerBuffStatus();
+        Assert.InRange(Pdm.m_battlebuffID, 601, 609);
+        Assert.Equal(item_use.Instance().getById(Pdm.m_battlebuffID.ToString(), "item_name"), TextAt(board.transform, "itemBattleButton/bufferBoard/bufferText").text);
+    }
+
+    [Fact]
+    public void SettingsSwitchesAndTouchSensitivityAreSaved()
+    {
+        TestSupport.NewGame();
+        Boot();
+        var pause = new GameObject("PausePanel").transform;
+        foreach (var name in new[] { "musicVol", "musicEffect", "aimSwitch" }) pause.Find(name).gameObject.AddComponent<SwitchManager>();
+        var touch = pause.Find("touchSlider").gameObject.AddComponent<PauseSliderManager>();
+        new GameObject("CameraRoot").AddComponent<CameraRootController>().enabled = false;
+        EngineLoop.RunFrames(1);
+        Assert.Equal("ON", TextAt(pause, "musicVol/Text").text);
+
+        Program.Tap("musicVol");
+        Program.Tap("musicEffect");
+        Assert.Equal("OFF", TextAt(pause, "musicVol/Text").text);
+        Assert.True(GlobalData.isCloseMusic);
+        Assert.Equal(1, PlayerPrefs.GetInt("PlayerInfo_m_IsMusicClose"));
+        Assert.Equal(1, PlayerPrefs.GetInt("PlayerInfo_m_IsEffectclose"));
+        bool aim = Pdm.IsAssistAim;
+        Program.Tap("aimSwitch");
+        Assert.Equal(aim ? 0 : 1, PlayerPrefs.GetInt("AssistAim"));
+
+        Assert.Equal(0.8f, touch.GetComponent<Slider>().value, 3);
+        touch.AddButtonPress();
+        Assert.Equal(81, PlayerPrefs.GetInt("PlayerInfo_m_TouchSen"));
     }
 }

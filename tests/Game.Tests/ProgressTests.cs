@@ -8,7 +8,7 @@ using Xunit;
 
 public class ProgressTests
 {
-    // A new player's data, as TitleMain.initGameData makes it.
+    // A new player's data, as TitleMain.initGameData makes it, and the saved level progress.
     static void Boot()
     {
         TestSupport.NewGame();
@@ -230,6 +230,8 @@ public class ProgressTests
         Assert.Equal(0, (int)rank.PlayerRankData.m_weekScore);
         Assert.Equal(9000, (int)rank.PlayerRankData.m_recodeScore);
         Assert.Equal(PowerStageState.EN_Nonactivated, rank.PowerStages[0].m_state);
+        rank.SetPlayerScore(100);
+        Assert.Equal(90, (int)rank.PlayerRankData.m_rank);
     }
 
     [Fact]

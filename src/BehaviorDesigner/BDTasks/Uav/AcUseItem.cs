@@ -74,7 +74,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
             for (int i = 0; i < colliders.Length; i++)
             {
                 EnemyModel enemy = colliders[i].GetComponentInParent<EnemyModel>();
-                haveAddHp = AddHp(enemy);
+                haveAddHp = AddHp(enemy) || haveAddHp;
             }
 
             return haveAddHp;

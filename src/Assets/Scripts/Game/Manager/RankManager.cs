@@ -108,7 +108,7 @@ public class RankManager  {
 		{
 			PlayerRankData.m_weekScore = score;
 			SetPlayerRecodeScore (PlayerRankData.m_weekScore);
-			PlayerRankData.m_rank = GetRank (PlayerRankData.m_recodeScore);
+			PlayerRankData.m_rank = GetRank (PlayerRankData.m_weekScore);
             RefreshPowerStage((int)PlayerRankData.m_weekScore);
             Save ();
 		}

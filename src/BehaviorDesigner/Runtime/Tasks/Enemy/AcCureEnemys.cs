@@ -45,7 +45,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
             for (int i = 0; i < enemyCol.Length; i++)
             {
                 EnemyModel enemyModel = enemyCol[i].GetComponentInParent<EnemyModel>();
-                bSuc = AddHp(enemyModel);
+                bSuc = AddHp(enemyModel) || bSuc;
             }
             return bSuc;
         }

@@ -88,7 +88,7 @@ public class CameraRootController : MonoBehaviour
 		{
 			PlayerDataManager.GetInstance().P_playerinfo.m_TouchSen = (int)value;
 			this.m_cameraMoveSpeed = value;
-			SaveManager.Instance.SavePlayerData(PlayerDataManager.GetInstance().P_playerData);
+			SaveManager.Instance.SavePlayerInfo(PlayerDataManager.GetInstance().P_playerinfo);
 		}
 	}
 

@@ -281,6 +281,7 @@ public class GoodModel : MonoBehaviour {
             int starLevel = WeaponDataManager.instance.getWeaponStarLevel(BuyManager.GetInstance().GetKindsById(m_goodInfo.kindsId).objList[0].objectId);
             for (int i = 0; i < m_starmax;i++ )
             {
+                objectList[i].SetActive(true);
                 if (i >= starLevel)
                 {
                     objectList[i].SetActive(false);

@@ -154,20 +154,20 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
                             }
                             else
                             {
-                                targetIndex = 0;
+                                targetIndex = Mathf.Max(targetIndex - 1, 0);
 
                                 Owner.SetVariableValue("NextPointDir", m_PointDir.Value * -1);
                             }
                         }
                         else
                         {
-                            if (targetIndex - 1 > 0)
+                            if (targetIndex - 1 >= 0)
                             {
                                 --targetIndex;
                             }
                             else
                             {
-                                targetIndex = m_allTargetByType.Count - 1;
+                                targetIndex = Mathf.Min(targetIndex + 1, m_allTargetByType.Count - 1);
 
                                 Owner.SetVariableValue("NextPointDir", m_PointDir.Value * -1);
                             }
