@@ -111,15 +111,13 @@ public static class SceneTable
     static void PlayScene()
     {
         Put("ResoucesLoading", typeof(ResoucesLoading));
-        Put("BattleGroundCenter", typeof(BattleGroundCenter));
-        GameObject cam = Put("CameraRoot/Main Camera", typeof(Camera), typeof(AudioSource), typeof(Shoot), typeof(FPSCameraController));
+        Put("Player", typeof(NavMeshAgent), typeof(PlayerRootController));
+        GameObject cam = Put("Player/CameraRoot/Main Camera", typeof(Camera), typeof(AudioSource), typeof(Shoot), typeof(FPSCameraController));
         cam.tag = "MainCamera";
         cam.GetComponent<Shoot>().MuzzleFlashPrefab = Prefab("muzzleFlash");
-        Put("CameraRoot", typeof(CameraRootController));
-        Put("CameraRoot/Main Camera/gun", typeof(MuzzleFlashOwer));
-        Put("Player", typeof(NavMeshAgent), typeof(PlayerRootController));
+        Put("Player/CameraRoot", typeof(CameraRootController));
+        Put(cam, "gun", typeof(MuzzleFlashOwer));
         GameObject police = Put("Player/Police", typeof(Animator), typeof(AudioSource), typeof(PlayerData), typeof(CoversManager), typeof(CannonsManager), typeof(RoleController), typeof(ActionManager));
-        police.transform.localPosition = new Vector3(0, 0, -10);
         Put(police, "RightHand", typeof(RightHand));
         Put(police, "LeftHand", typeof(LeftHand));
         Put(police, "RightHand/PlayerGun", typeof(MeshFilter), typeof(Renderer), typeof(PlayerGun));
@@ -173,7 +171,13 @@ public static class SceneTable
         Put(ui, "", typeof(SceneUI));
         Put(ui, "UICamera", typeof(Camera));
         GameObject j = Put(ui, "Canvas/joyStickControl", typeof(BattleUIManager), typeof(Joystick), typeof(SceneUIManager));
-        Put(j, "Crosshair", typeof(CrossHairSight));
+        Put(j, "Crosshair", typeof(CrossHairSight), typeof(CrosshairColorChange));
+        Put(j, "Crosshair/FireCrosshair", typeof(FireCrosshairEffect));
+        Put(j, "scanEnemy", typeof(ScanEnemyUI));
+        Put(j, "enemyTips", typeof(EnemyLevelTips));
+        Put(j, "hitHead", typeof(HitHeadEffect));
+        foreach (string t in new[] { "leftOneTips", "leftTwoTips", "middleTips", "rightOneTips", "rightTwoTips" }) Put(j, "hitTips/" + t, typeof(PlayerHitEffect));
+        Put(j, "hitTips", typeof(PlayerHitTips));
         Put(j, "fireButton", typeof(FireButtonPress));
         Put(j, "addBulletButton", typeof(AddBulletButtonPress));
         Put(j, "ReloadSpecialBullet", typeof(SpecialBulletButtonPress));

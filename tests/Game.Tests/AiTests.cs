@@ -20,12 +20,13 @@ public class AiTests : IDisposable
     void On<T>(string name, vp_GlobalCallback<T> c) { vp_GlobalEvent<T>.Register(name, c); m_undo.Add(() => vp_GlobalEvent<T>.Unregister(name, c)); }
     void On<T, U>(string name, vp_GlobalCallback<T, U> c) { vp_GlobalEvent<T, U>.Register(name, c); m_undo.Add(() => vp_GlobalEvent<T, U>.Unregister(name, c)); }
 
-    static T Place<T>(string path, Vector3 pos, float yaw = 0) where T : Component
+    static T Place<T>(string path, Vector3 pos, float yaw = 0, Transform root = null) where T : Component
     {
-        Transform parent = null;
+        Transform parent = root;
         foreach (var n in path.Split('/'))
         {
-            var found = parent ? parent.Find(n) : GameObject.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == n && !t.parent);
+            var found = GameObject.FindObjectsOfType<Transform>().Concat(parent ? parent.GetComponentsInChildren<Transform>(true) : new Transform[0])
+                .FirstOrDefault(t => t.name == n && t.parent == parent);
             if (!found) { found = new GameObject(n).transform; found.SetParent(parent); }
             parent = found;
         }
@@ -89,20 +90,14 @@ public class AiTests : IDisposable
         foreach (var n in "enemy_normal enemy_bust enemy_people1 enemy_kidnap enemy_escape Boss_Shooter enemy_dunwang enemy_niuzai enemy_uav enemy_zombie_nf1 enemy_zombie_nm1 enemy_zombie_bomb enemy_zombie_sheild enemy_zombie_boss1".Split(' '))
             EngineLoop.AssetTypes[n] = typeof(RuntimeAnimatorController);
         new GameObject("ResoucesLoading").AddComponent<ResoucesLoading>();
-        Prefab("battleui/sceneUI", ui =>
-        {
-            Place<AddBulletButtonPress>("Canvas/joyStickControl/addBulletButton", Vector3.zero);
-            Place<Transform>("Canvas/joyStickControl/BossUI/BossBlood/bg", Vector3.zero);
-            for (int i = 0; i < 4; i++) Place<Slider>("Canvas/joyStickControl/BossUI/BossBlood/s" + i, Vector3.zero);
-            Place<BattleUIManager>("Canvas/joyStickControl", Vector3.zero).gameObject.AddComponent<Joystick>().transform.parent.SetParent(ui.transform);
-        });
+        Prefab("battleui/sceneUI", ui => { for (int i = 0; i < 5; i++) Place<Slider>("Canvas/joyStickControl/BossUI/BossBlood/s" + i, Vector3.zero, 0, ui.transform); });
         Prefab("actor/common/CountDownView", g => g.AddComponent<CountDownView>());
         Prefab("actor/common/Bomb", g => g.AddComponent<BombModel>());
-        Prefab("items/KingShieldAxe", g => { new GameObject("axe").transform.SetParent(g.transform); Add(g, "AxeControl"); });
+        Prefab("items/KingShieldAxe", g => { Place<Transform>("axe", Vector3.zero, 0, g.transform); Add(g, "AxeControl"); });
         Prefab("items/ZombieBomb", g => g.AddComponent<ZombieBomb>());
         Prefab("items/SprayVenom", g => { g.AddComponent<CreateZombieBomb>(); g.AddComponent<PathHandle>(); });
         Prefab("items/Storm", g => g.AddComponent<StormSkill>());
-        Prefab("effect/ef_gunfire", g => new GameObject("laser").AddComponent<LaserOwer>().transform.SetParent(g.transform));
+        Prefab("effect/ef_gunfire", g => Place<LaserOwer>("laser", Vector3.zero, 0, g.transform));
         for (int i = 1; i <= 3; i++) Place<Transform>("blindage/blindage_" + i, new Vector3(i * 6 - 12, 0, 20));
         float[] x = { 0, 10, -10, 0, 20, -20, 30 };
         for (int i = 1; i <= 7; i++) Place<Transform>("bornPoint/spawnPoint_" + i, new Vector3(x[i - 1], 0, i == 4 ? 4 : 30), 180);
@@ -122,6 +117,9 @@ public class AiTests : IDisposable
         m_undo.Add(() => vp_GlobalEventReturn<PlayerData>.Unregister(EventName.GETPLAYERDATA, get));
         foreach (var id in new[] { "9001", "9001", "1003", "9002", "9003", "9004", "9005" }) Enemy(id);
         new GameObject("EnemyBornManager").AddComponent<EnemyBornManager>();
+        var joy = GameObject.Find("sceneUI/Canvas/joyStickControl");
+        Place<AddBulletButtonPress>("addBulletButton", Vector3.zero, 0, joy.transform);
+        joy.AddComponent<Joystick>(); joy.AddComponent<BattleUIManager>();
         EngineLoop.Frame();
         vp_GlobalEvent.Send(EventName.PLAYER_FIRST_ARRIVED);
         EngineLoop.Frame();

@@ -128,9 +128,11 @@ public class BattleTests
         for (int i = 1; i <= 2; i++) Go("spawnPoint_" + i, born).transform.position = new Vector3(i * 4 - 6, 0, 30);
         GameObject brick = Go("break_1", Go("wall", Go("blindage", null).transform, typeof(BlindageHP)).transform, typeof(BoxCollider), typeof(BlindageDamage));
         brick.transform.position = new Vector3(12, 1, 20);
+        brick.transform.localScale = Vector3.one * 4;
         GameObject crate = Go("crate", null, typeof(BoxCollider), typeof(Renderer));
         crate.layer = Layers.Crate;
         crate.transform.position = new Vector3(-12, 1, 20);
+        crate.transform.localScale = Vector3.one * 4;
         crate.AddComponent<SimpleDamage>().m_itemId = "701";
         Go("EnemyBornManager", null, typeof(EnemyBornManager));
     }
@@ -280,10 +282,12 @@ public class BattleTests
     // ---- 5. firing ----
     static void Shot(Vector3 target)
     {
+        EngineLoop.RunSeconds(2);
         Transform gun = GameObject.Find("gun").transform;
         gun.rotation = Quaternion.LookRotation(target - gun.position);
         vp_GlobalEvent.Send(EventName.FIRE);
-        EngineLoop.RunFrames(2);
+        EngineLoop.RunFrames(3);
+        foreach (HitScanBullet b in UnityEngine.Object.FindObjectsOfType<HitScanBullet>()) Console.WriteLine("bullet " + b.transform.position + " target " + target + " state " + State());
     }
 
     [Fact]
@@ -292,9 +296,12 @@ public class BattleTests
         Battle(1);
         EngineLoop.RunSeconds(4);
         EnemyModel e = EnemyBornManager.Instance.GetEnemy("1");
+        PlayerDataManager.GetInstance().IsAssistAim = false;
+        vp_GlobalEvent<GameDefine.ActionEvent, int>.Register(EventName.ACTIONEVENT, (a, r) => Console.WriteLine("ev " + a + " t=" + Time.time + " state " + State() + " over " + PlayerDataManager.GetInstance().m_IsGameOver));
+        HeroWeaponData w = Find<PlayerData>("Police").WeaponData;
+        float hit = w.Weapon_fire_power * (1 + Find<PlayerData>("Police").HeroData1.hero_total_wpn);
         Shot(e.BodyPoint[0].transform.position);
-        Assert.InRange(e.Enemy_CurrentHp, 100 - 30 * 1.5f - 5, 100 - 30);
-        Shot(e.HitPoint.transform.position);
+        Assert.InRange(100 - e.Enemy_CurrentHp, hit, hit * w.Crit_damage + 5);
         Shot(e.HitPoint.transform.position);
         Assert.Equal(0f, e.Enemy_CurrentHp);
         Assert.Equal(1, GameStatistics.GetKillEnemyCount());
@@ -307,25 +314,5 @@ public class BattleTests
         Shot(crate.transform.position);
         Assert.False(crate.GetComponent<Renderer>().enabled);
         Assert.Equal(1, GameStatistics.GetCrateCount());
-    }
-
-    [Fact]
-    public void Dbg()
-    {
-        Battle(1);
-        EngineLoop.RunSeconds(4);
-        EnemyModel e = EnemyBornManager.Instance.GetEnemy("1");
-        Transform gun = GameObject.Find("gun").transform;
-        Vector3 target = e.BodyPoint[0].transform.position;
-        gun.rotation = Quaternion.LookRotation(target - gun.position);
-        Console.WriteLine("gun " + gun.position + " target " + target + " e " + e.transform.position + " loaded " + e.Loaded + " active " + e.BodyPoint[0].gameObject.activeInHierarchy);
-        RaycastHit h;
-        Console.WriteLine("ray " + Physics.Raycast(new Ray(gun.position, gun.forward), out h, 200, Layers.Mask.PlayerBlockers) + " " + (h.collider ? h.collider.name : "-"));
-        vp_GlobalEvent.Register(EventName.FIRE, () => Console.WriteLine("FIRE seen state " + State()));
-        vp_GlobalEvent.Send(EventName.FIRE);
-        EngineLoop.RunFrames(1);
-        Console.WriteLine("state " + State() + " hp " + e.Enemy_CurrentHp + " wpn " + Find<PlayerData>("Police").HeroData1.hero_total_wpn + " fp " + Find<PlayerData>("Police").WeaponData.Weapon_fire_power);
-        EngineLoop.RunFrames(1);
-        Console.WriteLine("state " + State() + " hp " + e.Enemy_CurrentHp);
     }
 }

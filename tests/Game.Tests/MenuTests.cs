@@ -16,6 +16,7 @@ public class MenuTests
         GuideManager.Instance().SetCurrentID(GlobalData.ENTERENCE_GUIDE_END + 1);
         GuideManager.is_guideing = false;
         VipManage.GetInstance().SetIsBuyVip(false);
+        GlobalData.m_isExitFormBattle = GlobalData.m_isfinishLevel = false;
     }
 
     static void Set(object target, string field, object value) =>
@@ -98,6 +99,7 @@ public class MenuTests
             main.transform.Find("PanelInfo").gameObject.AddComponent<PlayerDetail>();
             new GameObject("MainSceneControl").AddComponent<MainSceneControl>();
             new GameObject("ActivityCanvas").AddComponent<UIActivity>();
+            new GameObject("SelectModeCanvas").AddComponent<SelectModeUI>();
             Levels();
             var top = new GameObject("TopCanvas");
             top.AddComponent<MainUiTop>();
@@ -322,7 +324,7 @@ public class MenuTests
         SaveManager.Instance.saveLevelStatus(2, 1);
         Menu();
         EngineLoop.Assets["common/BuyEnergyBoard"] = g => g.transform.Find("board").gameObject.AddComponent<UIBuyEnergy>();
-        vp_GlobalEvent<EN_MODETYPE>.Send(EventName.MAINUI_ANIM, EN_MODETYPE.E_Adventure);
+        Program.Tap("SceneButton");
         EngineLoop.RunSeconds(0.5f);
         var bg = GameObject.Find("LevelCanvas").transform.Find("background");
         Assert.True(bg.gameObject.activeInHierarchy);
