@@ -86,6 +86,16 @@ public static class SceneTable
         Put("RankCanvas/root/powerStage/scrollrect/grid/powerStageItem", typeof(PowerStageItem));
         Put("RankCanvas/root/powerStage/scrollrect/grid/powerStageItem/grid/awardItem", typeof(AwardItem));
         Put("RankCanvas", typeof(RankUI));
+        GameObject acts = Put("ActivityCanvas/Root/ActCenter");
+        Type[] modes = { typeof(ActModeOne), typeof(ActModeTwo), typeof(ActModeThree), typeof(ActModeFour), typeof(ActModeFive), typeof(ActModeSix), typeof(ActModeSeven) };
+        for (int i = 0; i < modes.Length; i++) Put(acts, "Mode" + (i + 1), modes[i]).SetActive(false);
+        Put(acts, "Mode4/ScrollRect/Grid/TaskItem", typeof(UITaskItem));
+        Put(acts, "ScrollRect/Grid/ActItem", typeof(UIActItem)).SetActive(false);
+        Put(acts, "", typeof(UIActView)).SetActive(false);
+        Put("ActivityCanvas/Root/GiftCenter/ScrollRect/Grid/GiftItem", typeof(UIGiftItem));
+        Put("ActivityCanvas/Root/GiftCenter", typeof(UIGiftView));
+        Put("ActivityCanvas/Root/NoticeCenter/ScrollRect/Grid/NoticeItem", typeof(UINoticeItem));
+        Put("ActivityCanvas/Root/NoticeCenter", typeof(UINoticeView));
         Put("ActivityCanvas", typeof(UIActivity));
         Put("PlayerCamera", typeof(UIPlayercameracontroller));
         Put("PlayerCamera/UIPlayer/gun", typeof(PlayerGun));
@@ -95,6 +105,39 @@ public static class SceneTable
 
     static void MenuAssets()
     {
+        EngineLoop.Assets["mainUI/ShopCanvas"] = g =>
+        {
+            GoodModel cell = Prefab("goodCell", typeof(GoodModel)).GetComponent<GoodModel>();
+            Set(cell, "m_spriteUnit", new Sprite[4]);
+            Set(cell, "m_spriteBuyNum", new Sprite[8]);
+            Put(g, "allScoll", typeof(GoodScollManager)).GetComponent<GoodScollManager>().m_goodPrefab = cell.gameObject;
+            Put(g, "dragEvent", typeof(DragEvent));
+            Put(g, "", typeof(ShopManager), typeof(BottomBoard));
+        };
+        EngineLoop.Assets["mainUI/ItemCanvas"] = g =>
+        {
+            Put(g, "", typeof(ItemUiControl)).GetComponent<ItemUiControl>().m_itemPrefab = Prefab("itemCell", typeof(ItemSingleControl));
+            Put(g, "ItemGetUi", typeof(ItemGet)).GetComponent<ItemGet>().m_itemGetPrefab = Prefab("itemGetRow", typeof(ItemSingleGet));
+            Put(g, "ItemSellUi", typeof(ItemSell));
+        };
+        EngineLoop.Assets["mainUI/RoleCanvas"] = g => Put(g, "", typeof(RoleUI));
+        EngineLoop.Assets["mainUI/MissionCanvas"] = g => Put(g, "", typeof(MissionUIManager)).GetComponent<MissionUIManager>().m_missionPrefab = Prefab("missionRow", typeof(MissionModel));
+        EngineLoop.Assets["mainUI/WeaponCanvas"] = g =>
+        {
+            Set(Put(g, "", typeof(WeaponMainUi)).GetComponent<WeaponMainUi>(), "m_sprite", new Sprite[10]);
+            Put(g, "ImagePowerUp").GetComponent<Image>().sprite = new Sprite();
+            for (int i = 1; i <= 6; i++) Put(g, "partUI/start/star" + i);
+            Put(g, "partUI/partInfo/grid/materItem", typeof(EquipMaterItem));
+            Put(g, "partUI", typeof(WeaponPartUI)).GetComponent<WeaponPartUI>().UpgradeEffectPrefab = Prefab("effect");
+        };
+        EngineLoop.Assets["common/PresentModel"] = g =>
+        {
+            Put(g, "CurUi/GiftBoard/Grid/awardItem", typeof(AwardItem));
+            Put(g, "", typeof(PresentModel));
+        };
+        EngineLoop.Assets["common/BuyEnergyBoard"] = g => Put(g, "board", typeof(UIBuyEnergy));
+        EngineLoop.Assets["common/PlayerLvUpUi"] = g => Set(Put(g, "lvUp", typeof(PlayLvUp)).GetComponent<PlayLvUp>(), "m_effect", Prefab("effect"));
+        EngineLoop.Assets["items/guideSystem"] = g => Put(g, "guideCanvas/guideSystem", typeof(GuideEffectManager));
         EngineLoop.Assets["mainUI/StarAward"] = g => Set(Put(g, "", typeof(StarAwardManager)).GetComponent<StarAwardManager>(), "m_sprites", new Sprite[2]);
         EngineLoop.Assets["mainUI/StarAwardPg"] = g => Put(g, "StarAwardPg", typeof(StarAwardPg));
         EngineLoop.Assets["items/attendace/add_item"] = g => g.transform.Find("item");
@@ -110,30 +153,34 @@ public static class SceneTable
     // spawn points and covers, and the managers; the battle UI comes with EnemyBornManager's battleui/sceneUI.
     static void PlayScene()
     {
-        Put("ResoucesLoading", typeof(ResoucesLoading));
-        Put("Player", typeof(NavMeshAgent), typeof(PlayerRootController));
+        Put("Player", typeof(NavMeshAgent), typeof(PlayerRootController)).transform.position = new Vector3(0, 0, -10);
         GameObject cam = Put("Player/CameraRoot/Main Camera", typeof(Camera), typeof(AudioSource), typeof(Shoot), typeof(FPSCameraController));
         cam.tag = "MainCamera";
         cam.GetComponent<Shoot>().MuzzleFlashPrefab = Prefab("muzzleFlash");
-        Put("Player/CameraRoot", typeof(CameraRootController));
+        CameraRootController root = Put("Player/CameraRoot", typeof(CameraRootController)).GetComponent<CameraRootController>();
+        root.m_limitAnglesUp = root.m_limitAnglesDown = new Vector3(20, 40, 0);
         Put(cam, "gun", typeof(MuzzleFlashOwer));
         GameObject police = Put("Player/Police", typeof(Animator), typeof(AudioSource), typeof(PlayerData), typeof(CoversManager), typeof(CannonsManager), typeof(RoleController), typeof(ActionManager));
         Put(police, "RightHand", typeof(RightHand));
         Put(police, "LeftHand", typeof(LeftHand));
         Put(police, "RightHand/PlayerGun", typeof(MeshFilter), typeof(Renderer), typeof(PlayerGun));
-        Put(police, "RightHand/fire", typeof(MuzzleFireOwer));
+        Put(police, "RightHand/fire", typeof(MuzzleFireOwer), typeof(LaserOwer));
+        police.GetComponent<RoleController>().m_RoleID = police.GetComponent<ActionManager>().m_RoleID = police.GetComponent<CoversManager>().m_RoleID = 11;
         Hitbox(police, "body", Layers.Police, 1, typeof(BodyPoint));
         Hitbox(police, "head", Layers.Police, 2, typeof(HitPoint));
         for (int i = 1; i <= 2; i++)
         {
-            Put("barrier/cover" + i, typeof(SceneCover)).GetComponent<SceneCover>().m_tag = i;
-            Put("barrier/cover" + i).transform.position = new Vector3(i * 6 - 9, 0, 0);
+            GameObject cover = Put("barrier/cover" + i, typeof(SceneCover));
+            cover.GetComponent<SceneCover>().m_tag = i;
+            cover.transform.position = new Vector3(i * 6 - 9, 0, 0);
         }
         Put("cannons/cannon1", typeof(SceneCannon), typeof(Cannon)).GetComponent<SceneCannon>().m_tag = 1;
         Put("cannons/cannon1/hand", typeof(RightHand), typeof(AudioSource), typeof(Shooter), typeof(MuzzleFlashOwer));
         for (int i = 1; i <= 7; i++) Put("bornPoint/spawnPoint_" + i).transform.position = new Vector3(i * 4 - 16, 0, 30);
         for (int i = 1; i <= 3; i++) Put("blindage/blindage_" + i).transform.position = new Vector3(i * 6 - 12, 0, 20);
+        // EnemyBornManager before ResoucesLoading: it is destroyed first, and its OnDestroy still finds the pools.
         Put("EnemyBornManager", typeof(EnemyBornManager));
+        Put("ResoucesLoading", typeof(ResoucesLoading));
     }
 
     static void BattleAssets()
@@ -151,6 +198,13 @@ public static class SceneTable
         EngineLoop.Assets["items/RPG_Gun"] = g => Put(g, "", typeof(RPGGun));
         EngineLoop.Assets["AvatarBomb"] = g => Put(g, "", typeof(AudioSource), typeof(AvatarBomb));
         EngineLoop.Assets["effect/ef_gunfire"] = g => Put(g, "laser", typeof(LaserOwer));
+        EngineLoop.Assets["battleui/hitHead"] = g => Put(g, "", typeof(HitHeadEffect));
+        EngineLoop.Assets["battleui/hitDead"] = g => Put(g, "", typeof(AudioSource), typeof(HitDeadEffect));
+        EngineLoop.Assets["actor/common/resultFail"] = g =>
+        {
+            Put(g, "resultFailImage", typeof(AudioSource), typeof(FailBoardManager));
+            Click(Put(g, "resultFailImage/exit", typeof(RsetScene)), b => b.GetComponent<RsetScene>().ReturnChoose());
+        };
     }
 
     // An enemy model: its agent, tree and animator, hit boxes for body and head, and its gun.
@@ -175,7 +229,6 @@ public static class SceneTable
         Put(j, "Crosshair/FireCrosshair", typeof(FireCrosshairEffect));
         Put(j, "scanEnemy", typeof(ScanEnemyUI));
         Put(j, "enemyTips", typeof(EnemyLevelTips));
-        Put(j, "hitHead", typeof(HitHeadEffect));
         foreach (string t in new[] { "leftOneTips", "leftTwoTips", "middleTips", "rightOneTips", "rightTwoTips" }) Put(j, "hitTips/" + t, typeof(PlayerHitEffect));
         Put(j, "hitTips", typeof(PlayerHitTips));
         Put(j, "fireButton", typeof(FireButtonPress));
@@ -191,9 +244,12 @@ public static class SceneTable
         Put(j, "itemManager/item_3", typeof(AddHpButton));
         Put(j, "hpProgress", typeof(HPProgressUpdate));
         Put(j, "hurt", typeof(PlayerHurtEffect));
-        Put(j, "commbo", typeof(CommboStatus));
+        Put(j, "commbo", typeof(Animator), typeof(AudioSource), typeof(CommboStatus));
         Put(j, "time", typeof(PlayTimeCount));
         Put(j, "skill", typeof(PlaySkills));
+        Put(ui, "Canvas/resultSucess/resultSucessImage", typeof(AudioSource), typeof(SucessBoardManager)).SetActive(false);
+        Click(Put(ui, "Canvas/resultSucess/resultSucessImage/exitButtonFirst", typeof(RsetScene)), g => g.GetComponent<RsetScene>().SucessReturnChoose());
+        Put(ui, "Canvas/resultSucess/resultSucessImage2", typeof(SucessBoardManager2)).SetActive(false);
     }
 
     static void Hitbox(GameObject parent, string path, int layer, float height, Type point)
@@ -242,5 +298,4 @@ public static class SceneTable
     {
         target.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
     }
-
 }

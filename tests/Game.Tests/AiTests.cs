@@ -89,8 +89,20 @@ public class AiTests : IDisposable
             EngineLoop.AssetTypes[n] = typeof(ExternalBehaviorTree);
         foreach (var n in "enemy_normal enemy_bust enemy_people1 enemy_kidnap enemy_escape Boss_Shooter enemy_dunwang enemy_niuzai enemy_uav enemy_zombie_nf1 enemy_zombie_nm1 enemy_zombie_bomb enemy_zombie_sheild enemy_zombie_boss1".Split(' '))
             EngineLoop.AssetTypes[n] = typeof(RuntimeAnimatorController);
+        var born = new GameObject("EnemyBornManager");
+        born.SetActive(false);
         new GameObject("ResoucesLoading").AddComponent<ResoucesLoading>();
-        Prefab("battleui/sceneUI", ui => { for (int i = 0; i < 5; i++) Place<Slider>("Canvas/joyStickControl/BossUI/BossBlood/s" + i, Vector3.zero, 0, ui.transform); });
+        Prefab("battleui/BossUI", ui =>
+        {
+            for (int i = 0; i < 5; i++) Place<Slider>("BossBlood/s" + i, Vector3.zero, 0, ui.transform);
+            ui.transform.GetChild(0).gameObject.AddComponent<BossKingBlood>();
+        });
+        Prefab("battleui/sceneUI", ui =>
+        {
+            var joy = Place<Transform>("Canvas/joyStickControl", Vector3.zero, 0, ui.transform);
+            Place<AddBulletButtonPress>("addBulletButton", Vector3.zero, 0, joy);
+            joy.gameObject.AddComponent<Joystick>(); joy.gameObject.AddComponent<BattleUIManager>();
+        });
         Prefab("actor/common/CountDownView", g => g.AddComponent<CountDownView>());
         Prefab("actor/common/Bomb", g => g.AddComponent<BombModel>());
         Prefab("items/KingShieldAxe", g => { Place<Transform>("axe", Vector3.zero, 0, g.transform); Add(g, "AxeControl"); });
@@ -102,11 +114,11 @@ public class AiTests : IDisposable
         float[] x = { 0, 10, -10, 0, 20, -20, 30 };
         for (int i = 1; i <= 7; i++) Place<Transform>("bornPoint/spawnPoint_" + i, new Vector3(x[i - 1], 0, i == 4 ? 4 : 30), 180);
         Place<NavMeshAgent>("PlayerRoot", Vector3.zero).gameObject.AddComponent<PlayerRootController>();
-        m_player = Place<PlayerData>("PlayerRoot/Player", Vector3.zero);
-        var box = m_player.gameObject.AddComponent<BoxCollider>();
-        box.center = Vector3.up * 0.9f; box.size = new Vector3(1, 2, 1); m_player.gameObject.layer = Layers.Police;
         Place<HitPoint>("PlayerRoot/Player/HitPoint", Vector3.up * 1.6f);
         Place<BodyPoint>("PlayerRoot/Player/BodyPoint", Vector3.up);
+        var box = Place<BoxCollider>("PlayerRoot/Player", Vector3.zero);
+        box.center = Vector3.up * 0.9f; box.size = new Vector3(1, 2, 1); box.gameObject.layer = Layers.Police;
+        m_player = box.gameObject.AddComponent<PlayerData>();
         WeaponDataManager.instance.weaponDataInitLocal();
         ItemManager.instance.initItems();
         var pdm = PlayerDataManager.GetInstance();
@@ -116,10 +128,8 @@ public class AiTests : IDisposable
         vp_GlobalEventReturn<PlayerData>.Register(EventName.GETPLAYERDATA, get);
         m_undo.Add(() => vp_GlobalEventReturn<PlayerData>.Unregister(EventName.GETPLAYERDATA, get));
         foreach (var id in new[] { "9001", "9001", "1003", "9002", "9003", "9004", "9005" }) Enemy(id);
-        new GameObject("EnemyBornManager").AddComponent<EnemyBornManager>();
-        var joy = GameObject.Find("sceneUI/Canvas/joyStickControl");
-        Place<AddBulletButtonPress>("addBulletButton", Vector3.zero, 0, joy.transform);
-        joy.AddComponent<Joystick>(); joy.AddComponent<BattleUIManager>();
+        born.AddComponent<EnemyBornManager>();
+        born.SetActive(true);
         EngineLoop.Frame();
         vp_GlobalEvent.Send(EventName.PLAYER_FIRST_ARRIVED);
         EngineLoop.Frame();
@@ -184,6 +194,34 @@ public class AiTests : IDisposable
         Assert.False(e.Loaded);
         Assert.False(e.Animator.gameObject.activeSelf);
         Assert.Equal(5, EnemyBornManager.Instance.GetAvtiveEnemyCount());
+    }
+
+    [Fact]
+    public void GunnersOfOneCoverTakeDifferentPointsOfIt()
+    {
+        Battle();
+        Once(E("1").BehaviorTree, T("SetAiAllTarget"));
+        Once(E("2").BehaviorTree, T("SetAiAllTarget"));
+        var cover = V<List<Vector3>>(E("2").BehaviorTree, "m_allTarget");
+        Assert.Equal(3, cover.Count);
+        Assert.Contains(E("1").NextTarget, cover);
+        Assert.Contains(E("2").NextTarget, cover);
+        Assert.NotEqual(E("1").NextTarget, E("2").NextTarget);
+    }
+
+    [Fact]
+    public void BombPlanterShotBeforeTheCountdownEndsLeavesNoBomb()
+    {
+        Battle();
+        var e = E("1");
+        EnemyModel failed = null; On<EnemyModel>(EventName.GAMEFAIL_MODE, m => failed = m);
+        Once(e.BehaviorTree, T("PlantBomb"));
+        var bomb = GameObject.FindObjectsOfType<BombModel>().Single().gameObject;
+        Hurt(e, 1000);
+        EngineLoop.RunSeconds(5);
+        Assert.False(bomb.activeSelf);
+        Assert.False(CountDownCtrl.Instance.DataDict.ContainsKey(e.name));
+        Assert.Null(failed);
     }
 
     [Fact]
@@ -428,7 +466,7 @@ public class AiTests : IDisposable
         var king = E("4").transform;
         Assert.Same(king, cannon.m_scanTarget);
         Assert.True(Near(turret.position - turret.up * Vector3.Distance(king.position, turret.position), king.position, 0.05f));
-        Assert.Contains(GameObject.FindObjectsOfType<Transform>(), t => t.name == "PlayerGunBullet");
+        Assert.Contains(ResoucesLoading.Instance.GetComponentsInChildren<Transform>(true), t => t.name == "PlayerGunBullet");
     }
 
     // Stands in for BehaviorDesigner's own NavMeshAgent SetDestination task, which the role's tree asset uses.

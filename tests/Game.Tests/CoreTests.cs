@@ -215,6 +215,7 @@ public class CoreTests
         GlobalData.SetModeType(EN_MODETYPE.E_Adventure);
         GlobalData.levelNum = 2;
         new GameObject("BattleUI").AddComponent<BattleUIManager>();
+        new GameObject("ResoucesLoading").AddComponent<ResoucesLoading>();
         new GameObject("EnemyBornManager").AddComponent<EnemyBornManager>();
         EngineLoop.RunFrames(1);
         Assert.Equal((int)GameModeManager.E_MODE.SAVE_PEOPLE, GameModeManager.GameMode);

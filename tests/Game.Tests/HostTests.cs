@@ -7,7 +7,8 @@ public class HostTests
     static void ToMenu()
     {
         TestSupport.NewGame();
-        TitleMain.m_isInit = true;
+        TitleMain.m_isInit = true;                 // the title's once-per-process boot, and the level
+        SaveManager.Instance.LoadModeData();       // states kept in memory, as in a new process
         Program.Boot();
         EngineLoop.LoadSceneNow("TitleScene");
         EngineLoop.RunFrames(30);
@@ -28,13 +29,13 @@ public class HostTests
     public void LevelMapStartBattleSpawnsTheFirstWaveAtTheFirstCover()
     {
         ToMenu();
-        PrefabCache.Instance.Clear();
+        PrefabCache.Instance.Clear();              // prefabs an earlier test loaded went with EngineLoop.Reset
         foreach (string tap in new[] { "SceneButton", "level_1", "battleStart", "itemBattleButton" })
         {
             Assert.True(Program.Tap(tap), tap);
             EngineLoop.RunFrames(30);
         }
-        EngineLoop.RunFrames(60);
+        EngineLoop.RunFrames(120);
         Assert.Equal("PlayScene_1", EngineLoop.CurrentScene);
         Assert.Equal(2, EnemyBornManager.Instance.GetActiveEnemys().Count);
         Vector3 cover = GameObject.Find("barrier/cover1").transform.position;

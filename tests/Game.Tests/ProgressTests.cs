@@ -217,6 +217,7 @@ public class ProgressTests
         Assert.Equal(RankAwardState.EN_Reward, rank.RankAwards[0].m_state);
 
         int gold = Gold, diamonds = Diamonds;
+        Tap(ui, "root/powerStageButton");
         Tap(ui.transform.Find("root/powerStage/scrollrect/grid").GetChild(1).gameObject, "getAwardButton");
         Tap(ui, "root/getPowerAward/closeButton");
         Assert.True(Gold == gold + 1000 || Diamonds == diamonds + 20);

@@ -322,7 +322,7 @@ public class SpecialBulletButtonPress : BaseButton
     /// </summary>
     void BuyBullet()
     {
-        PlayerDataManager.GetInstance().MoneyChange((ObscuredInt)(-(float)m_PlayerData.WeaponData.BulletItem.item_price));
+        if (PlayerDataManager.GetInstance().MoneyChange((ObscuredInt)(-(float)m_PlayerData.WeaponData.BulletItem.item_price)))
         BuyBulletSucess();
     }
     /// <summary>
