@@ -432,7 +432,8 @@ public class EnemyBornManager : MonoBehaviour
 
             if (pm_ID != "-1")
             {
-                m_allenemys.Add(enemy.ID, enemy); enemy.BehaviorTree.EnableBehavior();
+                m_allenemys.Add(enemy.ID, enemy);
+                enemy.BehaviorTree.EnableBehavior();
                 if (GlobalData.CurModeType == EN_MODETYPE.E_Infinite)
                 {
                     enemy = ResoucesLoading.Instance.GetAndSetEnemy(pm_ID);

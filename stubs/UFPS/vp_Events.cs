@@ -23,6 +23,7 @@ internal static class vp_Table<D> where D : Delegate
         public int GetHashCode((object, string) k) { return RuntimeHelpers.GetHashCode(k.Item1) * 31 + (k.Item2 ?? "").GetHashCode(); }
     }
     static readonly Dictionary<(object, string), List<D>> table = new Dictionary<(object, string), List<D>>(new Ref());
+    static vp_Table() { UnityEngine.EngineLoop.s_onReset.Add(() => table.Clear()); }
 
     public static void Add(object target, string name, D d)
     {

@@ -95,7 +95,7 @@ namespace UnityEngine
         }
 
         // For tests: every object destroyed (DontDestroyOnLoad ones and loaded assets too), placeholders forgotten,
-        // coroutines, invokes, posted actions and a pending scene load dropped, time back to 0.
+        // coroutines, invokes, posted actions and a pending scene load dropped, time back to 0, event receivers forgotten.
         public static void Reset()
         {
             foreach (var g in GameObject.s_all.ToArray()) if (!g.m_destroyed && g.transform.m_parent == null) g.Kill(true);
@@ -109,7 +109,11 @@ namespace UnityEngine
             s_pendingOps.Clear();
             CurrentScene = "";
             Time.s_time = Time.s_real = 0; Time.s_delta = 0; Time.s_scale = 1; Time.s_frame = 0;
+            foreach (var clear in s_onReset) clear();
         }
+
+        // Static tables of the other stand-ins (event receivers) that a new game starts without.
+        internal static readonly List<Action> s_onReset = new List<Action>();
 
         static void Safe(Action a)
         {

@@ -159,8 +159,7 @@ public class AiTests : IDisposable
 
     static T V<T>(Behavior b, string name) { return (T)b.GetVariable(name).GetValue(); }
 
-    static string State(EnemyModel e, int layer) { return Names.FirstOrDefault(n => e.Animator.GetCurrentAnimatorStateInfo(layer).IsName(n)); }
-    static readonly string[] Names = { "Run", "StandingAimed", "CrouchAimed", "StandReload", "CrouchReload", "heavy6", "light5", "die", "jump2", "atk", "Empty0", "RunTree" };
+    static bool Plays(Animator a, int layer, string state) { return a.GetCurrentAnimatorStateInfo(layer).IsName(state); }
 
     static void Hurt(EnemyModel e, float damage) { vp_TargetEvent<DamageInfo>.Send(e.gameObject, EventName.DAMAGE, new DamageInfo(null, DamageInfo.DamageType.AllExplosion, e.transform, damage)); }
 
@@ -178,17 +177,18 @@ public class AiTests : IDisposable
         Assert.Contains(e.NextTarget, all.Take(3));
         Assert.Contains(e.NextTarget, ((SharedVec3List)GlobalVariables.Instance.GetVariable("m_allNextTarget")).Value);
         Run(b, 90, T("AcMove"), T("IsAiArrived"), T("SetAiState", "m_status", 2));
+        Assert.True(Plays(e.Animator, 0, "Run"));
         Assert.True(Near(e.transform.position, e.NextTarget));
         Assert.Equal(7, guide);
         Run(b, 20, T("AcPlayAim"), T("IsAniTimeOver"), T("AcAttackOther"), T("SetAttackTimeBegin"));
-        Assert.Equal("StandingAimed", State(e, 0));
+        Assert.True(Plays(e.Animator, 0, "StandingAimed"));
         Assert.Equal(0, V<int>(b, "m_currentBulletCount"));
         Once(b, T("IsAiNeedChange"), T("AcChangeBullet"), T("AcChangeOver"));
         Assert.Equal(3, V<int>(b, "m_currentBulletCount"));
-        Assert.Equal("StandReload", State(e, 2));
+        Assert.True(Plays(e.Animator, 2, "StandReload"));
         Hurt(e, 10);
         Once(b, T("IsAiState", "m_status", 4), T("AcPlayHit"));
-        Assert.Equal("heavy6", State(e, 2));
+        Assert.True(Plays(e.Animator, 2, "heavy6"));
         Hurt(e, 1000);
         Once(b, T("AcDestroy"));
         Assert.False(e.Loaded);
@@ -488,7 +488,7 @@ public class AiTests : IDisposable
         Run(b, 1, T("RoleInit"), T("SetRoleMoveTarget"), T("SetNavMeshAgent", "IsEnableAgent", true), T("RoleActByType", "m_Acttype", GameDefine.RoleActionType.E_Run), new SeekTarget(), T("IsRoleArrived"));
         Assert.Equal(3, V<List<Vector3>>(b, "m_allTarget").Count);
         Assert.Equal(path.GetMovePoint(1), V<Vector3>(b, "m_nextTarget"));
-        Assert.True(role.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("RunTree"));
+        Assert.True(Plays(role.GetComponent<Animator>(), 0, "RunTree"));
         EngineLoop.RunSeconds(3.5f);
         Assert.Equal(2, V<int>(b, "WayIndex"));
         Assert.Equal(path.GetMovePoint(2), V<Vector3>(b, "m_nextTarget"));

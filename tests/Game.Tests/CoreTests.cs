@@ -212,6 +212,7 @@ public class CoreTests
     {
         TestSupport.NewGame();
         Boot();
+        SaveManager.Instance.loadLevelStatus();    // the level map has read the levels
         GlobalData.SetModeType(EN_MODETYPE.E_Adventure);
         GlobalData.levelNum = 2;
         new GameObject("BattleUI").AddComponent<BattleUIManager>();

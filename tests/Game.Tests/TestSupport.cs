@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -7,21 +11,63 @@ using Xunit;
 
 public static class TestSupport
 {
+    static Dictionary<FieldInfo, object> s_atStart;
+
     // No test reaches the server address the code names: the game is pointed at the local stand-in.
-    [System.Runtime.CompilerServices.ModuleInitializer]
+    [ModuleInitializer]
     internal static void PointAtLocalServer()
     {
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServerStub.GameServer.Start());
     }
 
-    // A fresh engine and empty saved data in a folder of its own, as for a new player.
+    // A new game as a fresh start of the program gives it: a fresh engine, empty saved data in a folder
+    // of its own, and the game's static state (singletons, counters, flags) as it is at start.
     public static void NewGame()
     {
         EngineLoop.Reset();
+        DG.Tweening.DOTween.Clear();
         string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
         PlayerPrefs.DeleteAll();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServerStub.GameServer.Start());
+        ResetStatics();
+    }
+
+    static void ResetStatics()
+    {
+        Assembly game = typeof(TitleMain).Assembly;
+        if (s_atStart == null)
+        {
+            s_atStart = new Dictionary<FieldInfo, object>();
+            foreach (Type t in game.GetTypes())
+            {
+                if (t.ContainsGenericParameters) continue;
+                RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsLiteral && !f.IsInitOnly) s_atStart[f] = f.GetValue(null);
+                }
+            }
+            return;
+        }
+        // Values and containers as they were; the game's own objects made at start (singletons) made again,
+        // one whose constructor reads another's after that one.
+        List<FieldInfo> made = new List<FieldInfo>();
+        foreach (KeyValuePair<FieldInfo, object> start in s_atStart)
+        {
+            object v = start.Value;
+            bool own = v != null && !v.GetType().IsValueType && v.GetType().Assembly == game && !(v is CSVReader);
+            if (own) made.Add(start.Key);
+            start.Key.SetValue(null, own ? null : v is Array ? ((Array)v).Clone() : v is ICollection ? Activator.CreateInstance(v.GetType(), v) : v);
+        }
+        for (int round = 0; round < 5 && made.Count > 0; round++)
+        {
+            made = made.FindAll(f =>
+            {
+                try { f.SetValue(null, Activator.CreateInstance(s_atStart[f].GetType(), true)); return false; }
+                catch (TargetInvocationException) { return true; }
+            });
+        }
+        Assert.Empty(made);
     }
 }
