@@ -14,7 +14,8 @@ public static class Program
         int frames = args.Length > 1 ? int.Parse(args[1]) : 150;
         Boot();
         EngineLoop.LoadSceneNow(scene);
-        EngineLoop.RunFrames(frames);
+        Console.WriteLine("host: scene " + EngineLoop.CurrentScene);
+        Run(frames);
         if (Console.IsInputRedirected)
         {
             string line;
@@ -25,12 +26,26 @@ public static class Program
                 {
                     Debug.LogWarning("host: nothing to tap at " + line);
                 }
-                EngineLoop.RunFrames(frames);
+                Run(frames);
             }
         }
         Console.WriteLine("host: stopped in " + EngineLoop.CurrentScene + " after " + Time.frameCount + " frames");
         PlayerPrefs.Save();
         return 0;
+    }
+
+    // Frames, saying each scene the game reaches.
+    static void Run(int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            string scene = EngineLoop.CurrentScene;
+            EngineLoop.Frame();
+            if (EngineLoop.CurrentScene != scene)
+            {
+                Console.WriteLine("host: scene " + EngineLoop.CurrentScene);
+            }
+        }
     }
 
     // Sets the environment the game reads when it is not set, and registers the scene and asset tables.
