@@ -198,6 +198,18 @@ public static class SceneTable
         EngineLoop.Assets["items/RPG_Gun"] = g => Put(g, "", typeof(RPGGun));
         EngineLoop.Assets["AvatarBomb"] = g => Put(g, "", typeof(AudioSource), typeof(AvatarBomb));
         EngineLoop.Assets["effect/ef_gunfire"] = g => Put(g, "laser", typeof(LaserOwer));
+        // The bosses' and special enemies' prefabs.
+        EngineLoop.Assets["battleui/BossUI"] = g =>
+        {
+            for (int i = 0; i < 5; i++) Put(g, "BossBlood/s" + i, typeof(Slider));
+            Put(g, "BossBlood", typeof(BossKingBlood));
+        };
+        EngineLoop.Assets["actor/common/CountDownView"] = g => Put(g, "", typeof(CountDownView));
+        EngineLoop.Assets["actor/common/Bomb"] = g => Put(g, "", typeof(BombModel));
+        EngineLoop.Assets["items/KingShieldAxe"] = g => Put(g, "axe").transform.parent.gameObject.AddComponent(typeof(EnemyModel).Assembly.GetType("AxeControl"));
+        EngineLoop.Assets["items/ZombieBomb"] = g => Put(g, "", typeof(ZombieBomb));
+        EngineLoop.Assets["items/SprayVenom"] = g => Put(g, "", typeof(CreateZombieBomb), typeof(PathHandle));
+        EngineLoop.Assets["items/Storm"] = g => Put(g, "", typeof(StormSkill));
         EngineLoop.Assets["battleui/hitHead"] = g => Put(g, "", typeof(HitHeadEffect));
         EngineLoop.Assets["battleui/hitDead"] = g => Put(g, "", typeof(AudioSource), typeof(HitDeadEffect));
         EngineLoop.Assets["actor/common/resultFail"] = g =>
@@ -217,6 +229,9 @@ public static class SceneTable
         Put(g, "gun", typeof(AudioSource), typeof(Shooter));
         Put(g, "gun/flash", typeof(MuzzleFlashOwer));
         Put(g, "gun/laser", typeof(LaserOwer));
+        Put(g, "rpg", typeof(RPGGun));
+        Put(g, "", typeof(CureEnemy), typeof(EnemyModel).Assembly.GetType("EffectOnBoss")).GetComponent<CureEnemy>().m_curePrefeb = Prefab("cure");
+        g.GetComponent<EnemyModel>().m_rhand = Put(g, "Bip001 R Hand/rocketfirepoint").transform.parent;
     }
 
     // The battle UI: the joystick panel with its buttons, crosshair, weapon slots, items and HUD.
