@@ -109,13 +109,16 @@ namespace UnityEngine
 
         bool Alive => !m_dying && !m_destroyed;
 
-        // Start, once, before the script's first Update, when it is active and enabled.
+        // Start, once, before the script's first Update, when it is active and enabled; of the scripts made together
+        // the last made starts first, as the game's scripts expect (a panel's Start uses what its buttons' Starts set).
         internal static void RunStarts()
         {
             for (int pass = 0; pass < 10; pass++)
             {
                 bool any = false;
-                foreach (var b in s_starts.ToArray())
+                var due = s_starts.ToArray();
+                Array.Reverse(due);
+                foreach (var b in due)
                 {
                     if (!b.Alive) { s_starts.Remove(b); continue; }
                     if (!b.m_on) continue;

@@ -24,7 +24,7 @@ public class SceneUIManager : MonoBehaviour {
         m_leftDirection = transform.Find("leftDirection");
         m_rightDirection = transform.Find("rightDirection");
 
-		m_wpChange = transform.Find ("wp_change/wp_change_button");
+		m_wpChange = transform.Find ("wp_change");
 
         if ((int)SaveManager.Instance.loadLevelStatusForLevel(1) < 2)
         {
