@@ -80,7 +80,6 @@ public class AiTests : IDisposable
     void Battle()
     {
         TestSupport.NewGame();
-        PrefabCache.Instance.Clear();
         GlobalData.levelNum = 9;
         GlobalData.SetModeType(EN_MODETYPE.E_SingleLevel);
         PlayerDataManager.GetInstance().m_IsGameOver = false;

@@ -159,7 +159,6 @@ public class BattleTests
     static void Battle(int level, EN_MODETYPE mode = EN_MODETYPE.E_Normal, Action setup = null)
     {
         TestSupport.NewGame();
-        PrefabCache.Instance.Clear();
         GameStatistics.ResetData();
         WeaponDataManager.instance.weaponDataInitLocal();
         ItemManager.instance.initItems();

@@ -7,8 +7,6 @@ public class HostTests
     static void ToMenu()
     {
         TestSupport.NewGame();
-        TitleMain.m_isInit = true;                 // the title's once-per-process boot, and the level
-        SaveManager.Instance.LoadModeData();       // states kept in memory, as in a new process
         Program.Boot();
         EngineLoop.LoadSceneNow("TitleScene");
         EngineLoop.RunFrames(30);
@@ -29,7 +27,6 @@ public class HostTests
     public void LevelMapStartBattleSpawnsTheFirstWaveAtTheFirstCover()
     {
         ToMenu();
-        PrefabCache.Instance.Clear();              // prefabs an earlier test loaded went with EngineLoop.Reset
         foreach (string tap in new[] { "SceneButton", "level_1", "battleStart", "itemBattleButton" })
         {
             Assert.True(Program.Tap(tap), tap);

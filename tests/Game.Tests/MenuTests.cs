@@ -10,13 +10,11 @@ public class MenuTests
     // A player past the guide, as the title scene starts the game.
     static void Boot()
     {
-        TitleMain.m_isInit = true;
         new GameObject("Title").AddComponent<TitleMain>();
         EngineLoop.RunFrames(2);
         GuideManager.Instance().SetCurrentID(GlobalData.ENTERENCE_GUIDE_END + 1);
         GuideManager.is_guideing = false;
         VipManage.GetInstance().SetIsBuyVip(false);
-        GlobalData.m_isExitFormBattle = GlobalData.m_isfinishLevel = false;
     }
 
     static void Set(object target, string field, object value) =>

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading;
-using GameServerStub;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,7 +11,6 @@ public class ProgressTests
     static void Boot()
     {
         TestSupport.NewGame();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.Start());
         WeaponDataManager.instance.weaponDataInitLocal();
         PlayerDataManager.GetInstance().initDefaultData();
         PlayerDataManager.GetInstance().Init();
