@@ -39,13 +39,13 @@ public static class TestSupport
         if (s_atStart == null)
         {
             s_atStart = new Dictionary<FieldInfo, object>();
-            foreach (Type t in game.GetTypes())
+            Type[] types = Array.FindAll(game.GetTypes(), t => !t.ContainsGenericParameters);
+            foreach (Type t in types) RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+            foreach (Type t in types)
             {
-                if (t.ContainsGenericParameters) continue;
-                RuntimeHelpers.RunClassConstructor(t.TypeHandle);
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!f.IsLiteral && !f.IsInitOnly) s_atStart[f] = f.GetValue(null);
+                    if (!f.IsLiteral && !f.IsInitOnly) s_atStart[f] = Copy(f.GetValue(null));
                 }
             }
             return;
@@ -58,7 +58,7 @@ public static class TestSupport
             object v = start.Value;
             bool own = v != null && !v.GetType().IsValueType && v.GetType().Assembly == game && !(v is CSVReader);
             if (own) made.Add(start.Key);
-            start.Key.SetValue(null, own ? null : v is Array ? ((Array)v).Clone() : v is ICollection ? Activator.CreateInstance(v.GetType(), v) : v);
+            start.Key.SetValue(null, own ? null : Copy(v));
         }
         for (int round = 0; round < 5 && made.Count > 0; round++)
         {
@@ -69,5 +69,11 @@ public static class TestSupport
             });
         }
         Assert.Empty(made);
+    }
+
+    // A container of its own, so that what the game puts in it stays out of the values at start.
+    static object Copy(object v)
+    {
+        return v is Array ? ((Array)v).Clone() : v is ICollection ? Activator.CreateInstance(v.GetType(), v) : v;
     }
 }
