@@ -143,29 +143,29 @@ public class HeroData
                 continue;
             }
             hero_Equip_combat_add += equip.Instance().getIntById(sid, "equip_combat");
-            hero_total_HP += equip.Instance().getIntById(sid, "hero_HP_add");
-            hero_total_def += equip.Instance().getFloatById(sid, "hero_def_add");
-            hero_total_crit += equip.Instance().getFloatById(sid, "hero_crit_add");
-            hero_total_reload_speed += equip.Instance().getFloatById(sid, "hero_reload_speed_add");
-            hero_total_item_cool += equip.Instance().getFloatById(sid, "hero_item_cool_add");
-            hero_total_speed += equip.Instance().getFloatById(sid, "hero_speed_add");
-            hero_total_item_power += equip.Instance().getFloatById(sid, "hero_item_power_add");
+            AddEquipBonus(_col => equip.Instance().getFloatById(sid, _col));
             hero_total_wpn += equip.Instance().getFloatById(sid, "hero_wpn_add");
             for (int j = 0; j < equip_up.Instance().num(); j++)
             {
                 if (equip_up.Instance().getInt(j, "equip_ID") == equipID && equip_up.Instance().getInt(j, "equip_LV") == level)
                 {
                     hero_Equip_combat_add += equip_up.Instance().getInt(j, "equip_combat_add");
-                    hero_total_HP += equip_up.Instance().getInt(j, "hero_HP_add");
-                    hero_total_def += equip_up.Instance().getFloat(j, "hero_def_add");
-                    hero_total_crit += equip_up.Instance().getFloat(j, "hero_crit_add");
-                    hero_total_reload_speed += equip_up.Instance().getFloat(j, "hero_reload_speed_add");
-                    hero_total_item_cool += equip_up.Instance().getFloat(j, "hero_item_cool_add");
-                    hero_total_speed += equip_up.Instance().getFloat(j, "hero_speed_add");
-                    hero_total_item_power += equip_up.Instance().getFloat(j, "hero_item_power_add");
+                    AddEquipBonus(_col => equip_up.Instance().getFloat(j, _col));
                     break;
                 }
             }
         }
+    }
+
+    //装备及其升级表共有的属性加成
+    private void AddEquipBonus(System.Func<string, float> _get)
+    {
+        hero_total_HP += (int)_get("hero_HP_add");
+        hero_total_def += _get("hero_def_add");
+        hero_total_crit += _get("hero_crit_add");
+        hero_total_reload_speed += _get("hero_reload_speed_add");
+        hero_total_item_cool += _get("hero_item_cool_add");
+        hero_total_speed += _get("hero_speed_add");
+        hero_total_item_power += _get("hero_item_power_add");
     }
 }
