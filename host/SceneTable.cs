@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
 
-public static class SceneTable
+public static partial class SceneTable
 {
     public static void Register()
     {
@@ -190,9 +190,7 @@ public static class SceneTable
             if (pool.get(i, "name").StartsWith("enemy")) EngineLoop.Assets[pool.get(i, "path") + pool.get(i, "name")] = Enemy;
         foreach (string c in "enemy_normal enemy_bust enemy_people1 enemy_kidnap enemy_escape Boss_Shooter enemy_dunwang enemy_niuzai enemy_uav enemy_zombie_nf1 enemy_zombie_nm1 enemy_zombie_bomb enemy_zombie_sheild enemy_zombie_boss1".Split(' '))
             EngineLoop.AssetTypes[c] = typeof(RuntimeAnimatorController);
-        // The enemies' behaviour trees (AIBehaviorTreeCache): engine assets, loaded blank.
-        foreach (string t in "N_NormalAi N_CureAi N_SnipeAi N_GrendAi N_MachiAi N_RocketAi BustAi People1Ai EscapeAi FleePeopleAi SurrenderPeopleAi KidnapAi EscapeModeAi BossShooter KingShield CowBoy UavCureAi CannonAi N_zombie_nf1Ai N_zombie_nm1Ai N_zombie_bombAi N_zombie_sheildAi N_zombie_boss1Ai N_zombie_throwAi".Split(' '))
-            EngineLoop.AssetTypes[t] = typeof(ExternalBehaviorTree);
+        Trees();
         EngineLoop.Assets["battleui/sceneUI"] = SceneUI;
         EngineLoop.Assets["PlayerGunBullet"] = g => Put(g, "", typeof(AudioSource), typeof(Renderer), typeof(HitScanBullet));
         EngineLoop.Assets["EnemyGunBullet"] = g => Put(g, "", typeof(AudioSource), typeof(Renderer), typeof(HitScanBullet));

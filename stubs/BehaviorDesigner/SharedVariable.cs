@@ -22,7 +22,7 @@ namespace BehaviorDesigner.Runtime
         internal SharedVariable Fill()
         {
             var t = ValueType;
-            if (GetValue() == null && t != typeof(string) && typeof(IEnumerable).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+            if (GetValue() == null && t != typeof(string) && !typeof(UnityEngine.Object).IsAssignableFrom(t) && typeof(IEnumerable).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
                 SetValue(Activator.CreateInstance(t));
             return this;
         }

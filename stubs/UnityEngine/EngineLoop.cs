@@ -24,6 +24,8 @@ namespace UnityEngine
         // Assets that an untyped Resources.Load(path) gives as another type than a prefab: path (or folder ending
         // in '/') -> type, e.g. a behaviour tree or animator controller the code casts the loaded object to.
         public static readonly Dictionary<string, Type> AssetTypes = new Dictionary<string, Type>();
+        // What such an asset (not a prefab) holds, filled in when it is first loaded: path -> fill.
+        public static readonly Dictionary<string, Action<Object>> AssetContents = new Dictionary<string, Action<Object>>();
         public static string CurrentScene { get; private set; } = "";
         public static float DeltaTime = 1f / 30f;
         public static event Action OnFrame;

@@ -1,8 +1,8 @@
 // Stands in for Unity's UnityEngine.Resources, TextAsset and PlayerPrefs. Resources reads text assets from
 // <AppContext.BaseDirectory>/Assets/Resources/<path>.(csv|txt|json|bytes); any other asset is absent, so it is a
 // blank one: a prefab is a GameObject asset named after the path (not in the scene; the host's EngineLoop.Assets
-// may add the game's scripts to it), any other type a blank instance. PlayerPrefs live in
-// $GAME_DATA_DIR/playerprefs.json (default: the working folder), saved on Save() and at exit.
+// may add the game's scripts to it), any other type a blank instance (the host's EngineLoop.AssetContents may fill
+// it). PlayerPrefs live in $GAME_DATA_DIR/playerprefs.json (default: the working folder), saved on Save() and at exit.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,6 +53,8 @@ namespace UnityEngine
                     try { a = (Object)Activator.CreateInstance(type, true); } catch { return null; }
                     a.name = name;
                     s_cache[key] = a;
+                    if (EngineLoop.AssetContents.TryGetValue(path, out var contents))
+                        try { contents(a); } catch (Exception e) { Debug.LogException(e); }
                 }
             }
             return typeof(Component).IsAssignableFrom(type) ? ((GameObject)a).GetComponent(type) : a;
