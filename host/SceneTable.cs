@@ -195,9 +195,10 @@ public static partial class SceneTable
         EngineLoop.Assets["PlayerGunBullet"] = g => Put(g, "", typeof(AudioSource), typeof(Renderer), typeof(HitScanBullet));
         EngineLoop.Assets["EnemyGunBullet"] = g => Put(g, "", typeof(AudioSource), typeof(Renderer), typeof(HitScanBullet));
         EngineLoop.Assets["PlayerGrenade"] = g => Put(g, "", typeof(Grenades));
-        EngineLoop.Assets["RP_projectile"] = g => Put(Put(g, "", typeof(RPGProjectile)), "tail", typeof(RPGTail));
+        EngineLoop.Assets["RP_projectile"] = g => Put(Put(g, "", typeof(RPGProjectile), typeof(DamageManager)), "tail", typeof(RPGTail));
+        EngineLoop.Assets["RP_projectile_enemy"] = EngineLoop.Assets["RP_projectile"];
         EngineLoop.Assets["items/RPG_Gun"] = g => Put(g, "", typeof(RPGGun));
-        EngineLoop.Assets["AvatarBomb"] = g => Put(g, "", typeof(AudioSource), typeof(AvatarBomb));
+        EngineLoop.Assets["AvatarBomb"] = g => Put(g, "", typeof(AudioSource), typeof(AvatarBomb), typeof(DamageManager));
         EngineLoop.Assets["effect/ef_gunfire"] = g => Put(g, "laser", typeof(LaserOwer));
         // The bosses' and special enemies' prefabs.
         EngineLoop.Assets["battleui/BossUI"] = g =>
@@ -208,7 +209,7 @@ public static partial class SceneTable
         EngineLoop.Assets["actor/common/CountDownView"] = g => Put(g, "", typeof(CountDownView));
         EngineLoop.Assets["actor/common/Bomb"] = g => Put(g, "", typeof(BombModel));
         EngineLoop.Assets["items/KingShieldAxe"] = g => Put(g, "axe").transform.parent.gameObject.AddComponent(typeof(EnemyModel).Assembly.GetType("AxeControl"));
-        EngineLoop.Assets["items/ZombieBomb"] = g => Put(g, "", typeof(ZombieBomb));
+        EngineLoop.Assets["items/ZombieBomb"] = g => Put(g, "", typeof(ZombieBomb), typeof(DamageManager));
         EngineLoop.Assets["items/SprayVenom"] = g => Put(g, "", typeof(CreateZombieBomb), typeof(PathHandle));
         EngineLoop.Assets["items/Storm"] = g => Put(g, "", typeof(StormSkill));
         EngineLoop.Assets["battleui/hitHead"] = g => Put(g, "", typeof(HitHeadEffect));

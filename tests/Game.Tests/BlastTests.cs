@@ -1,0 +1,61 @@
+using UnityEngine;
+using Xunit;
+
+public class BlastTests
+{
+    // The game started as the host starts it, driven by taps: title, then the given buttons, a second apart.
+    static void Play(params string[] taps)
+    {
+        TestSupport.NewGame();
+        Program.Boot();
+        EngineLoop.LoadSceneNow("TitleScene");
+        EngineLoop.RunFrames(30);
+        foreach (string tap in taps)
+        {
+            Assert.True(Program.Tap(tap), tap);
+            EngineLoop.RunFrames(30);
+        }
+    }
+
+    // Level 1 from the map, its first wave spawned at the spawn points.
+    static EnemyModel[] Level1()
+    {
+        Play("EnterGame", "SceneButton", "level_1", "battleStart", "itemBattleButton");
+        EngineLoop.RunFrames(120);
+        return new[] { EnemyBornManager.Instance.GetEnemy("1"), EnemyBornManager.Instance.GetEnemy("2") };
+    }
+
+    // The player's view turned to a point, as dragging the aim does.
+    static void AimAt(Vector3 p)
+    {
+        Transform root = GameObject.Find("CameraRoot").transform;
+        root.rotation = Quaternion.LookRotation(p - Camera.main.transform.position);
+    }
+
+    // The player's RPG, aimed at one enemy and fired as its action states do (RoleController.RPGAim, RPGFire):
+    // the blast hurts that enemy and the one 4 m from it, within the RPG's range.
+    [Fact]
+    public void RpgBlastHurtsTheEnemiesWithinItsRange()
+    {
+        EnemyModel[] e = Level1();
+        AimAt(e[0].BodyPoint[0].transform.position);
+        RoleController role = GameObject.Find("Police").GetComponent<RoleController>();
+        role.RPGAim();
+        EngineLoop.RunFrames(3);
+        role.RPGFire();
+        EngineLoop.RunFrames(30);
+        Assert.Equal(0f, e[0].Enemy_CurrentHp);
+        Assert.Equal(0f, e[1].Enemy_CurrentHp);
+    }
+
+    // The big skill (as its button sends it): six bombs fall before the player, each blast reaching the item's range.
+    [Fact]
+    public void BigSkillBombsHurtTheEnemies()
+    {
+        EnemyModel[] e = Level1();
+        vp_GlobalEvent.Send(EventName.RELEASSKILL);
+        EngineLoop.RunFrames(20);
+        Assert.Equal(0f, e[0].Enemy_CurrentHp);
+        Assert.Equal(0f, e[1].Enemy_CurrentHp);
+    }
+}
