@@ -262,7 +262,7 @@ public static partial class SceneTable
         Put(j, "hpProgress", typeof(HPProgressUpdate));
         Put(j, "hurt", typeof(PlayerHurtEffect));
         Put(j, "commbo", typeof(Animator), typeof(AudioSource), typeof(CommboStatus));
-        Put(j, "time", typeof(PlayTimeCount));
+        Put(j, "timePanel/time", typeof(PlayTimeCount));
         Put(j, "skill", typeof(PlaySkills));
         Put(ui, "Canvas/resultSucess/resultSucessImage", typeof(AudioSource), typeof(SucessBoardManager)).SetActive(false);
         Click(Put(ui, "Canvas/resultSucess/resultSucessImage/exitButtonFirst", typeof(RsetScene)), g => g.GetComponent<RsetScene>().SucessReturnChoose());
