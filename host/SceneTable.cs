@@ -300,10 +300,20 @@ public static class SceneTable
         return Resources.Load<GameObject>("host/" + name);
     }
 
-    // A button's onClick as the scene wires it in the inspector.
+    // A button's onClick as the scene or prefab wires it in the inspector: kept on the object (OnClick), so a
+    // copy of a prefab has it too, called with the copy.
     static void Click(GameObject go, Action<GameObject> call)
     {
-        go.GetComponent<Button>().onClick.AddListener(() => call(go));
+        go.GetComponent<Button>();
+        OnClick.s_calls.Add(call);
+        go.AddComponent<OnClick>().m_call = OnClick.s_calls.Count - 1;
+    }
+
+    class OnClick : MonoBehaviour
+    {
+        internal static readonly System.Collections.Generic.List<Action<GameObject>> s_calls = new System.Collections.Generic.List<Action<GameObject>>();
+        public int m_call;
+        void Awake() { GetComponent<Button>().onClick.AddListener(() => s_calls[m_call](gameObject)); }
     }
 
     static void Show(Transform parent, bool on, params string[] children)
