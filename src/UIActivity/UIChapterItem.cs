@@ -151,6 +151,7 @@ public class UIChapterItem : MonoBehaviour
             DateTime endTime = Convert.ToDateTime(m_act.m_endTime);
             if(DateTime.Compare(timeNow, beginTime) >= 0 && DateTime.Compare(timeNow, endTime) <= 0)
             {
+                AddObjectManager.Instance.AddObjectByObjectInfoList(m_awards);
                 m_act.m_mission.m_tasksStates[m_index * 2] = 3;
                 m_act.m_mission.m_tasksStates[m_index * 2 + 1] = 3;
                 PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomDialog, "领 取 成 功");

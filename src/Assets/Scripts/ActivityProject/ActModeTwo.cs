@@ -117,6 +117,7 @@ public class ActModeTwo : UIActMode
 
             if (System.DateTime.Compare(data, beginDt) >= 0 && System.DateTime.Compare(data, endDt) <= 0)
             {
+                AddObjectManager.Instance.AddObjectByObjectInfoList(m_awards);
                 m_act.m_mission.m_tasksStates[0] = 3;
                 PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomDialog, "领 取 成 功");
                 Refresh(m_act);

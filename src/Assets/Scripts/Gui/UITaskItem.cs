@@ -99,6 +99,7 @@ public class UITaskItem : MonoBehaviour {
 			System.DateTime endTime = System.Convert.ToDateTime(m_act.m_endTime);
 			
 			if (System.DateTime.Compare(nowTime, beginTime) >= 0 && System.DateTime.Compare(nowTime, endTime) <= 0) {
+				AddObjectManager.Instance.AddObjectByObjectInfoList(m_awards);
 				m_act.m_mission.m_tasksStates[m_index] = (int)UDActMgr.State.k_hadGot;
             	PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomDialog, "领 取 成 功");
 				Refresh(m_act, m_index);
