@@ -344,10 +344,10 @@ public class PlayerDataManager
 		{
 			return false;
 		}
-        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
         bool ret = m_playerData.HeroAddExp(_value);
         P_playerData.m_curExp = (int)m_playerData.hero_cur_EXP;
         P_playerData.m_level = (int)m_playerData.hero_cur_level;
+        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
 
         SaveManager.Instance.SavePlayerData(GetInstance().P_playerData);
         if (ret)
