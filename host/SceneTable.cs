@@ -3,8 +3,10 @@
 using System;
 using System.Reflection;
 using BehaviorDesigner.Runtime;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class SceneTable
@@ -67,6 +69,7 @@ public static class SceneTable
         Put("AttendanceManager", typeof(AttendanceManager));
         Put("GetNetTime", typeof(GetNetTime));
         Set(Put("MainCanvas", typeof(AnimationPosition), typeof(MainUiControl)).GetComponent<MainUiControl>(), "m_sprite", new Sprite[6]);
+        Click(Put("MainCanvas/PanelPresent/PresentCenter"), g => g.GetComponentInParent<MainUiControl>().OpenActCenter());
         for (int i = 1; i <= 6; i++) Put("MainCanvas/PanelBtm/Imagefuc" + i, typeof(MainFunc));
         Put("MainCanvas/PanelInfo", typeof(PlayerDetail));
         Put("MainCanvas/SelectMode", typeof(SelectModeUI));
@@ -74,6 +77,7 @@ public static class SceneTable
         Put("MainCanvas/OnlineInfo/ActivityItem", typeof(ActivityItem));
         Put("MainCanvas/OnlineInfo", typeof(OnlineUI));
         Put("TopCanvas", typeof(MainUiTop));
+        Click(Put("TopCanvas/PanelTop/Energy/AddButton"), g => g.GetComponentInParent<MainUiTop>().BuyBut(2));
         Put("TopCanvas/BackBtn", typeof(MenuBack));
 
         EquipManager equip = Put("EquipCanvas/Panel", typeof(AudioSource), typeof(EquipManager)).GetComponent<EquipManager>();
@@ -121,7 +125,12 @@ public static class SceneTable
             Put(g, "ItemSellUi", typeof(ItemSell));
         };
         EngineLoop.Assets["mainUI/RoleCanvas"] = g => Put(g, "", typeof(RoleUI));
-        EngineLoop.Assets["mainUI/MissionCanvas"] = g => Put(g, "", typeof(MissionUIManager)).GetComponent<MissionUIManager>().m_missionPrefab = Prefab("missionRow", typeof(MissionModel));
+        EngineLoop.Assets["mainUI/MissionCanvas"] = g =>
+        {
+            GameObject row = Prefab("missionRow", typeof(MissionModel));
+            Persist(Put(row, "StatePanel/State1"), row.GetComponent<MissionModel>().ClickGetAward);
+            Put(g, "", typeof(MissionUIManager)).GetComponent<MissionUIManager>().m_missionPrefab = row;
+        };
         EngineLoop.Assets["mainUI/WeaponCanvas"] = g =>
         {
             Set(Put(g, "", typeof(WeaponMainUi)).GetComponent<WeaponMainUi>(), "m_sprite", new Sprite[10]);
@@ -144,6 +153,7 @@ public static class SceneTable
         EngineLoop.Assets["items/attendace/attendanceSystem"] = g =>
         {
             Put(g, "board/rightBoard/scollAdd/allAddAward", typeof(AttendanceAdd)).GetComponent<AttendanceAdd>().m_awardPrefab = Prefab("attendace/addAward", typeof(AttendanceAddAward));
+            Persist(Put(g, "board/rightBoard/addGetAward/addGetAwardButton"), g.GetComponentInChildren<AttendanceAdd>().GetAward);
             g.transform.Find("board/leftBoard/month/scroll");
             Put(g, "board/leftBoard/month", typeof(AttendanceMonth)).GetComponent<AttendanceMonth>().m_itemPrefab = Prefab("attendace/attItem", typeof(AttendanceItem));
         };
@@ -304,6 +314,12 @@ public static class SceneTable
     static void Click(GameObject go, Action<GameObject> call)
     {
         go.GetComponent<Button>().onClick.AddListener(() => call(go));
+    }
+
+    // A button's onClick set in the inspector of a prefab: each instantiated copy calls its own copy of the script.
+    static void Persist(GameObject go, UnityAction call)
+    {
+        UnityEventTools.AddPersistentListener(go.GetComponent<Button>().onClick, call);
     }
 
     static void Show(Transform parent, bool on, params string[] children)
