@@ -33,6 +33,15 @@ public static class TestSupport
         ResetStatics();
     }
 
+    // The program started again: a fresh engine and the game's static state as at start, the saved data kept.
+    public static void Restart()
+    {
+        PlayerPrefs.Save();
+        EngineLoop.Reset();
+        DG.Tweening.DOTween.Clear();
+        ResetStatics();
+    }
+
     static void ResetStatics()
     {
         Assembly game = typeof(TitleMain).Assembly;
