@@ -34,12 +34,13 @@ public static class Program
         return 0;
     }
 
-    // Frames, saying each scene the game reaches.
+    // Frames, saying each scene the game reaches; a frame waits for the answers to the requests in flight.
     static void Run(int frames)
     {
         for (int i = 0; i < frames; i++)
         {
             string scene = EngineLoop.CurrentScene;
+            while (EngineLoop.RequestsInFlight > 0) System.Threading.Thread.Sleep(1);
             EngineLoop.Frame();
             if (EngineLoop.CurrentScene != scene)
             {

@@ -3,10 +3,8 @@
 using System;
 using System.Reflection;
 using BehaviorDesigner.Runtime;
-using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.AI;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static partial class SceneTable
@@ -128,7 +126,7 @@ public static partial class SceneTable
         EngineLoop.Assets["mainUI/MissionCanvas"] = g =>
         {
             GameObject row = Prefab("missionRow", typeof(MissionModel));
-            Persist(Put(row, "StatePanel/State1"), row.GetComponent<MissionModel>().ClickGetAward);
+            Click(Put(row, "StatePanel/State1"), b => b.GetComponentInParent<MissionModel>().ClickGetAward());
             Put(g, "", typeof(MissionUIManager)).GetComponent<MissionUIManager>().m_missionPrefab = row;
         };
         EngineLoop.Assets["mainUI/WeaponCanvas"] = g =>
@@ -153,7 +151,7 @@ public static partial class SceneTable
         EngineLoop.Assets["items/attendace/attendanceSystem"] = g =>
         {
             Put(g, "board/rightBoard/scollAdd/allAddAward", typeof(AttendanceAdd)).GetComponent<AttendanceAdd>().m_awardPrefab = Prefab("attendace/addAward", typeof(AttendanceAddAward));
-            Persist(Put(g, "board/rightBoard/addGetAward/addGetAwardButton"), g.GetComponentInChildren<AttendanceAdd>().GetAward);
+            Click(Put(g, "board/rightBoard/addGetAward/addGetAwardButton"), b => b.transform.root.GetComponentInChildren<AttendanceAdd>().GetAward());
             g.transform.Find("board/leftBoard/month/scroll");
             Put(g, "board/leftBoard/month", typeof(AttendanceMonth)).GetComponent<AttendanceMonth>().m_itemPrefab = Prefab("attendace/attItem", typeof(AttendanceItem));
         };
@@ -322,12 +320,6 @@ public static partial class SceneTable
         internal static readonly System.Collections.Generic.List<Action<GameObject>> s_calls = new System.Collections.Generic.List<Action<GameObject>>();
         public int m_call;
         void Awake() { GetComponent<Button>().onClick.AddListener(() => s_calls[m_call](gameObject)); }
-    }
-
-    // A button's onClick set in the inspector of a prefab: each instantiated copy calls its own copy of the script.
-    static void Persist(GameObject go, UnityAction call)
-    {
-        UnityEventTools.AddPersistentListener(go.GetComponent<Button>().onClick, call);
     }
 
     static void Show(Transform parent, bool on, params string[] children)

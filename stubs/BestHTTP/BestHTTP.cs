@@ -48,6 +48,7 @@ namespace BestHTTP
             var msg = new HttpRequestMessage(new HttpMethod(MethodType.ToString().ToUpperInvariant()), Uri);
             if (fields.Count > 0) msg.Content = new FormUrlEncodedContent(fields);
             foreach (var h in headers) msg.Headers.TryAddWithoutValidation(h.Key, h.Value);
+            EngineLoop.RequestSent();
             Task.Run(async () =>
             {
                 HTTPResponse r = null;
@@ -59,6 +60,7 @@ namespace BestHTTP
                 }
                 catch (Exception e) when (e is HttpRequestException || e is OperationCanceledException || e is System.IO.IOException) { }
                 EngineLoop.Post(() => { Response = r; if (Callback != null) Callback(this, r); });
+                EngineLoop.RequestAnswered();
             });
             return this;
         }

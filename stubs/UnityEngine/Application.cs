@@ -56,7 +56,7 @@ namespace UnityEngine
     {
         static readonly HttpClient s_http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task<(string text, string error)> m_task;
-        public WWW(string url) { m_task = Get(url); }
+        public WWW(string url) { EngineLoop.RequestSent(); m_task = Get(url); }
         static async Task<(string, string)> Get(string url)
         {
             try
@@ -68,6 +68,7 @@ namespace UnityEngine
                 }
             }
             catch (Exception e) { return ("", e.Message); }
+            finally { EngineLoop.RequestAnswered(); }
         }
         public bool isDone => m_task.IsCompleted;
         public string text => isDone ? m_task.Result.text : "";

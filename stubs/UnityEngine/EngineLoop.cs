@@ -71,6 +71,13 @@ namespace UnityEngine
 
         public static void Post(Action a) { lock (s_posted) s_posted.Add(a); }
 
+        // Requests sent and not answered yet (BestHTTP, WWW): a host that runs frames faster than real time waits
+        // on them, as a device's frames give a server time to answer.
+        static int s_requests;
+        public static int RequestsInFlight => s_requests;
+        internal static void RequestSent() => System.Threading.Interlocked.Increment(ref s_requests);
+        internal static void RequestAnswered() => System.Threading.Interlocked.Decrement(ref s_requests);
+
         // Sends a message (e.g. OnApplicationFocus with false) to every active and enabled script, as the player does.
         public static void Broadcast(string message, params object[] args) => MonoBehaviour.Broadcast(message, args);
 
