@@ -67,6 +67,7 @@ public static partial class SceneTable
         Put("AttendanceManager", typeof(AttendanceManager));
         Put("GetNetTime", typeof(GetNetTime));
         Set(Put("MainCanvas", typeof(AnimationPosition), typeof(MainUiControl)).GetComponent<MainUiControl>(), "m_sprite", new Sprite[6]);
+        Click(Put("MainCanvas/PanelPresent/PresentCenter"), g => g.GetComponentInParent<MainUiControl>().OpenActCenter());
         for (int i = 1; i <= 6; i++) Put("MainCanvas/PanelBtm/Imagefuc" + i, typeof(MainFunc));
         Put("MainCanvas/PanelInfo", typeof(PlayerDetail));
         Put("MainCanvas/SelectMode", typeof(SelectModeUI));
@@ -74,6 +75,7 @@ public static partial class SceneTable
         Put("MainCanvas/OnlineInfo/ActivityItem", typeof(ActivityItem));
         Put("MainCanvas/OnlineInfo", typeof(OnlineUI));
         Put("TopCanvas", typeof(MainUiTop));
+        Click(Put("TopCanvas/PanelTop/Energy/AddButton"), g => g.GetComponentInParent<MainUiTop>().BuyBut(2));
         Put("TopCanvas/BackBtn", typeof(MenuBack));
 
         EquipManager equip = Put("EquipCanvas/Panel", typeof(AudioSource), typeof(EquipManager)).GetComponent<EquipManager>();
@@ -121,7 +123,12 @@ public static partial class SceneTable
             Put(g, "ItemSellUi", typeof(ItemSell));
         };
         EngineLoop.Assets["mainUI/RoleCanvas"] = g => Put(g, "", typeof(RoleUI));
-        EngineLoop.Assets["mainUI/MissionCanvas"] = g => Put(g, "", typeof(MissionUIManager)).GetComponent<MissionUIManager>().m_missionPrefab = Prefab("missionRow", typeof(MissionModel));
+        EngineLoop.Assets["mainUI/MissionCanvas"] = g =>
+        {
+            GameObject row = Prefab("missionRow", typeof(MissionModel));
+            Click(Put(row, "StatePanel/State1"), b => b.GetComponentInParent<MissionModel>().ClickGetAward());
+            Put(g, "", typeof(MissionUIManager)).GetComponent<MissionUIManager>().m_missionPrefab = row;
+        };
         EngineLoop.Assets["mainUI/WeaponCanvas"] = g =>
         {
             Set(Put(g, "", typeof(WeaponMainUi)).GetComponent<WeaponMainUi>(), "m_sprite", new Sprite[10]);
@@ -144,6 +151,7 @@ public static partial class SceneTable
         EngineLoop.Assets["items/attendace/attendanceSystem"] = g =>
         {
             Put(g, "board/rightBoard/scollAdd/allAddAward", typeof(AttendanceAdd)).GetComponent<AttendanceAdd>().m_awardPrefab = Prefab("attendace/addAward", typeof(AttendanceAddAward));
+            Click(Put(g, "board/rightBoard/addGetAward/addGetAwardButton"), b => b.transform.root.GetComponentInChildren<AttendanceAdd>().GetAward());
             g.transform.Find("board/leftBoard/month/scroll");
             Put(g, "board/leftBoard/month", typeof(AttendanceMonth)).GetComponent<AttendanceMonth>().m_itemPrefab = Prefab("attendace/attItem", typeof(AttendanceItem));
         };
@@ -299,10 +307,20 @@ public static partial class SceneTable
         return Resources.Load<GameObject>("host/" + name);
     }
 
-    // A button's onClick as the scene wires it in the inspector.
+    // A button's onClick as the scene or prefab wires it in the inspector: kept on the object (OnClick), so a
+    // copy of a prefab has it too, called with the copy.
     static void Click(GameObject go, Action<GameObject> call)
     {
-        go.GetComponent<Button>().onClick.AddListener(() => call(go));
+        go.GetComponent<Button>();
+        OnClick.s_calls.Add(call);
+        go.AddComponent<OnClick>().m_call = OnClick.s_calls.Count - 1;
+    }
+
+    class OnClick : MonoBehaviour
+    {
+        internal static readonly System.Collections.Generic.List<Action<GameObject>> s_calls = new System.Collections.Generic.List<Action<GameObject>>();
+        public int m_call;
+        void Awake() { GetComponent<Button>().onClick.AddListener(() => s_calls[m_call](gameObject)); }
     }
 
     static void Show(Transform parent, bool on, params string[] children)
