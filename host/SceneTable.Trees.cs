@@ -2,6 +2,7 @@
 // game's code read.
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks.Enemy;
 using UnityEngine;
 
 public static partial class SceneTable
@@ -13,6 +14,7 @@ public static partial class SceneTable
             EngineLoop.AssetTypes[t] = typeof(ExternalBehaviorTree);
             EngineLoop.AssetContents[t] = a => Variables((ExternalBehaviorTree)a);
         }
+        EngineLoop.AssetContents["CannonAi"] += a => CannonAi((ExternalBehaviorTree)a);
     }
 
     // The variables an enemy's tree holds.
@@ -31,5 +33,13 @@ public static partial class SceneTable
         b.SetVariableValue("m_allTargetDic", new Dictionary<Vector3, Blindage>());
         b.SetVariableValue("m_skillCdTime", new Dictionary<string, float>());
         b.SetVariableValue("m_lskillIds", new List<string>());
+    }
+
+    // The cannon's tree: once loaded, it takes the nearest enemy in its sight, turns its turret to it and
+    // fires at its weapon's rate.
+    static void CannonAi(ExternalBehaviorTree b)
+    {
+        b.AddTask(new AICannonInit()).AddTask(new IsCheckedTarget()).AddTask(new AcScan()).AddTask(new AcCannonAim())
+            .AddTask(new IsAniTimeOver()).AddTask(new SetCannonAttackTimeBegin()).AddTask(new AcCannonFire());
     }
 }

@@ -182,8 +182,14 @@ public static partial class SceneTable
             cover.GetComponent<SceneCover>().m_tag = i;
             cover.transform.position = new Vector3(i * 6 - 9, 0, 0);
         }
-        Put("cannons/cannon1", typeof(SceneCannon), typeof(Cannon)).GetComponent<SceneCannon>().m_tag = 1;
-        Put("cannons/cannon1/hand", typeof(RightHand), typeof(AudioSource), typeof(Shooter), typeof(MuzzleFlashOwer));
+        GameObject cannon = Put("cannons/cannon1", typeof(SceneCannon), typeof(BehaviorTree), typeof(Cannon));
+        cannon.GetComponent<SceneCannon>().m_tag = 1;
+        cannon.transform.position = new Vector3(-6, 1, 10);
+        // The turret the cannon's tasks turn: its down axis is the barrel (as the model's), the gun at its muzzle.
+        GameObject turret = Put(cannon, "m010_cannon/up");
+        turret.transform.localRotation = Quaternion.Euler(-90, 0, 0);
+        Put(turret, "hand", typeof(RightHand), typeof(AudioSource), typeof(Shooter));
+        Put(turret, "hand/flash", typeof(MuzzleFlashOwer)).transform.localRotation = Quaternion.Euler(90, 0, 0);
         for (int i = 1; i <= 7; i++) Put("bornPoint/spawnPoint_" + i).transform.position = new Vector3(i * 4 - 16, 0, 30);
         for (int i = 1; i <= 3; i++) Put("blindage/blindage_" + i).transform.position = new Vector3(i * 6 - 12, 0, 20);
         // EnemyBornManager before ResoucesLoading: it is destroyed first, and its OnDestroy still finds the pools.

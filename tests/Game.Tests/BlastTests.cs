@@ -58,4 +58,17 @@ public class BlastTests
         Assert.Equal(0f, e[0].Enemy_CurrentHp);
         Assert.Equal(0f, e[1].Enemy_CurrentHp);
     }
+
+    // Level 1's cannon: its tree takes the enemy nearest the cannon, turns the turret's barrel (its down axis) to it
+    // and fires the cannon's gun.
+    [Fact]
+    public void CannonTakesTheNearestEnemyTurnsToItAndFires()
+    {
+        EnemyModel[] e = Level1();
+        Cannon cannon = GameObject.Find("cannon1").GetComponent<Cannon>();
+        Assert.Same(e[1].transform, cannon.m_scanTarget);
+        Transform barrel = cannon.m_Turrettransform;
+        Assert.True(Vector3.Distance(barrel.rotation * Vector3.down, (e[1].transform.position - barrel.position).normalized) < 0.01f);
+        Assert.Contains(ResoucesLoading.Instance.GetComponentsInChildren<Transform>(true), t => t.name == "PlayerGunBullet");
+    }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using BehaviorDesigner.Runtime;
 
 /// <summary>
 /// 大炮
@@ -136,7 +137,11 @@ public class Cannon : MonoBehaviour
 
     void SetBehavior()
     {
-
+        BehaviorTree tree = GetComponent<BehaviorTree>();
+        if (tree)
+        {
+            tree.ExternalBehavior = NS_AI.AIBehaviorTreeCache.Instance.Get((int)EnemyModel.E_ENEMY_TYPE.CANNON);
+        }
     }
     public void ChangeCannonState(GameDefine.CannonState _state)
     {

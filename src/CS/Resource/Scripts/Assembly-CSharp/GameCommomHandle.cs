@@ -95,8 +95,8 @@ public class GameCommomHandle
         _TA = _T - _A;
         _TB = _T - _B;
         _TC = _T - _C;
-        if ((CrossVector2(_TA, _TB) > 0 && CrossVector2(_TB, _TC) > 0 && CrossVector2(_TC, _TA) > 0) ||
-            (CrossVector2(_TA, _TB) < 0 && CrossVector2(_TB, _TC) < 0 && CrossVector2(_TC, _TA) < 0))
+        if ((CrossVector2(_TA, _TB) >= 0 && CrossVector2(_TB, _TC) >= 0 && CrossVector2(_TC, _TA) >= 0) ||
+            (CrossVector2(_TA, _TB) <= 0 && CrossVector2(_TB, _TC) <= 0 && CrossVector2(_TC, _TA) <= 0))
         {
             return true;
         }
