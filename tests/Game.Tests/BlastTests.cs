@@ -71,4 +71,30 @@ public class BlastTests
         Assert.True(Vector3.Distance(barrel.rotation * Vector3.down, (e[1].transform.position - barrel.position).normalized) < 0.01f);
         Assert.Contains(ResoucesLoading.Instance.GetComponentsInChildren<Transform>(true), t => t.name == "PlayerGunBullet");
     }
+
+    // A zombie's blast, made as AcZombieExplosion makes it (the pool's ZombieBomb, ZOMBIEEXPLOSION_CREATE): it hurts
+    // the player within its range at once and each second after, for its time.
+    [Fact]
+    public void ZombieBlastHurtsEachSecondForItsTime()
+    {
+        Level1();
+        PlayerData pd = GameObject.Find("Police").GetComponent<PlayerData>();
+        ItemUseData item = new ItemUseData();
+        item.Item_ID = "2101";
+        item.Item_range = 3;
+        item.Item_damage_lower = item.Item_damage_upper = 50;
+        item.Shot_time = 2;
+        GameObject bomb = ResoucesLoading.Instance.Instantiate(ResoucesLoading.ENEMYZOMBIEBOMB, pd.transform.position, Quaternion.identity);
+        vp_TargetEvent<Vector3, DamageInfo.DamageType, ItemUseData>.Send(bomb, EventName.ZOMBIEEXPLOSION_CREATE, pd.transform.position, DamageInfo.DamageType.ZombieExplosion, item);
+        int[] hp = new int[4];
+        for (int i = 0; i < 4; i++)
+        {
+            EngineLoop.RunFrames(2);
+            hp[i] = pd.Hero_CurHP;
+            EngineLoop.RunSeconds(1);
+        }
+        Assert.True(hp[0] < pd.HeroData1.hero_total_HP);
+        Assert.True(hp[1] < hp[0]);
+        Assert.Equal(hp[2], hp[3]);
+    }
 }
