@@ -157,8 +157,10 @@ public static partial class SceneTable
         GameObject cam = Put("Player/CameraRoot/Main Camera", typeof(Camera), typeof(AudioSource), typeof(Shoot), typeof(FPSCameraController));
         cam.tag = "MainCamera";
         cam.GetComponent<Shoot>().MuzzleFlashPrefab = Prefab("muzzleFlash");
+        cam.GetComponent<Shoot>().ProjectilePrefab = Resources.Load<GameObject>(ResoucesLoading.PLAYER_BULLET);
         CameraRootController root = Put("Player/CameraRoot", typeof(CameraRootController)).GetComponent<CameraRootController>();
         root.m_limitAnglesUp = root.m_limitAnglesDown = new Vector3(20, 40, 0);
+        root.transform.localPosition = new Vector3(0, 1.6f, 0);
         Put(cam, "gun", typeof(MuzzleFlashOwer));
         GameObject police = Put("Player/Police", typeof(Animator), typeof(AudioSource), typeof(PlayerData), typeof(CoversManager), typeof(CannonsManager), typeof(RoleController), typeof(ActionManager));
         Put(police, "RightHand", typeof(RightHand));
@@ -198,6 +200,7 @@ public static partial class SceneTable
         EngineLoop.Assets["RP_projectile"] = g => Put(Put(g, "", typeof(RPGProjectile)), "tail", typeof(RPGTail));
         EngineLoop.Assets["items/RPG_Gun"] = g => Put(g, "", typeof(RPGGun));
         EngineLoop.Assets["AvatarBomb"] = g => Put(g, "", typeof(AudioSource), typeof(AvatarBomb));
+        EngineLoop.Assets["effect/Laser_Player"] = g => Put(g, "", typeof(LineRenderer), typeof(PlayerLaser));
         EngineLoop.Assets["effect/ef_gunfire"] = g => Put(g, "laser", typeof(LaserOwer));
         // The bosses' and special enemies' prefabs.
         EngineLoop.Assets["battleui/BossUI"] = g =>
