@@ -22,11 +22,16 @@ public static class Program
             while ((line = Console.In.ReadLine()) != null)
             {
                 line = line.Trim();
-                if (line.Length > 0 && !Tap(line))
+                string[] drag = line.Split(' ');
+                bool dragged = drag.Length == 4 && drag[0] == "drag" && Drag(drag[1], float.Parse(drag[2]), float.Parse(drag[3]), frames);
+                if (line.Length > 0 && !dragged && (drag[0] == "drag" || !Tap(line)))
                 {
                     Debug.LogWarning("host: nothing to tap at " + line);
                 }
-                Run(frames);
+                if (!dragged)
+                {
+                    Run(frames);
+                }
             }
         }
         Console.WriteLine("host: stopped in " + EngineLoop.CurrentScene + " after " + Time.frameCount + " frames");
@@ -76,6 +81,44 @@ public static class Program
         foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
         foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
         foreach (IPointerClickHandler h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
+        return true;
+    }
+
+    // A drag: a finger put on the object at a path, moved by (dx, dy) pixels over its first frames, held still
+    // until the frames end, then lifted. Input has its touch each frame; the object's handlers get the press,
+    // the moves, the release and (after a move) the drop, as Unity's event system delivers them.
+    public static bool Drag(string path, float dx, float dy, int frames)
+    {
+        GameObject go = Find(path);
+        if (go == null)
+        {
+            return false;
+        }
+        int moving = Math.Min(10, frames - 1);
+        Vector2 step = moving > 0 ? new Vector2(dx, dy) / moving : Vector2.zero;
+        PointerEventData data = new PointerEventData(EventSystem.current) { position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+        EventSystem.current.SetSelectedGameObject(go);
+        foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+        Input.touches = new[] { new Touch { position = data.position, phase = TouchPhase.Began } };
+        Run(1);
+        bool moved = step != Vector2.zero;
+        if (moved) foreach (IBeginDragHandler h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
+        for (int i = 1; i < frames; i++)
+        {
+            TouchPhase phase = TouchPhase.Stationary;
+            if (moved && i <= moving)
+            {
+                data.position += step;
+                phase = TouchPhase.Moved;
+                foreach (IDragHandler h in go.GetComponents<IDragHandler>()) h.OnDrag(data);
+            }
+            Input.touches = new[] { new Touch { position = data.position, phase = phase } };
+            Run(1);
+        }
+        Input.touches = new Touch[0];
+        foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
+        if (moved) foreach (IEndDragHandler h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
+        if (moved) foreach (IDropHandler h in go.GetComponents<IDropHandler>()) h.OnDrop(data);
         return true;
     }
 

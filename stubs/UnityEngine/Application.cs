@@ -83,11 +83,13 @@ namespace UnityEngine
         public static int height => 720;
     }
 
-    // No keyboard, mouse or touches: nothing is ever pressed.
+    // No keyboard or mouse: nothing is ever pressed. The touches on the screen this frame are what the host
+    // sets (a drag read from its standard input).
     public static class Input
     {
-        public static int touchCount => 0;
-        public static Touch GetTouch(int index) => default;
+        public static Touch[] touches = new Touch[0];
+        public static int touchCount => touches.Length;
+        public static Touch GetTouch(int index) => touches[index];
         public static Vector3 mousePosition => Vector3.zero;
         public static bool GetKeyDown(string name) => false;
         public static bool GetKeyDown(KeyCode key) => false;
