@@ -199,7 +199,7 @@ public class CoreTests
         Assert.Equal(43, gm.GetCurrentID());
         Assert.Equal(43, SaveManager.Instance.loadGuide(1));
 
-        gm.SetCurrentID(41);
+        gm.SetCurrentID(14);
         Assert.True(LevelLockManager.Instance().GetInterfaceIsLock(7));
         Assert.False(LevelLockManager.Instance().GetInterfaceIsLock((int)LevelLockEnum.LeftButton));
         gm.SetCurrentID(GlobalData.ENTERENCE_GUIDE_END);

@@ -10,7 +10,7 @@ public class GuideManager
 	private GameObject m_guideSystem;
 	protected static GuideManager m_Instance;
 	public static string m_id_level = "level";
-	public static bool is_guide_debug = true;
+	public static bool is_guide_debug = false;
 
 	static public GuideManager Instance()
 	{
