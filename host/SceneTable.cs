@@ -209,6 +209,15 @@ public static partial class SceneTable
         EngineLoop.Assets["items/RPG_Gun"] = g => Put(g, "", typeof(RPGGun));
         EngineLoop.Assets["AvatarBomb"] = g => Put(g, "", typeof(AudioSource), typeof(AvatarBomb));
         EngineLoop.Assets["effect/Laser_Player"] = g => Put(g, "", typeof(LineRenderer), typeof(PlayerLaser));
+        // The buy boards (PopUiManager) the special bullets' and the big skill's buttons open when none are left:
+        // buy, close, and the box that buys without asking the next time.
+        foreach ((string path, Type board) in new[] { ("common/BulletclipBuyBoard", typeof(BulletClipBuyBoard)), ("common/AvatarBombBuyBoard", typeof(BuyItemTips)) })
+            EngineLoop.Assets[path] = g =>
+            {
+                Put(g, "board", board);
+                foreach ((string button, string call) in new[] { ("buy", "OnClick"), ("close", "RemoveSelf"), ("check", "OnCheckClick") })
+                    Click(Put(g, "board/" + button), b => board.GetMethod(call).Invoke(b.transform.parent.GetComponent(board), null));
+            };
         EngineLoop.Assets["effect/ef_gunfire"] = g => Put(g, "laser", typeof(LaserOwer));
         // The bosses' and special enemies' prefabs.
         EngineLoop.Assets["battleui/BossUI"] = g =>
@@ -264,8 +273,10 @@ public static partial class SceneTable
         Put(j, "crouchButton", typeof(CrouchButtonPress));
         Put(j, "leftDirection", typeof(LeftDirectionButtonPress));
         Put(j, "rightDirection", typeof(RightDirectionButtonPress));
-        Put(j, "wp_change", typeof(ChangeWeapon));
-        for (int i = 1; i <= 3; i++) Put(j, "wp_change/weapon_" + i).GetComponent<Image>().sprite = new Sprite();
+        // The weapon switch: its slots (the current weapon and the two small ones beside it) switch by number.
+        Click(Put(j, "wp_change", typeof(ChangeWeapon)), g => g.GetComponent<ChangeWeapon>().ClickChangeButton(0));
+        for (int i = 1; i <= 2; i++) { int n = i; Click(Put(j, "wp_change_" + n), g => g.transform.parent.Find("wp_change").GetComponent<ChangeWeapon>().ClickChangeButton(n)); }
+        for (int i = 1; i <= 3; i++) Put(j, "weapon_" + i).GetComponent<Image>().sprite = new Sprite();
         Put(j, "itemManager/item_1", typeof(ThrowGrenades));
         Put(j, "itemManager/item_2", typeof(ThrowGrenades));
         Put(j, "itemManager/item_3", typeof(AddHpButton));
@@ -273,7 +284,8 @@ public static partial class SceneTable
         Put(j, "hurt", typeof(PlayerHurtEffect));
         Put(j, "commbo", typeof(Animator), typeof(AudioSource), typeof(CommboStatus));
         Put(j, "time", typeof(PlayTimeCount));
-        Put(j, "skill", typeof(PlaySkills));
+        // The big skill's button calls its own (non-public) click method.
+        Click(Put(j, "BigSkill", typeof(PlaySkills)), g => typeof(PlaySkills).GetMethod("PlaySkillClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g.GetComponent<PlaySkills>(), null));
         Put(ui, "Canvas/resultSucess/resultSucessImage", typeof(AudioSource), typeof(SucessBoardManager)).SetActive(false);
         Click(Put(ui, "Canvas/resultSucess/resultSucessImage/exitButtonFirst", typeof(RsetScene)), g => g.GetComponent<RsetScene>().SucessReturnChoose());
         Put(ui, "Canvas/resultSucess/resultSucessImage2", typeof(SucessBoardManager2)).SetActive(false);

@@ -140,10 +140,12 @@ public class BattleTests
     public void SpecialBulletsBoughtWithGoldAreLoadedAndShot()
     {
         Battle(Veteran);
-        Pdm.IsPopBuyUI = false;
         SpecialBulletButtonPress special = GameObject.Find("ReloadSpecialBullet").GetComponent<SpecialBulletButtonPress>();
         int clip = (int)Player.WeaponData.BulletItem.item_ID, gold = Pdm.GoldMoney;
         Program.Tap("ReloadSpecialBullet");
+        EngineLoop.RunFrames(2);
+        Assert.Equal(0, ItemManager.instance.getItemNumById(clip));
+        Assert.True(Program.Tap("BulletclipBuyBoard(Clone)/board/buy"));
         Assert.Equal(gold - Player.WeaponData.BulletItem.item_price, (int)Pdm.GoldMoney);
         Assert.Equal((int)Player.WeaponData.BulletItem.item_number, ItemManager.instance.getItemNumById(clip));
         Program.Tap("ReloadSpecialBullet");
@@ -156,6 +158,26 @@ public class BattleTests
         EngineLoop.RunFrames(3);
         Assert.Equal(loaded - 1, (int)special.CurBulletnum);
         Assert.Equal(normal, (int)Clip.getCurrentBullet());
+    }
+
+    [Fact]
+    public void TheWeaponSwitchSwapsToTheOtherWeapon()
+    {
+        Battle(() => { Veteran(); Pdm.P_weaponData[1].m_weaponID = 1201001; Pdm.initWeapenData(); });
+        Assert.Equal(1101, (int)Player.WeaponData.wpn_ID);
+        Program.Tap("wp_change");
+        EngineLoop.RunSeconds(1);
+        Assert.Equal(1201, (int)Player.WeaponData.wpn_ID);
+    }
+
+    [Fact]
+    public void TheSkillButtonReleasesTheBigSkill()
+    {
+        Battle(() => Veteran(901));
+        Program.Tap("BigSkill");
+        EngineLoop.RunFrames(3);
+        Assert.Equal((int)GameDefine.RoleActionType.E_AvatarSkill, Player.GetComponent<Animator>().GetInteger("State"));
+        Assert.Equal(2, ItemManager.instance.getItemNumById(901));
     }
 
     [Fact]
