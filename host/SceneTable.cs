@@ -54,7 +54,9 @@ public static class SceneTable
         });
         Show(info, false, "itemChoose", "itemBattleButton");
         Put("LevelCanvas/background/chapterPoint", typeof(LevelPointManager));
-        Put("LevelCanvas/background/directionButton", typeof(DirectionButtonEvent));
+        DirectionButtonEvent pages = Put("LevelCanvas/background/directionButton", typeof(DirectionButtonEvent)).GetComponent<DirectionButtonEvent>();
+        Click(Put(pages.gameObject, "leftButton"), g => pages.leftButtonClick());
+        Click(Put(pages.gameObject, "rightButton"), g => pages.rightButtonClick());
         Put("LevelCanvas/background/scollNode", typeof(LevelScollManager));
         LevelManager map = Put("LevelCanvas/background/scollNode/allMap/level", typeof(LevelManager)).GetComponent<LevelManager>();
         for (int i = 1; i <= 40; i++)
@@ -67,6 +69,8 @@ public static class SceneTable
         Put("AttendanceManager", typeof(AttendanceManager));
         Put("GetNetTime", typeof(GetNetTime));
         Set(Put("MainCanvas", typeof(AnimationPosition), typeof(MainUiControl)).GetComponent<MainUiControl>(), "m_sprite", new Sprite[6]);
+        // The main screen's buttons: role detail.
+        Click(Put("MainCanvas/PlayerDetailButton"), g => g.GetComponentInParent<MainUiControl>().ShowPlayerDetail());
         for (int i = 1; i <= 6; i++) Put("MainCanvas/PanelBtm/Imagefuc" + i, typeof(MainFunc));
         Put("MainCanvas/PanelInfo", typeof(PlayerDetail));
         Put("MainCanvas/SelectMode", typeof(SelectModeUI));
@@ -80,6 +84,12 @@ public static class SceneTable
         Set(equip, "m_sprite", new Sprite[5]);
         Set(equip, "m_effect", Prefab("effect"));
         Set(equip, "m_effectSmall", Prefab("effect"));
+        Put(equip.gameObject, "equipBg/grid/materItem", typeof(EquipMaterItem));
+        for (int i = 0; i < 5; i++)
+        {
+            int n = i;
+            Click(Put(equip.gameObject, "equipBg/equipSingleNormal_" + n), g => equip.SelectEquipFun(n));
+        }
         Put("RankCanvas/root/notice/grid/rankItem", typeof(RankItem)).GetComponent<RankItem>().m_rankIcons = new Sprite[3];
         Put("RankCanvas/root/popAward/awardItem", typeof(AwardItem));
         Put("RankCanvas/root/getPowerAward/awardItem", typeof(AwardItem));
@@ -110,15 +120,38 @@ public static class SceneTable
             GoodModel cell = Prefab("goodCell", typeof(GoodModel)).GetComponent<GoodModel>();
             Set(cell, "m_spriteUnit", new Sprite[4]);
             Set(cell, "m_spriteBuyNum", new Sprite[8]);
+            Click(Put(cell.gameObject, "buy"), b => b.GetComponentInParent<GoodModel>().BuyGood());
             Put(g, "allScoll", typeof(GoodScollManager)).GetComponent<GoodScollManager>().m_goodPrefab = cell.gameObject;
             Put(g, "dragEvent", typeof(DragEvent));
+            Click(Put(g, "dragEvent/shopLeftButton"), b => b.GetComponentInParent<DragEvent>().leftButtonClick());
+            Click(Put(g, "dragEvent/shopRightButton"), b => b.GetComponentInParent<DragEvent>().rightButtonClick());
             Put(g, "", typeof(ShopManager), typeof(BottomBoard));
+            for (int i = 1; i <= 4; i++)
+            {
+                int n = i;
+                Click(Put(g, "bottmBg/Button" + n), b => b.GetComponentInParent<BottomBoard>().ClickIcon(n));
+            }
         };
         EngineLoop.Assets["mainUI/ItemCanvas"] = g =>
         {
             Put(g, "", typeof(ItemUiControl)).GetComponent<ItemUiControl>().m_itemPrefab = Prefab("itemCell", typeof(ItemSingleControl));
             Put(g, "ItemGetUi", typeof(ItemGet)).GetComponent<ItemGet>().m_itemGetPrefab = Prefab("itemGetRow", typeof(ItemSingleGet));
             Put(g, "ItemSellUi", typeof(ItemSell));
+            for (int i = 0; i < 5; i++)
+            {
+                int n = i;
+                Click(Put(g, "Panel/PanelItemBtm/itemBtn" + (n + 1)), b => b.GetComponentInParent<ItemUiControl>().changeShowType(n));
+            }
+            // The sell and where-to-get boards open on the events ItemUiControl registers for them.
+            Click(Put(g, "Panel/Panel/ButtonSellShow"), b => vp_GlobalEvent.Send(EventName.ITEMSHOWSELL));
+            Click(Put(g, "Panel/Panel/ButtonItemGet"), b => vp_GlobalEvent.Send(EventName.ITEMSHOWGET));
+            Click(Put(g, "ItemSellUi/ButtonAdd"), b => b.GetComponentInParent<ItemSell>().changeSellNum(1));
+            Click(Put(g, "ItemSellUi/ButtonMinus"), b => b.GetComponentInParent<ItemSell>().changeSellNum(2));
+            Click(Put(g, "ItemSellUi/ButtonSell"), b =>
+            {
+                b.GetComponentInParent<ItemSell>().sell();
+                b.transform.parent.gameObject.SetActive(false);
+            });
         };
         EngineLoop.Assets["mainUI/RoleCanvas"] = g => Put(g, "", typeof(RoleUI));
         EngineLoop.Assets["mainUI/MissionCanvas"] = g => Put(g, "", typeof(MissionUIManager)).GetComponent<MissionUIManager>().m_missionPrefab = Prefab("missionRow", typeof(MissionModel));
@@ -126,6 +159,9 @@ public static class SceneTable
         {
             Set(Put(g, "", typeof(WeaponMainUi)).GetComponent<WeaponMainUi>(), "m_sprite", new Sprite[10]);
             Put(g, "ImagePowerUp").GetComponent<Image>().sprite = new Sprite();
+            Put(g, "ButtonWpLeft", typeof(WeaponChange));
+            Put(g, "ButtonWpRight", typeof(WeaponChange));
+            Put(g, "ButtonEquip", typeof(WeponEquip));
             for (int i = 1; i <= 6; i++) Put(g, "partUI/start/star" + i);
             Put(g, "partUI/partInfo/grid/materItem", typeof(EquipMaterItem));
             Put(g, "partUI", typeof(WeaponPartUI)).GetComponent<WeaponPartUI>().UpgradeEffectPrefab = Prefab("effect");
@@ -136,10 +172,23 @@ public static class SceneTable
             Put(g, "", typeof(PresentModel));
         };
         EngineLoop.Assets["common/BuyEnergyBoard"] = g => Put(g, "board", typeof(UIBuyEnergy));
-        EngineLoop.Assets["common/PlayerLvUpUi"] = g => Set(Put(g, "lvUp", typeof(PlayLvUp)).GetComponent<PlayLvUp>(), "m_effect", Prefab("effect"));
+        EngineLoop.Assets["common/PlayerLvUpUi"] = g =>
+        {
+            Set(Put(g, "lvUp", typeof(PlayLvUp)).GetComponent<PlayLvUp>(), "m_effect", Prefab("effect"));
+            Click(Put(g, "lvUp/closeButton"), b => b.GetComponentInParent<PlayLvUp>().RemoveSelf());
+        };
         EngineLoop.Assets["items/guideSystem"] = g => Put(g, "guideCanvas/guideSystem", typeof(GuideEffectManager));
-        EngineLoop.Assets["mainUI/StarAward"] = g => Set(Put(g, "", typeof(StarAwardManager)).GetComponent<StarAwardManager>(), "m_sprites", new Sprite[2]);
-        EngineLoop.Assets["mainUI/StarAwardPg"] = g => Put(g, "StarAwardPg", typeof(StarAwardPg));
+        EngineLoop.Assets["mainUI/StarAward"] = g =>
+        {
+            Set(Put(g, "", typeof(StarAwardManager)).GetComponent<StarAwardManager>(), "m_sprites", new Sprite[2]);
+            Click(Put(g, "Box"), b => b.GetComponentInParent<StarAwardManager>().BoxBtnClick());
+        };
+        EngineLoop.Assets["mainUI/StarAwardPg"] = g =>
+        {
+            Put(g, "StarAwardPg", typeof(StarAwardPg));
+            Click(Put(g, "StarAwardPg/BtnStatus/BeReceive"), b => b.GetComponentInParent<StarAwardPg>().GetDiamond());
+            Click(Put(g, "StarAwardPg/closeButton"), b => b.GetComponentInParent<StarAwardPg>().ClosePage());
+        };
         EngineLoop.Assets["items/attendace/add_item"] = g => g.transform.Find("item");
         EngineLoop.Assets["items/attendace/attendanceSystem"] = g =>
         {
