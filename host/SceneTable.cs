@@ -69,8 +69,9 @@ public static class SceneTable
         Put("AttendanceManager", typeof(AttendanceManager));
         Put("GetNetTime", typeof(GetNetTime));
         Set(Put("MainCanvas", typeof(AnimationPosition), typeof(MainUiControl)).GetComponent<MainUiControl>(), "m_sprite", new Sprite[6]);
-        // The main screen's buttons: role detail.
+        // The main screen's buttons: role detail, the VIP offer.
         Click(Put("MainCanvas/PlayerDetailButton"), g => g.GetComponentInParent<MainUiControl>().ShowPlayerDetail());
+        Click(Put("MainCanvas/PanelPresent/VipButton"), g => g.GetComponentInParent<MainUiControl>().BuyVip());
         for (int i = 1; i <= 6; i++) Put("MainCanvas/PanelBtm/Imagefuc" + i, typeof(MainFunc));
         Put("MainCanvas/PanelInfo", typeof(PlayerDetail));
         Put("MainCanvas/SelectMode", typeof(SelectModeUI));
@@ -170,6 +171,8 @@ public static class SceneTable
         {
             Put(g, "CurUi/GiftBoard/Grid/awardItem", typeof(AwardItem));
             Put(g, "", typeof(PresentModel));
+            Click(Put(g, "CurUi/PreBoard/BuyButton"), b => b.GetComponentInParent<PresentModel>().ShopBuy());
+            Click(Put(g, "CurUi/PreBoard/CloseButton"), b => b.GetComponentInParent<PresentModel>().ClickButton());
         };
         EngineLoop.Assets["common/BuyEnergyBoard"] = g => Put(g, "board", typeof(UIBuyEnergy));
         EngineLoop.Assets["common/PlayerLvUpUi"] = g =>

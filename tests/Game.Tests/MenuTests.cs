@@ -234,6 +234,25 @@ public class MenuTests
     }
 
     [Fact]
+    public void VipOfferBoughtOpensTheSignInBoardAtTheNextStart()
+    {
+        NewGame();
+        Assert.False(Shown("attendanceSystem"));
+        Tap("PanelPresent/VipButton");
+        Assert.True(Shown("PresentModel(Clone)"));
+        Tap("PreBoard/BuyButton");
+        Assert.False(Shown("PresentModel(Clone)"));
+        Assert.True(SaveManager.loadVIPPresent());
+        Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1102));
+
+        Restart();
+        Assert.True(VipManage.GetInstance().GetIsBuyVip());
+        Assert.True(Shown("attendanceSystem"));
+        Tap("Imagefuc5", "bottmBg/Button3");
+        Assert.Equal("240", Text("scoll3/content/goodCell(Clone)/vipmoneyNum"));
+    }
+
+    [Fact]
     public void RoleDetailAndLevelUpBoardClose()
     {
         NewGame();

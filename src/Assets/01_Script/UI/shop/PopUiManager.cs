@@ -107,6 +107,9 @@ public class PopUiManager
                 break;
             case EN_PopType.e_FirstBuyDiamond:
                 break;
+            case EN_PopType.e_Vip:
+                ShowPresentPopUI(type);
+                break;
             default:
                 break;
 
