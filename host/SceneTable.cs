@@ -69,9 +69,12 @@ public static class SceneTable
         Put("AttendanceManager", typeof(AttendanceManager));
         Put("GetNetTime", typeof(GetNetTime));
         Set(Put("MainCanvas", typeof(AnimationPosition), typeof(MainUiControl)).GetComponent<MainUiControl>(), "m_sprite", new Sprite[6]);
-        // The main screen's buttons: role detail, the VIP offer.
+        // The main screen's buttons: role detail, the VIP offer, the settings panel with its switches.
         Click(Put("MainCanvas/PlayerDetailButton"), g => g.GetComponentInParent<MainUiControl>().ShowPlayerDetail());
         Click(Put("MainCanvas/PanelPresent/VipButton"), g => g.GetComponentInParent<MainUiControl>().BuyVip());
+        Click(Put("MainCanvas/SettingButton"), g => g.GetComponentInParent<MainUiControl>().GoSetting());
+        Click(Put("MainCanvas/SettingPanel/closeButton"), g => g.GetComponentInParent<MainUiControl>().BackTitle());
+        foreach (string s in new[] { "musicVol", "musicEffect", "aimSwitch" }) Put("MainCanvas/SettingPanel/" + s, typeof(SwitchManager));
         for (int i = 1; i <= 6; i++) Put("MainCanvas/PanelBtm/Imagefuc" + i, typeof(MainFunc));
         Put("MainCanvas/PanelInfo", typeof(PlayerDetail));
         Put("MainCanvas/SelectMode", typeof(SelectModeUI));

@@ -253,6 +253,32 @@ public class MenuTests
     }
 
     [Fact]
+    public void SettingsSwitchesAreSavedAndEffectsStayOffAfterARestart()
+    {
+        NewGame();
+        AudioSource effects = GameObject.Find(FunctionSwitch.AUDIOMGR).GetComponent<AudioSource>();
+        Assert.True(Program.Tap("SettingButton"));
+        Assert.True(effects.isPlaying);
+        EngineLoop.RunFrames(30);
+        Assert.Equal("ON", Text("musicEffect/Text"));
+        bool aim = Pdm.IsAssistAim;
+        Tap("musicVol", "musicEffect", "aimSwitch", "SettingPanel/closeButton");
+        Assert.Equal(1, PlayerPrefs.GetInt("PlayerInfo_m_IsMusicClose"));
+        Assert.Equal(1, PlayerPrefs.GetInt("PlayerInfo_m_IsEffectclose"));
+        Assert.Equal(aim ? 0 : 1, PlayerPrefs.GetInt("AssistAim"));
+
+        Restart();
+        effects = GameObject.Find(FunctionSwitch.AUDIOMGR).GetComponent<AudioSource>();
+        EngineLoop.RunSeconds(2);
+        Assert.True(Program.Tap("SettingButton"));
+        Assert.False(effects.isPlaying);
+        EngineLoop.RunFrames(30);
+        Assert.Equal("OFF", Text("musicEffect/Text"));
+        Assert.Equal("OFF", Text("musicVol/Text"));
+        Assert.Equal(aim, !Pdm.IsAssistAim);
+    }
+
+    [Fact]
     public void RoleDetailAndLevelUpBoardClose()
     {
         NewGame();

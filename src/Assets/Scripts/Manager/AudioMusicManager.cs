@@ -4,8 +4,17 @@ using UnityEngine;
 //音效管理：按ID播放、停止、暂停音效
 public static class AudioMusicManager
 {
-    public static bool IsEffectClose;
-    public static bool IsMusicClose;
+    //音效、音乐开关：即玩家保存的设置(P_playerinfo)
+    public static bool IsEffectClose
+    {
+        get { return PlayerDataManager.GetInstance().P_playerinfo.m_IsEffectclose; }
+        set { PlayerDataManager.GetInstance().P_playerinfo.m_IsEffectclose = value; }
+    }
+    public static bool IsMusicClose
+    {
+        get { return PlayerDataManager.GetInstance().P_playerinfo.m_IsMusicClose; }
+        set { PlayerDataManager.GetInstance().P_playerinfo.m_IsMusicClose = value; }
+    }
     public static bool isPause;
     //正在播放的音效 ID -> 声源
     private static Dictionary<string, AudioSource> m_playing = new Dictionary<string, AudioSource>();
