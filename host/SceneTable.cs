@@ -323,6 +323,15 @@ public static class SceneTable
         Put(ui, "Canvas/resultSucess/resultSucessImage", typeof(AudioSource), typeof(SucessBoardManager)).SetActive(false);
         Click(Put(ui, "Canvas/resultSucess/resultSucessImage/exitButtonFirst", typeof(RsetScene)), g => g.GetComponent<RsetScene>().SucessReturnChoose());
         Put(ui, "Canvas/resultSucess/resultSucessImage2", typeof(SucessBoardManager2)).SetActive(false);
+        // The pause panel (ActiveStateToggler) with the sound and aim switches and the touch sensitivity slider.
+        GameObject pause = Put(ui, "Canvas/PausePanel", typeof(ActiveStateToggler));
+        Click(Put(j, "pauseButton"), g => g.GetComponentInParent<SceneUI>().transform.Find("Canvas/PausePanel").GetComponent<ActiveStateToggler>().ToggleActive());
+        Click(Put(pause, "resumeButton"), g => g.GetComponentInParent<ActiveStateToggler>().ToggleActive());
+        foreach (string s in new[] { "musicVol", "musicEffect", "aimSwitch" }) Put(pause, s, typeof(SwitchManager));
+        Put(pause, "touchSlider", typeof(Slider), typeof(PauseSliderManager));
+        Click(Put(pause, "touchSlider/addButton"), g => g.GetComponentInParent<PauseSliderManager>().AddButtonPress());
+        Click(Put(pause, "touchSlider/minButton"), g => g.GetComponentInParent<PauseSliderManager>().MinButtonPress());
+        pause.SetActive(false);
     }
 
     static void Hitbox(GameObject parent, string path, int layer, float height, Type point)

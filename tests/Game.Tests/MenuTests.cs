@@ -279,6 +279,28 @@ public class MenuTests
     }
 
     [Fact]
+    public void BattlePausePanelSensitivitySliderIsSaved()
+    {
+        NewGame();
+        Tap("SceneButton", "level_1", "battleStart", "itemBattleButton");
+        EngineLoop.RunFrames(60);
+        Assert.Equal("PlayScene_1", EngineLoop.CurrentScene);
+        Tap("pauseButton");
+        Assert.Equal(0, Time.timeScale);
+        Slider touch = Program.Find("PausePanel/touchSlider").GetComponent<Slider>();
+        Assert.Equal(0.8f, touch.value, 3);
+        Tap("touchSlider/addButton");
+        Assert.Equal(0.81f, touch.value, 3);
+        Assert.Equal(81, PlayerPrefs.GetInt("PlayerInfo_m_TouchSen"));
+        Tap("touchSlider/minButton", "touchSlider/minButton");
+        Assert.Equal(79, PlayerPrefs.GetInt("PlayerInfo_m_TouchSen"));
+        Assert.Equal(79f, GameObject.Find("CameraRoot").GetComponent<CameraRootController>().CameraMoveSpeed, 1);
+        Tap("PausePanel/resumeButton");
+        Assert.False(Shown("PausePanel"));
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
     public void RoleDetailAndLevelUpBoardClose()
     {
         NewGame();
