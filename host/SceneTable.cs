@@ -75,6 +75,7 @@ public static partial class SceneTable
         Click(Put("MainCanvas/SettingButton"), g => g.GetComponentInParent<MainUiControl>().GoSetting());
         Click(Put("MainCanvas/SettingPanel/closeButton"), g => g.GetComponentInParent<MainUiControl>().BackTitle());
         foreach (string s in new[] { "musicVol", "musicEffect", "aimSwitch" }) Put("MainCanvas/SettingPanel/" + s, typeof(SwitchManager));
+        Click(Put("MainCanvas/PanelPresent/PresentCenter"), g => g.GetComponentInParent<MainUiControl>().OpenActCenter());
         for (int i = 1; i <= 6; i++) Put("MainCanvas/PanelBtm/Imagefuc" + i, typeof(MainFunc));
         Put("MainCanvas/PanelInfo", typeof(PlayerDetail));
         Put("MainCanvas/SelectMode", typeof(SelectModeUI));
@@ -82,6 +83,7 @@ public static partial class SceneTable
         Put("MainCanvas/OnlineInfo/ActivityItem", typeof(ActivityItem));
         Put("MainCanvas/OnlineInfo", typeof(OnlineUI));
         Put("TopCanvas", typeof(MainUiTop));
+        Click(Put("TopCanvas/PanelTop/Energy/AddButton"), g => g.GetComponentInParent<MainUiTop>().BuyBut(2));
         Put("TopCanvas/BackBtn", typeof(MenuBack));
 
         EquipManager equip = Put("EquipCanvas/Panel", typeof(AudioSource), typeof(EquipManager)).GetComponent<EquipManager>();
@@ -158,7 +160,12 @@ public static partial class SceneTable
             });
         };
         EngineLoop.Assets["mainUI/RoleCanvas"] = g => Put(g, "", typeof(RoleUI));
-        EngineLoop.Assets["mainUI/MissionCanvas"] = g => Put(g, "", typeof(MissionUIManager)).GetComponent<MissionUIManager>().m_missionPrefab = Prefab("missionRow", typeof(MissionModel));
+        EngineLoop.Assets["mainUI/MissionCanvas"] = g =>
+        {
+            GameObject row = Prefab("missionRow", typeof(MissionModel));
+            Click(Put(row, "StatePanel/State1"), b => b.GetComponentInParent<MissionModel>().ClickGetAward());
+            Put(g, "", typeof(MissionUIManager)).GetComponent<MissionUIManager>().m_missionPrefab = row;
+        };
         EngineLoop.Assets["mainUI/WeaponCanvas"] = g =>
         {
             Set(Put(g, "", typeof(WeaponMainUi)).GetComponent<WeaponMainUi>(), "m_sprite", new Sprite[10]);
@@ -199,6 +206,7 @@ public static partial class SceneTable
         EngineLoop.Assets["items/attendace/attendanceSystem"] = g =>
         {
             Put(g, "board/rightBoard/scollAdd/allAddAward", typeof(AttendanceAdd)).GetComponent<AttendanceAdd>().m_awardPrefab = Prefab("attendace/addAward", typeof(AttendanceAddAward));
+            Click(Put(g, "board/rightBoard/addGetAward/addGetAwardButton"), b => b.transform.root.GetComponentInChildren<AttendanceAdd>().GetAward());
             g.transform.Find("board/leftBoard/month/scroll");
             Put(g, "board/leftBoard/month", typeof(AttendanceMonth)).GetComponent<AttendanceMonth>().m_itemPrefab = Prefab("attendace/attItem", typeof(AttendanceItem));
         };
