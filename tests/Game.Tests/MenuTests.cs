@@ -27,10 +27,7 @@ public class MenuTests
     // The program ended and started again on the same saved data.
     static void Restart()
     {
-        PlayerPrefs.Save();
-        string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        TestSupport.NewGame();
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        TestSupport.Restart();
         Start();
     }
 
