@@ -201,6 +201,23 @@ public class MenuTests
         Assert.Equal(1101140, WeaponDataManager.instance.GetPartTrueID(1));
     }
 
+    // Each of the map's 40 level buttons shows its level's name and reward (its battle: HostTests).
+    [Fact]
+    public void EveryLevelOnTheMapShowsItsNameAndReward()
+    {
+        NewGame(() => { for (int i = 1; i <= 40; i++) SaveManager.Instance.saveLevelStatus(i, 2); });
+        Tap("SceneButton");
+        for (int n = 1; n <= 40; n++)
+        {
+            Assert.True(Program.Tap("level_" + n));
+            Assert.Equal(n, (int)GlobalData.levelNum);
+            Assert.Equal(level.Instance().getById(n.ToString(), "name"), Text("infoBoard/Image/info_text"));
+            Assert.NotEqual("-1", Text("infoBoard/Image/info_text"));
+            Assert.Equal(level.Instance().getById(n.ToString(), "reward_coin"), Text("coinBoard/coinNumber"));
+            Assert.True(int.Parse(Text("coinBoard/coinNumber")) > 0, "level " + n);
+        }
+    }
+
     [Fact]
     public void ChapterPagesAndStarChest()
     {
