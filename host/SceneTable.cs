@@ -64,6 +64,9 @@ public static partial class SceneTable
             int n = i;
             Click(Put("LevelCanvas/background/scollNode/allMap/level/level_" + n), g => map.ChooseLevel(n));
         }
+        // The map's difficulty switch: its 40 buttons are levels 1-40, or 41-80 (SetDifficulty).
+        Click(Put("LevelCanvas/background/difficulty/simpleButton"), g => map.SetDifficulty(true));
+        Click(Put("LevelCanvas/background/difficulty/hardButton"), g => map.SetDifficulty(false));
 
         Put("MainSceneControl", typeof(MainSceneControl));
         Put("AttendanceManager", typeof(AttendanceManager));

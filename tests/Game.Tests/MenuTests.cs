@@ -201,15 +201,17 @@ public class MenuTests
         Assert.Equal(1101140, WeaponDataManager.instance.GetPartTrueID(1));
     }
 
-    // Each of the map's 40 level buttons shows its level's name and reward (its battle: HostTests).
+    // Each of the map's 40 level buttons shows its level's name and reward, of levels 1-40 and, switched to the
+    // hard ones, 41-80 (their battles: HostTests).
     [Fact]
     public void EveryLevelOnTheMapShowsItsNameAndReward()
     {
-        NewGame(() => { for (int i = 1; i <= 40; i++) SaveManager.Instance.saveLevelStatus(i, 2); });
+        NewGame(() => { for (int i = 1; i <= 80; i++) SaveManager.Instance.saveLevelStatus(i, 2); });
         Tap("SceneButton");
-        for (int n = 1; n <= 40; n++)
+        for (int n = 1; n <= 80; n++)
         {
-            Assert.True(Program.Tap("level_" + n));
+            if (n == 41) Tap("difficulty/hardButton");
+            Assert.True(Program.Tap("level_" + ((n - 1) % 40 + 1)));
             Assert.Equal(n, (int)GlobalData.levelNum);
             Assert.Equal(level.Instance().getById(n.ToString(), "name"), Text("infoBoard/Image/info_text"));
             Assert.NotEqual("-1", Text("infoBoard/Image/info_text"));
