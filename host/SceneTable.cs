@@ -54,7 +54,9 @@ public static partial class SceneTable
         });
         Show(info, false, "itemChoose", "itemBattleButton");
         Put("LevelCanvas/background/chapterPoint", typeof(LevelPointManager));
-        Put("LevelCanvas/background/directionButton", typeof(DirectionButtonEvent));
+        DirectionButtonEvent pages = Put("LevelCanvas/background/directionButton", typeof(DirectionButtonEvent)).GetComponent<DirectionButtonEvent>();
+        Click(Put(pages.gameObject, "leftButton"), g => pages.leftButtonClick());
+        Click(Put(pages.gameObject, "rightButton"), g => pages.rightButtonClick());
         Put("LevelCanvas/background/scollNode", typeof(LevelScollManager));
         LevelManager map = Put("LevelCanvas/background/scollNode/allMap/level", typeof(LevelManager)).GetComponent<LevelManager>();
         for (int i = 1; i <= 40; i++)
@@ -62,11 +64,20 @@ public static partial class SceneTable
             int n = i;
             Click(Put("LevelCanvas/background/scollNode/allMap/level/level_" + n), g => map.ChooseLevel(n));
         }
+        // The map's difficulty switch: its 40 buttons are levels 1-40, or 41-80 (SetDifficulty).
+        Click(Put("LevelCanvas/background/difficulty/simpleButton"), g => map.SetDifficulty(true));
+        Click(Put("LevelCanvas/background/difficulty/hardButton"), g => map.SetDifficulty(false));
 
         Put("MainSceneControl", typeof(MainSceneControl));
         Put("AttendanceManager", typeof(AttendanceManager));
         Put("GetNetTime", typeof(GetNetTime));
         Set(Put("MainCanvas", typeof(AnimationPosition), typeof(MainUiControl)).GetComponent<MainUiControl>(), "m_sprite", new Sprite[6]);
+        // The main screen's buttons: role detail, the VIP offer, the settings panel with its switches.
+        Click(Put("MainCanvas/PlayerDetailButton"), g => g.GetComponentInParent<MainUiControl>().ShowPlayerDetail());
+        Click(Put("MainCanvas/PanelPresent/VipButton"), g => g.GetComponentInParent<MainUiControl>().BuyVip());
+        Click(Put("MainCanvas/SettingButton"), g => g.GetComponentInParent<MainUiControl>().GoSetting());
+        Click(Put("MainCanvas/SettingPanel/closeButton"), g => g.GetComponentInParent<MainUiControl>().BackTitle());
+        foreach (string s in new[] { "musicVol", "musicEffect", "aimSwitch" }) Put("MainCanvas/SettingPanel/" + s, typeof(SwitchManager));
         Click(Put("MainCanvas/PanelPresent/PresentCenter"), g => g.GetComponentInParent<MainUiControl>().OpenActCenter());
         for (int i = 1; i <= 6; i++) Put("MainCanvas/PanelBtm/Imagefuc" + i, typeof(MainFunc));
         Put("MainCanvas/PanelInfo", typeof(PlayerDetail));
@@ -82,6 +93,12 @@ public static partial class SceneTable
         Set(equip, "m_sprite", new Sprite[5]);
         Set(equip, "m_effect", Prefab("effect"));
         Set(equip, "m_effectSmall", Prefab("effect"));
+        Put(equip.gameObject, "equipBg/grid/materItem", typeof(EquipMaterItem));
+        for (int i = 0; i < 5; i++)
+        {
+            int n = i;
+            Click(Put(equip.gameObject, "equipBg/equipSingleNormal_" + n), g => equip.SelectEquipFun(n));
+        }
         Put("RankCanvas/root/notice/grid/rankItem", typeof(RankItem)).GetComponent<RankItem>().m_rankIcons = new Sprite[3];
         Put("RankCanvas/root/popAward/awardItem", typeof(AwardItem));
         Put("RankCanvas/root/getPowerAward/awardItem", typeof(AwardItem));
@@ -112,15 +129,38 @@ public static partial class SceneTable
             GoodModel cell = Prefab("goodCell", typeof(GoodModel)).GetComponent<GoodModel>();
             Set(cell, "m_spriteUnit", new Sprite[4]);
             Set(cell, "m_spriteBuyNum", new Sprite[8]);
+            Click(Put(cell.gameObject, "buy"), b => b.GetComponentInParent<GoodModel>().BuyGood());
             Put(g, "allScoll", typeof(GoodScollManager)).GetComponent<GoodScollManager>().m_goodPrefab = cell.gameObject;
             Put(g, "dragEvent", typeof(DragEvent));
+            Click(Put(g, "dragEvent/shopLeftButton"), b => b.GetComponentInParent<DragEvent>().leftButtonClick());
+            Click(Put(g, "dragEvent/shopRightButton"), b => b.GetComponentInParent<DragEvent>().rightButtonClick());
             Put(g, "", typeof(ShopManager), typeof(BottomBoard));
+            for (int i = 1; i <= 4; i++)
+            {
+                int n = i;
+                Click(Put(g, "bottmBg/Button" + n), b => b.GetComponentInParent<BottomBoard>().ClickIcon(n));
+            }
         };
         EngineLoop.Assets["mainUI/ItemCanvas"] = g =>
         {
             Put(g, "", typeof(ItemUiControl)).GetComponent<ItemUiControl>().m_itemPrefab = Prefab("itemCell", typeof(ItemSingleControl));
             Put(g, "ItemGetUi", typeof(ItemGet)).GetComponent<ItemGet>().m_itemGetPrefab = Prefab("itemGetRow", typeof(ItemSingleGet));
             Put(g, "ItemSellUi", typeof(ItemSell));
+            for (int i = 0; i < 5; i++)
+            {
+                int n = i;
+                Click(Put(g, "Panel/PanelItemBtm/itemBtn" + (n + 1)), b => b.GetComponentInParent<ItemUiControl>().changeShowType(n));
+            }
+            // The sell and where-to-get boards open on the events ItemUiControl registers for them.
+            Click(Put(g, "Panel/Panel/ButtonSellShow"), b => vp_GlobalEvent.Send(EventName.ITEMSHOWSELL));
+            Click(Put(g, "Panel/Panel/ButtonItemGet"), b => vp_GlobalEvent.Send(EventName.ITEMSHOWGET));
+            Click(Put(g, "ItemSellUi/ButtonAdd"), b => b.GetComponentInParent<ItemSell>().changeSellNum(1));
+            Click(Put(g, "ItemSellUi/ButtonMinus"), b => b.GetComponentInParent<ItemSell>().changeSellNum(2));
+            Click(Put(g, "ItemSellUi/ButtonSell"), b =>
+            {
+                b.GetComponentInParent<ItemSell>().sell();
+                b.transform.parent.gameObject.SetActive(false);
+            });
         };
         EngineLoop.Assets["mainUI/RoleCanvas"] = g => Put(g, "", typeof(RoleUI));
         EngineLoop.Assets["mainUI/MissionCanvas"] = g =>
@@ -133,6 +173,9 @@ public static partial class SceneTable
         {
             Set(Put(g, "", typeof(WeaponMainUi)).GetComponent<WeaponMainUi>(), "m_sprite", new Sprite[10]);
             Put(g, "ImagePowerUp").GetComponent<Image>().sprite = new Sprite();
+            Put(g, "ButtonWpLeft", typeof(WeaponChange));
+            Put(g, "ButtonWpRight", typeof(WeaponChange));
+            Put(g, "ButtonEquip", typeof(WeponEquip));
             for (int i = 1; i <= 6; i++) Put(g, "partUI/start/star" + i);
             Put(g, "partUI/partInfo/grid/materItem", typeof(EquipMaterItem));
             Put(g, "partUI", typeof(WeaponPartUI)).GetComponent<WeaponPartUI>().UpgradeEffectPrefab = Prefab("effect");
@@ -141,12 +184,27 @@ public static partial class SceneTable
         {
             Put(g, "CurUi/GiftBoard/Grid/awardItem", typeof(AwardItem));
             Put(g, "", typeof(PresentModel));
+            Click(Put(g, "CurUi/PreBoard/BuyButton"), b => b.GetComponentInParent<PresentModel>().ShopBuy());
+            Click(Put(g, "CurUi/PreBoard/CloseButton"), b => b.GetComponentInParent<PresentModel>().ClickButton());
         };
         EngineLoop.Assets["common/BuyEnergyBoard"] = g => Put(g, "board", typeof(UIBuyEnergy));
-        EngineLoop.Assets["common/PlayerLvUpUi"] = g => Set(Put(g, "lvUp", typeof(PlayLvUp)).GetComponent<PlayLvUp>(), "m_effect", Prefab("effect"));
+        EngineLoop.Assets["common/PlayerLvUpUi"] = g =>
+        {
+            Set(Put(g, "lvUp", typeof(PlayLvUp)).GetComponent<PlayLvUp>(), "m_effect", Prefab("effect"));
+            Click(Put(g, "lvUp/closeButton"), b => b.GetComponentInParent<PlayLvUp>().RemoveSelf());
+        };
         EngineLoop.Assets["items/guideSystem"] = g => Put(g, "guideCanvas/guideSystem", typeof(GuideEffectManager));
-        EngineLoop.Assets["mainUI/StarAward"] = g => Set(Put(g, "", typeof(StarAwardManager)).GetComponent<StarAwardManager>(), "m_sprites", new Sprite[2]);
-        EngineLoop.Assets["mainUI/StarAwardPg"] = g => Put(g, "StarAwardPg", typeof(StarAwardPg));
+        EngineLoop.Assets["mainUI/StarAward"] = g =>
+        {
+            Set(Put(g, "", typeof(StarAwardManager)).GetComponent<StarAwardManager>(), "m_sprites", new Sprite[2]);
+            Click(Put(g, "Box"), b => b.GetComponentInParent<StarAwardManager>().BoxBtnClick());
+        };
+        EngineLoop.Assets["mainUI/StarAwardPg"] = g =>
+        {
+            Put(g, "StarAwardPg", typeof(StarAwardPg));
+            Click(Put(g, "StarAwardPg/BtnStatus/BeReceive"), b => b.GetComponentInParent<StarAwardPg>().GetDiamond());
+            Click(Put(g, "StarAwardPg/closeButton"), b => b.GetComponentInParent<StarAwardPg>().ClosePage());
+        };
         EngineLoop.Assets["items/attendace/add_item"] = g => g.transform.Find("item");
         EngineLoop.Assets["items/attendace/attendanceSystem"] = g =>
         {
@@ -289,6 +347,15 @@ public static partial class SceneTable
         Put(ui, "Canvas/resultSucess/resultSucessImage", typeof(AudioSource), typeof(SucessBoardManager)).SetActive(false);
         Click(Put(ui, "Canvas/resultSucess/resultSucessImage/exitButtonFirst", typeof(RsetScene)), g => g.GetComponent<RsetScene>().SucessReturnChoose());
         Put(ui, "Canvas/resultSucess/resultSucessImage2", typeof(SucessBoardManager2)).SetActive(false);
+        // The pause panel (ActiveStateToggler) with the sound and aim switches and the touch sensitivity slider.
+        GameObject pause = Put(ui, "Canvas/PausePanel", typeof(ActiveStateToggler));
+        Click(Put(j, "pauseButton"), g => g.GetComponentInParent<SceneUI>().transform.Find("Canvas/PausePanel").GetComponent<ActiveStateToggler>().ToggleActive());
+        Click(Put(pause, "resumeButton"), g => g.GetComponentInParent<ActiveStateToggler>().ToggleActive());
+        foreach (string s in new[] { "musicVol", "musicEffect", "aimSwitch" }) Put(pause, s, typeof(SwitchManager));
+        Put(pause, "touchSlider", typeof(Slider), typeof(PauseSliderManager));
+        Click(Put(pause, "touchSlider/addButton"), g => g.GetComponentInParent<PauseSliderManager>().AddButtonPress());
+        Click(Put(pause, "touchSlider/minButton"), g => g.GetComponentInParent<PauseSliderManager>().MinButtonPress());
+        pause.SetActive(false);
     }
 
     static void Hitbox(GameObject parent, string path, int layer, float height, Type point)
