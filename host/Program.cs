@@ -22,13 +22,13 @@ public static class Program
             while ((line = Console.In.ReadLine()) != null)
             {
                 line = line.Trim();
-                string[] drag = line.Split(' ');
-                bool dragged = drag.Length == 4 && drag[0] == "drag" && Drag(drag[1], float.Parse(drag[2]), float.Parse(drag[3]), frames);
-                if (line.Length > 0 && !dragged && (drag[0] == "drag" || !Tap(line)))
+                string[] words = line.Split(' ');
+                bool drag = words.Length == 4 && words[0] == "drag";
+                if (line.Length > 0 && !(drag ? Drag(words[1], float.Parse(words[2]), float.Parse(words[3]), frames) : Tap(line)))
                 {
                     Debug.LogWarning("host: nothing to tap at " + line);
                 }
-                if (!dragged)
+                if (!drag)
                 {
                     Run(frames);
                 }
