@@ -1,6 +1,7 @@
 // The host's scene table: for each scene the game loads, the game's root scripts that scene holds;
 // and its asset table: for a prefab the game loads, the game's scripts it holds.
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using BehaviorDesigner.Runtime;
 using UnityEngine;
@@ -218,6 +219,7 @@ public static partial class SceneTable
             Put(g, "resultFailImage", typeof(AudioSource), typeof(FailBoardManager));
             Click(Put(g, "resultFailImage/exit", typeof(RsetScene)), b => b.GetComponent<RsetScene>().ReturnChoose());
         };
+        PlayerAnimations();
     }
 
     // An enemy model: its agent, tree and animator, hit boxes for body and head, and its gun.
@@ -233,6 +235,38 @@ public static partial class SceneTable
         Put(g, "rpg", typeof(RPGGun));
         Put(g, "", typeof(CureEnemy), typeof(EnemyModel).Assembly.GetType("EffectOnBoss")).GetComponent<CureEnemy>().m_curePrefeb = Prefab("cure");
         g.GetComponent<EnemyModel>().m_rhand = Put(g, "Bip001 R Hand/rocketfirepoint").transform.parent;
+    }
+
+    // The player's animator controller: its states follow the int parameters State and UpState (the upper body's
+    // layer) as GameDefine.m_ActionDir names them, and the animation events its clips raise, at seconds into the state.
+    static void PlayerAnimations()
+    {
+        Animator.Controller c = Animator.Controllers["Police"] = new Animator.Controller();
+        foreach (var s in GameDefine.m_ActionDir)
+        {
+            bool up = s.Key == GameDefine.RoleActionType.E_UpIdle || s.Key == GameDefine.RoleActionType.E_SwapWeapon || s.Value.StartsWith("Reload");
+            c.Transitions[(up ? "UpState=" : "State=") + (int)s.Key] = (up ? "DownMask." : "Base Layer.") + s.Value;
+        }
+        c.Transitions["State=" + (int)GameDefine.RoleActionType.E_TurnRightCrouch] = "Base Layer.TurnRightCrouch";
+        c.Transitions["State=" + (int)GameDefine.RoleActionType.E_AvatarSkill] = "Base Layer.AvatarCall";
+        Clip(c, "Base Layer.StandingAim", (0, "AniEventAimBegin"), (0.3f, "AniEventStandEnd"));
+        Clip(c, "Base Layer.FireTree", (0, "AniEventFireBegin"), (0.1f, "AniEventFireEnd"));
+        Clip(c, "Base Layer.CrouchTree", (0, "AniEventCrouchBegin"), (0.3f, "AniEventCrouchEnd"));
+        Clip(c, "Base Layer.TurnRightCrouch", (0, "AniEventCrouchBegin"), (0.3f, "AniEventCrouchEnd"));
+        Clip(c, "Base Layer.AimGrenadeTree", (0.5f, "AniGrenadeAimEnd"));
+        Clip(c, "Base Layer.FireGrenadeTree", (0.3f, "AniGrenadeFire"), (0.5f, "AniEventThrowEnd"), (0.7f, "AniGrenadeFireEnd"));
+        Clip(c, "Base Layer.aim_stand_RPG_right", (0.5f, "AniEventRPGAimEnd"));
+        Clip(c, "Base Layer.fire_RPG_right", (0.5f, "AniEventRPGFireEnd"));
+        Clip(c, "Base Layer.AvatarCall", (2, "AniAvatarCallEnd"));
+        Clip(c, "Base Layer.victory", (2, "AniEventSucessEnd"));
+        Clip(c, "Base Layer.Dead", (1.5f, "AniEventDieEnd"));
+        Clip(c, "DownMask.Sweapweapon", (0.15f, "AniEventSwapEnd"));
+        foreach (string r in new[] { "ReloadTree", "ReloadLeft", "ReloadRight" }) Clip(c, "DownMask." + r, (0, "AniEventReloadBegin"), (1, "AniEventReloadEnd"));
+    }
+
+    static void Clip(Animator.Controller c, string state, params (float time, string method)[] events)
+    {
+        c.Events[state] = new List<(float, string)>(events);
     }
 
     // The battle UI: the joystick panel with its buttons, crosshair, weapon slots, items and HUD.

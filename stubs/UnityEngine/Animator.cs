@@ -1,5 +1,6 @@
 // Stands in for Unity's animation components (UnityEngine.Animator, AnimatorStateInfo, controllers, Animation).
-// An Animator keeps its parameters and the state last played or cross-faded on each layer.
+// An Animator keeps its parameters and the state last played or cross-faded on each layer, or entered by an int
+// parameter's value; a state's clip raises its animation events while it plays, as the host's asset table gives them.
 using System.Collections.Generic;
 namespace UnityEngine
 {
@@ -27,6 +28,21 @@ namespace UnityEngine
         readonly Dictionary<int, string> states = new Dictionary<int, string>();
         public RuntimeAnimatorController runtimeAnimatorController;
 
+        // The host's asset table, by controller name or else by the animator's object name: the state an int parameter's
+        // value enters ("State=7" -> "Base Layer.FireGrenadeTree"), and the animation events of each state's clip
+        // ("Base Layer.FireGrenadeTree" -> method names at seconds into the state).
+        public class Controller
+        {
+            public readonly Dictionary<string, string> Transitions = new Dictionary<string, string>();
+            public readonly Dictionary<string, List<(float time, string method)>> Events = new Dictionary<string, List<(float, string)>>();
+        }
+        public static readonly Dictionary<string, Controller> Controllers = new Dictionary<string, Controller>();
+        static readonly HashSet<Animator> playing = new HashSet<Animator>();
+        readonly List<(int layer, float at, string method)> due = new List<(int, float, string)>();
+        float clock;
+        Controller Table => Controllers.TryGetValue(runtimeAnimatorController ? runtimeAnimatorController.name : "", out var c)
+            || Controllers.TryGetValue(name ?? "", out c) ? c : null;
+
         // Unity's hash: CRC-32 of the UTF-8 name.
         public static int StringToHash(string name)
         {
@@ -42,7 +58,12 @@ namespace UnityEngine
         public void SetBool(string name, bool v) => parms[StringToHash(name)] = v ? 1 : 0;
         public void SetFloat(string name, float v) => parms[StringToHash(name)] = v;
         public float GetFloat(string name) => parms.TryGetValue(StringToHash(name), out var v) ? v : 0;
-        public void SetInteger(string name, int v) => parms[StringToHash(name)] = v;
+        public void SetInteger(string name, int v)
+        {
+            bool same = parms.TryGetValue(StringToHash(name), out var old) && old == v;
+            parms[StringToHash(name)] = v;
+            if (!same && Table != null && Table.Transitions.TryGetValue(name + "=" + v, out var state)) Enter(state, -1);
+        }
         public int GetInteger(string name) => (int)GetFloat(name);
         public void SetLayerWeight(int layer, float weight) { }
 
@@ -57,7 +78,28 @@ namespace UnityEngine
                 if (!layers.Contains(ln)) layers.Add(ln);
                 layer = layers.IndexOf(ln);
             }
-            states[layer < 0 ? 0 : layer] = name;
+            layer = layer < 0 ? 0 : layer;
+            states[layer] = name;
+            // The events of the clip the layer played before are dropped; the new state's are due at their times.
+            due.RemoveAll(d => d.layer == layer);
+            if (Table != null && Table.Events.TryGetValue(layers[layer] + "." + name, out var events))
+                foreach (var e in events) due.Add((layer, clock + e.time, e.method));
+            if (due.Count > 0 && playing.Add(this)) { EngineLoop.OnFrame -= Tick; EngineLoop.OnFrame += Tick; }
+        }
+
+        // Each frame a playing animator's clock runs on (scaled time); an event due calls its method on every script
+        // of the animator's object, as Unity delivers animation events.
+        static void Tick()
+        {
+            playing.RemoveWhere(a => !a || a.due.Count == 0);
+            foreach (var a in new List<Animator>(playing))
+            {
+                if (!a.isActiveAndEnabled) continue;
+                a.clock += Time.deltaTime;
+                foreach (var d in a.due.ToArray())
+                    if (d.at <= a.clock + 1e-4f && a.due.Remove(d))
+                        foreach (var m in a.gameObject.GetComponents<MonoBehaviour>()) m.Call(d.method);
+            }
         }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
             => new AnimatorStateInfo { layer = layer < layers.Count ? layers[layer] : "", state = states.TryGetValue(layer, out var s) ? s : "" };
