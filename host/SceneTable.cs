@@ -179,9 +179,32 @@ public static partial class SceneTable
         Put("cannons/cannon1/hand", typeof(RightHand), typeof(AudioSource), typeof(Shooter), typeof(MuzzleFlashOwer));
         for (int i = 1; i <= 7; i++) Put("bornPoint/spawnPoint_" + i).transform.position = new Vector3(i * 4 - 16, 0, 30);
         for (int i = 1; i <= 3; i++) Put("blindage/blindage_" + i).transform.position = new Vector3(i * 6 - 12, 0, 20);
+        // Cover bricks: the player's stone walls before the covers (enemy bullets break them), the enemies' walls before
+        // their covers; and an oil barrel (item 701).
+        for (int i = 1; i <= 2; i++) Wall("barrier", "barrier_shiTou", new Vector3(i * 6 - 9, 0, 1.5f), Layers.PlayerCover);
+        for (int i = 1; i <= 3; i++) Wall("blindage", "wall_" + i, new Vector3(i * 6 - 12, 0, 18), Layers.Default);
+        GameObject barrel = Put("oilDrum", typeof(BoxCollider), typeof(Renderer), typeof(SimpleDamage));
+        barrel.layer = Layers.Crate;
+        barrel.transform.position = new Vector3(-8, 0.5f, 15);
+        barrel.GetComponent<SimpleDamage>().m_itemId = "701";
         // EnemyBornManager before ResoucesLoading: it is destroyed first, and its OnDestroy still finds the pools.
         Put("EnemyBornManager", typeof(EnemyBornManager));
         Put("ResoucesLoading", typeof(ResoucesLoading));
+    }
+
+    // A wall of two bricks under its side's root ("barrier" or "blindage"), where BlindageHP reads the level's brick HP.
+    static void Wall(string side, string name, Vector3 at, int layer)
+    {
+        GameObject wall = Put(new GameObject(name), "", typeof(AudioSource), typeof(BlindageHP));
+        wall.transform.SetParent(GameObject.Find("/" + side).transform, false);
+        wall.transform.position = at;
+        for (int i = 1; i <= 2; i++)
+        {
+            GameObject brick = Put(wall, "break_" + i, typeof(BoxCollider), typeof(BlindageDamage));
+            brick.layer = layer;
+            brick.transform.localPosition = new Vector3(i * 1.2f - 1.8f, 0.25f, 0);
+            brick.transform.localScale = new Vector3(1.2f, 0.5f, 0.3f);
+        }
     }
 
     static void BattleAssets()
@@ -235,6 +258,8 @@ public static partial class SceneTable
         Put(g, "rpg", typeof(RPGGun));
         Put(g, "", typeof(CureEnemy), typeof(EnemyModel).Assembly.GetType("EffectOnBoss")).GetComponent<CureEnemy>().m_curePrefeb = Prefab("cure");
         g.GetComponent<EnemyModel>().m_rhand = Put(g, "Bip001 R Hand/rocketfirepoint").transform.parent;
+        Put(g, "NamePlate", typeof(NamePlate));
+        Put(g, "ScanEnemy", typeof(ScanEnemy));
     }
 
     // The player's animator controller: its states follow the int parameters State and UpState (the upper body's
@@ -278,7 +303,9 @@ public static partial class SceneTable
         Put(j, "Crosshair", typeof(CrossHairSight), typeof(CrosshairColorChange));
         Put(j, "Crosshair/FireCrosshair", typeof(FireCrosshairEffect));
         Put(j, "scanEnemy", typeof(ScanEnemyUI));
-        Put(j, "enemyTips", typeof(EnemyLevelTips));
+        Put(j, "enemyTips", typeof(EnemyLevelTips)).GetComponent<EnemyLevelTips>().tipSprites = new[] { new Sprite(), new Sprite() };
+        Put(j, "enemyTips/enemyTipsLeft");
+        Put(j, "enemyTips/enemyTipsRight");
         foreach (string t in new[] { "leftOneTips", "leftTwoTips", "middleTips", "rightOneTips", "rightTwoTips" }) Put(j, "hitTips/" + t, typeof(PlayerHitEffect));
         Put(j, "hitTips", typeof(PlayerHitTips));
         Put(j, "fireButton", typeof(FireButtonPress));
@@ -293,9 +320,12 @@ public static partial class SceneTable
         Put(j, "itemManager/item_2", typeof(ThrowGrenades));
         Put(j, "itemManager/item_3", typeof(AddHpButton));
         Put(j, "hpProgress", typeof(HPProgressUpdate));
+        Put(j, "hpProgress/hpProgressText");
         Put(j, "hurt", typeof(PlayerHurtEffect));
         Put(j, "commbo", typeof(Animator), typeof(AudioSource), typeof(CommboStatus));
-        Put(j, "time", typeof(PlayTimeCount));
+        Put(j, "commbo/comboText");
+        Put(j, "commbo/commboProgress/ef_kill_guangxiao");
+        Put(j, "timePanel/time", typeof(PlayTimeCount));
         Put(j, "skill", typeof(PlaySkills));
         Put(ui, "Canvas/resultSucess/resultSucessImage", typeof(AudioSource), typeof(SucessBoardManager)).SetActive(false);
         Click(Put(ui, "Canvas/resultSucess/resultSucessImage/exitButtonFirst", typeof(RsetScene)), g => g.GetComponent<RsetScene>().SucessReturnChoose());

@@ -82,6 +82,29 @@ public class BattleFlowTests
     }
 
     [Fact]
+    public void HudShowsHpComboCountdownAndNamePlates()
+    {
+        ToBattle();
+        Assert.Equal("1500/1500", Text("hpProgress/hpProgressText"));
+        Assert.StartsWith("4 : 5", Text("timePanel/time"));
+        Transform plate = Enemy("1").GetComponentInChildren<NamePlate>().transform;
+        Assert.Equal("士兵", plate.Find("namePlate/Panel/name").GetComponent<Text>().text);
+        Assert.Equal("等级 1", plate.Find("namePlate/Panel/level").GetComponent<Text>().text);
+        Assert.False(plate.Find("namePlate").gameObject.activeSelf);
+        Hurt(Enemy("1"), 90);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(0.1f, plate.Find("namePlate/Panel/blood").GetComponent<Image>().fillAmount, 1);
+        Assert.True(plate.Find("namePlate").gameObject.activeSelf);
+
+        EnemyModel a = Enemy("1");
+        vp_TargetEvent<DamageInfo>.Send(Police.gameObject, EventName.DAMAGE, new DamageInfo(a, DamageInfo.DamageType.EnemyHand, a.transform, 0));
+        Assert.Equal("1499/1500", Text("hpProgress/hpProgressText"));
+        Hurt(Enemy("1"), 10000);
+        Hurt(Enemy("2"), 10000);
+        Assert.Equal("2", Text("commbo/comboText"));
+    }
+
+    [Fact]
     public void TheGrenadeLeavesTheHandAtItsClipsEvent()
     {
         ToBattle(true, "itemChooseBoard_1/buy");
@@ -99,4 +122,27 @@ public class BattleFlowTests
         Assert.False(Police.GetCurrentAnimatorStateInfo(0).IsName("FireGrenadeTree"));
     }
 
+    [Fact]
+    public void CoverBricksBreakFromTheOtherSidesBulletsAndTheOilDrumBursts()
+    {
+        ToBattle();
+        BlindageDamage mine = Program.Find("barrier/barrier_shiTou/break_1").GetComponent<BlindageDamage>();
+        BlindageDamage theirs = Program.Find("blindage/wall_1/break_1").GetComponent<BlindageDamage>();
+        Assert.Equal(500f, mine.MaxHp);
+        Assert.Equal(300f, theirs.MaxHp);
+        EnemyModel enemy = Enemy("1");
+        PlayerData player = Police.GetComponent<PlayerData>();
+        Shot(mine.gameObject, player, DamageInfo.DamageType.PlayerBullet);
+        Assert.Equal(500f, mine.CurrentHp);
+        for (int i = 0; i < 1000 && mine.gameObject.activeSelf; i++) Shot(mine.gameObject, enemy, DamageInfo.DamageType.EnemyBullet);
+        Assert.False(mine.gameObject.activeSelf);
+        Assert.False(mine.transform.parent.Find("break_2").gameObject.activeSelf);
+        for (int i = 0; i < 1000 && theirs.gameObject.activeSelf; i++) Shot(theirs.gameObject, player, DamageInfo.DamageType.PlayerBullet);
+        Assert.False(theirs.gameObject.activeSelf);
+
+        GameObject drum = GameObject.Find("oilDrum");
+        for (int i = 0; i < 1000 && drum.GetComponent<Collider>().enabled; i++) Shot(drum, player, DamageInfo.DamageType.PlayerBullet);
+        Assert.Equal(1, GameStatistics.GetCrateCount());
+        Assert.False(drum.GetComponent<Collider>().enabled);
+    }
 }
