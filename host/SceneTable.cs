@@ -240,7 +240,16 @@ public static partial class SceneTable
         EngineLoop.Assets["actor/common/resultFail"] = g =>
         {
             Put(g, "resultFailImage", typeof(AudioSource), typeof(FailBoardManager));
-            Click(Put(g, "resultFailImage/exit", typeof(RsetScene)), b => b.GetComponent<RsetScene>().ReturnChoose());
+            OnClick(Put(g, "resultFailImage/exit", typeof(RsetScene)), "ReturnChoose");
+            OnClick(Put(g, "resultFailImage/retry", typeof(RsetScene)), "ReSetScene");
+        };
+        // The revive offer (PopUiManager.ShowReBornPresent): revive by the first-time or the usual offer, or give up.
+        EngineLoop.Assets["common/ReBornPresent"] = g =>
+        {
+            Put(g, "ReBorn", typeof(ReBornManager));
+            OnClick(Put(g, "ReBorn/PanelBg/ImageBg/ButtonReborn"), "ClickButton", 18);
+            OnClick(Put(g, "ReBorn/PanelBg/ImageBg/ButtonFirstReborn"), "ClickButton", 33);
+            OnClick(Put(g, "ReBorn/PanelBg/ImageBg/ButtonClose"), "ClickButton", 0);
         };
         PlayerAnimations();
     }
@@ -328,7 +337,10 @@ public static partial class SceneTable
         Put(j, "timePanel/time", typeof(PlayTimeCount));
         Put(j, "skill", typeof(PlaySkills));
         Put(ui, "Canvas/resultSucess/resultSucessImage", typeof(AudioSource), typeof(SucessBoardManager)).SetActive(false);
-        Click(Put(ui, "Canvas/resultSucess/resultSucessImage/exitButtonFirst", typeof(RsetScene)), g => g.GetComponent<RsetScene>().SucessReturnChoose());
+        GameObject exit = Put(ui, "Canvas/resultSucess/resultSucessImage/exitButtonFirst", typeof(RsetScene));
+        OnClick(exit, "ExitButton");
+        OnClick(exit, "SucessReturnChoose");
+        Put(ui, "Canvas/dropDiamond", typeof(DropItemHandle)).GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_diamond;
         Put(ui, "Canvas/resultSucess/resultSucessImage2", typeof(SucessBoardManager2)).SetActive(false);
     }
 
@@ -366,6 +378,16 @@ public static partial class SceneTable
     static void Click(GameObject go, Action<GameObject> call)
     {
         go.GetComponent<Button>().onClick.AddListener(() => call(go));
+    }
+
+    // A button's onClick set in the inspector of a prefab (carried onto each copy): a public method, by name, of the
+    // script on the button or the nearest of its parents that has it, with its argument.
+    static void OnClick(GameObject go, string method, object arg = null)
+    {
+        MonoBehaviour target = null;
+        for (Transform t = go.transform; target == null; t = t.parent)
+            target = Array.Find(t.gameObject.GetComponents<MonoBehaviour>(), m => m.GetType().GetMethod(method) != null);
+        go.GetComponent<Button>().onClick.AddPersistentListener(target, method, arg);
     }
 
     static void Show(Transform parent, bool on, params string[] children)

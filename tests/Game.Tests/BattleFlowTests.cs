@@ -123,6 +123,64 @@ public class BattleFlowTests
     }
 
     [Fact]
+    public void SuccessBoardOpensAfterTheVictoryClipGrantsSavesAndReturnsToTheMenu()
+    {
+        ToBattle();
+        int gold = PlayerDataManager.GetInstance().GoldMoney, diamonds = PlayerDataManager.GetInstance().Diamonds;
+        KillAll();
+        GameObject board = GameObject.Find("resultSucess").transform.Find("resultSucessImage").gameObject;
+        EngineLoop.RunSeconds(1);
+        Assert.False(board.activeSelf);
+        EngineLoop.RunSeconds(1.5f);
+        Assert.True(board.activeSelf);
+        EngineLoop.RunSeconds(5);
+        Assert.True(PlayerDataManager.GetInstance().GoldMoney > gold);
+        Assert.True(PlayerDataManager.GetInstance().Diamonds > diamonds);
+        Assert.Equal((int)PlayerDataManager.GetInstance().GoldMoney, PlayerPrefs.GetInt("PlayerInfo_m_GoldMoney"));
+        Assert.Equal((int)PlayerDataManager.GetInstance().Diamonds, PlayerPrefs.GetInt("PlayerInfo_m_Diamonds"));
+        Assert.Equal(2, (int)SaveManager.Instance.loadLevelStatusForLevel(1));
+        Assert.Equal(1, (int)SaveManager.Instance.loadLevelStatusForLevel(2));
+
+        Assert.True(Program.Tap("exitButtonFirst"));
+        EngineLoop.RunFrames(60);
+        Assert.Equal("MenuScene", EngineLoop.CurrentScene);
+    }
+
+    [Fact]
+    public void DeathOffersReviveThenTheFailBoardWhoseRetryAndExitWork()
+    {
+        ToBattle();
+        Die();
+        Assert.NotNull(Object.FindObjectOfType<ReBornManager>());
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Program.Tap("ButtonFirstReborn"));
+        EngineLoop.RunFrames(30);
+        Assert.Null(Object.FindObjectOfType<ReBornManager>());
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal("1500/1500", Text("hpProgress/hpProgressText"));
+
+        EngineLoop.RunSeconds(4);
+        Die();
+        Assert.True(Program.Tap("ButtonClose"));
+        EngineLoop.RunFrames(30);
+        Assert.NotNull(Object.FindObjectOfType<FailBoardManager>());
+        int energy = EnergyMgr.Instance.getCurrentEnergy();
+        Assert.True(Program.Tap("retry"));
+        EngineLoop.RunFrames(200);
+        Assert.Equal("PlayScene_1", EngineLoop.CurrentScene);
+        Assert.Null(Object.FindObjectOfType<FailBoardManager>());
+        Assert.Equal(energy - 5, EnergyMgr.Instance.getCurrentEnergy());
+        Assert.True(Enemy("1").Loaded);
+
+        Die();
+        EngineLoop.RunSeconds(10);
+        Assert.NotNull(Object.FindObjectOfType<FailBoardManager>());
+        Assert.True(Program.Tap("exit"));
+        EngineLoop.RunFrames(60);
+        Assert.Equal("MenuScene", EngineLoop.CurrentScene);
+    }
+
+    [Fact]
     public void CoverBricksBreakFromTheOtherSidesBulletsAndTheOilDrumBursts()
     {
         ToBattle();
