@@ -68,6 +68,7 @@ public static partial class SceneTable
         Put("AttendanceManager", typeof(AttendanceManager));
         Put("GetNetTime", typeof(GetNetTime));
         Set(Put("MainCanvas", typeof(AnimationPosition), typeof(MainUiControl)).GetComponent<MainUiControl>(), "m_sprite", new Sprite[6]);
+        Click(Put("MainCanvas/PanelPresent/PresentCenter"), g => g.GetComponentInParent<MainUiControl>().OpenActCenter());
         for (int i = 1; i <= 6; i++) Put("MainCanvas/PanelBtm/Imagefuc" + i, typeof(MainFunc));
         Put("MainCanvas/PanelInfo", typeof(PlayerDetail));
         Put("MainCanvas/SelectMode", typeof(SelectModeUI));
@@ -75,6 +76,7 @@ public static partial class SceneTable
         Put("MainCanvas/OnlineInfo/ActivityItem", typeof(ActivityItem));
         Put("MainCanvas/OnlineInfo", typeof(OnlineUI));
         Put("TopCanvas", typeof(MainUiTop));
+        Click(Put("TopCanvas/PanelTop/Energy/AddButton"), g => g.GetComponentInParent<MainUiTop>().BuyBut(2));
         Put("TopCanvas/BackBtn", typeof(MenuBack));
 
         EquipManager equip = Put("EquipCanvas/Panel", typeof(AudioSource), typeof(EquipManager)).GetComponent<EquipManager>();
@@ -122,7 +124,12 @@ public static partial class SceneTable
             Put(g, "ItemSellUi", typeof(ItemSell));
         };
         EngineLoop.Assets["mainUI/RoleCanvas"] = g => Put(g, "", typeof(RoleUI));
-        EngineLoop.Assets["mainUI/MissionCanvas"] = g => Put(g, "", typeof(MissionUIManager)).GetComponent<MissionUIManager>().m_missionPrefab = Prefab("missionRow", typeof(MissionModel));
+        EngineLoop.Assets["mainUI/MissionCanvas"] = g =>
+        {
+            GameObject row = Prefab("missionRow", typeof(MissionModel));
+            Click(Put(row, "StatePanel/State1"), b => b.GetComponentInParent<MissionModel>().ClickGetAward());
+            Put(g, "", typeof(MissionUIManager)).GetComponent<MissionUIManager>().m_missionPrefab = row;
+        };
         EngineLoop.Assets["mainUI/WeaponCanvas"] = g =>
         {
             Set(Put(g, "", typeof(WeaponMainUi)).GetComponent<WeaponMainUi>(), "m_sprite", new Sprite[10]);
@@ -145,6 +152,7 @@ public static partial class SceneTable
         EngineLoop.Assets["items/attendace/attendanceSystem"] = g =>
         {
             Put(g, "board/rightBoard/scollAdd/allAddAward", typeof(AttendanceAdd)).GetComponent<AttendanceAdd>().m_awardPrefab = Prefab("attendace/addAward", typeof(AttendanceAddAward));
+            Click(Put(g, "board/rightBoard/addGetAward/addGetAwardButton"), b => b.transform.root.GetComponentInChildren<AttendanceAdd>().GetAward());
             g.transform.Find("board/leftBoard/month/scroll");
             Put(g, "board/leftBoard/month", typeof(AttendanceMonth)).GetComponent<AttendanceMonth>().m_itemPrefab = Prefab("attendace/attItem", typeof(AttendanceItem));
         };
@@ -240,16 +248,16 @@ public static partial class SceneTable
         EngineLoop.Assets["actor/common/resultFail"] = g =>
         {
             Put(g, "resultFailImage", typeof(AudioSource), typeof(FailBoardManager));
-            OnClick(Put(g, "resultFailImage/exit", typeof(RsetScene)), "ReturnChoose");
-            OnClick(Put(g, "resultFailImage/retry", typeof(RsetScene)), "ReSetScene");
+            Click(Put(g, "resultFailImage/exit", typeof(RsetScene)), b => b.GetComponent<RsetScene>().ReturnChoose());
+            Click(Put(g, "resultFailImage/retry", typeof(RsetScene)), b => b.GetComponent<RsetScene>().ReSetScene());
         };
         // The revive offer (PopUiManager.ShowReBornPresent): revive by the first-time or the usual offer, or give up.
         EngineLoop.Assets["common/ReBornPresent"] = g =>
         {
             Put(g, "ReBorn", typeof(ReBornManager));
-            OnClick(Put(g, "ReBorn/PanelBg/ImageBg/ButtonReborn"), "ClickButton", 18);
-            OnClick(Put(g, "ReBorn/PanelBg/ImageBg/ButtonFirstReborn"), "ClickButton", 33);
-            OnClick(Put(g, "ReBorn/PanelBg/ImageBg/ButtonClose"), "ClickButton", 0);
+            Click(Put(g, "ReBorn/PanelBg/ImageBg/ButtonReborn"), b => b.GetComponentInParent<ReBornManager>().ClickButton(18));
+            Click(Put(g, "ReBorn/PanelBg/ImageBg/ButtonFirstReborn"), b => b.GetComponentInParent<ReBornManager>().ClickButton(33));
+            Click(Put(g, "ReBorn/PanelBg/ImageBg/ButtonClose"), b => b.GetComponentInParent<ReBornManager>().ClickButton(0));
         };
         PlayerAnimations();
     }
@@ -337,9 +345,11 @@ public static partial class SceneTable
         Put(j, "timePanel/time", typeof(PlayTimeCount));
         Put(j, "skill", typeof(PlaySkills));
         Put(ui, "Canvas/resultSucess/resultSucessImage", typeof(AudioSource), typeof(SucessBoardManager)).SetActive(false);
-        GameObject exit = Put(ui, "Canvas/resultSucess/resultSucessImage/exitButtonFirst", typeof(RsetScene));
-        OnClick(exit, "ExitButton");
-        OnClick(exit, "SucessReturnChoose");
+        Click(Put(ui, "Canvas/resultSucess/resultSucessImage/exitButtonFirst", typeof(RsetScene)), g =>
+        {
+            g.GetComponentInParent<SucessBoardManager>().ExitButton();
+            g.GetComponent<RsetScene>().SucessReturnChoose();
+        });
         Put(ui, "Canvas/dropDiamond", typeof(DropItemHandle)).GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_diamond;
         Put(ui, "Canvas/resultSucess/resultSucessImage2", typeof(SucessBoardManager2)).SetActive(false);
     }
@@ -374,20 +384,20 @@ public static partial class SceneTable
         return Resources.Load<GameObject>("host/" + name);
     }
 
-    // A button's onClick as the scene wires it in the inspector.
+    // A button's onClick as the scene or prefab wires it in the inspector: kept on the object (OnClick), so a
+    // copy of a prefab has it too, called with the copy.
     static void Click(GameObject go, Action<GameObject> call)
     {
-        go.GetComponent<Button>().onClick.AddListener(() => call(go));
+        go.GetComponent<Button>();
+        OnClick.s_calls.Add(call);
+        go.AddComponent<OnClick>().m_call = OnClick.s_calls.Count - 1;
     }
 
-    // A button's onClick set in the inspector of a prefab (carried onto each copy): a public method, by name, of the
-    // script on the button or the nearest of its parents that has it, with its argument.
-    static void OnClick(GameObject go, string method, object arg = null)
+    class OnClick : MonoBehaviour
     {
-        MonoBehaviour target = null;
-        for (Transform t = go.transform; target == null; t = t.parent)
-            target = Array.Find(t.gameObject.GetComponents<MonoBehaviour>(), m => m.GetType().GetMethod(method) != null);
-        go.GetComponent<Button>().onClick.AddPersistentListener(target, method, arg);
+        internal static readonly System.Collections.Generic.List<Action<GameObject>> s_calls = new System.Collections.Generic.List<Action<GameObject>>();
+        public int m_call;
+        void Awake() { GetComponent<Button>().onClick.AddListener(() => s_calls[m_call](gameObject)); }
     }
 
     static void Show(Transform parent, bool on, params string[] children)
