@@ -181,6 +181,21 @@ public class BattleTests
     }
 
     [Fact]
+    public void AGrenadeThrownByItsButtonHurtsTheEnemiesNearIt()
+    {
+        Battle(() => Veteran(401));
+        Pdm.IsAssistAim = false;
+        EnemyModel a = EnemyBornManager.Instance.GetEnemy("1"), b = EnemyBornManager.Instance.GetEnemy("2");
+        GameObject.Find("CameraRoot").transform.rotation = Quaternion.LookRotation(a.BodyPoint[0].transform.position - Camera.main.transform.position);
+        Program.Tap("item_2");
+        EngineLoop.RunFrames(10);
+        Program.Tap("fireButton");
+        EngineLoop.RunSeconds(3);
+        Assert.Equal(2, ItemManager.instance.getItemNumById(401));
+        Assert.True(a.Enemy_CurrentHp < a.enemy_HP && b.Enemy_CurrentHp < b.enemy_HP);
+    }
+
+    [Fact]
     public void TheMedkitHeals()
     {
         Battle(() => Veteran(403));
