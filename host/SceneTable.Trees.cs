@@ -35,11 +35,12 @@ public static partial class SceneTable
         b.SetVariableValue("m_lskillIds", new List<string>());
     }
 
-    // The cannon's tree: once loaded, it takes the nearest enemy in its sight, turns its turret to it and
-    // fires at its weapon's rate.
+    // The cannon's tree: once loaded, it takes the nearest enemy in its sight and turns its turret to it; it fires
+    // when both its weapon's rate and its item's shot gap allow.
     static void CannonAi(ExternalBehaviorTree b)
     {
         b.AddTask(new AICannonInit()).AddTask(new IsCheckedTarget()).AddTask(new AcScan()).AddTask(new AcCannonAim())
-            .AddTask(new IsAniTimeOver()).AddTask(new SetCannonAttackTimeBegin()).AddTask(new AcCannonFire());
+            .AddTask(new IsAniTimeOver()).AddTask(new IsCdTimeOver()).AddTask(new SetCannonAttackTimeBegin())
+            .AddTask(new SetCannonCdTimeBegin()).AddTask(new AcCannonFire());
     }
 }

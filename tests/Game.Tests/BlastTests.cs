@@ -3,13 +3,14 @@ using Xunit;
 
 public class BlastTests
 {
-    // The game started as the host starts it, driven by taps: title, then the given buttons, a second apart.
-    static void Play(params string[] taps)
+    // The game started as the host starts it (a saved game written first, when given), driven by taps a second apart.
+    static void Play(System.Action saved, params string[] taps)
     {
         TestSupport.NewGame();
         Program.Boot();
         EngineLoop.LoadSceneNow("TitleScene");
         EngineLoop.RunFrames(30);
+        if (saved != null) saved();
         foreach (string tap in taps)
         {
             Assert.True(Program.Tap(tap), tap);
@@ -17,10 +18,19 @@ public class BlastTests
         }
     }
 
-    // Level 1 from the map, its first wave spawned at the spawn points.
-    static EnemyModel[] Level1()
+    // A player past the guide and the first levels, with three of each item given, as the saved game holds one.
+    static void Veteran(params int[] items)
     {
-        Play("EnterGame", "SceneButton", "level_1", "battleStart", "itemBattleButton");
+        SaveManager.Instance.loadGuide(1);
+        SaveManager.Instance.saveGuide(1, GlobalData.ENTERENCE_GUIDE_END + 1);
+        for (int l = 1; l <= 8; l++) SaveManager.Instance.saveLevelStatus(l, 2);
+        foreach (int id in items) ItemManager.instance.AddItem(id, 3);
+    }
+
+    // A level from the map, its first wave spawned at the spawn points (4 m apart).
+    static EnemyModel[] Level(int n, System.Action saved = null)
+    {
+        Play(saved, "EnterGame", "SceneButton", "level_" + n, "battleStart", "itemBattleButton");
         EngineLoop.RunFrames(120);
         return new[] { EnemyBornManager.Instance.GetEnemy("1"), EnemyBornManager.Instance.GetEnemy("2") };
     }
@@ -32,44 +42,49 @@ public class BlastTests
         root.rotation = Quaternion.LookRotation(p - Camera.main.transform.position);
     }
 
-    // The player's RPG, aimed at one enemy and fired as its action states do (RoleController.RPGAim, RPGFire):
-    // the blast hurts that enemy and the one 4 m from it, within the RPG's range.
+    // The player's RPG in level 4 (no cannon there), aimed at one enemy, taken by its button and fired by the fire
+    // button: the blast hurts that enemy and the one 4 m from it, within the RPG's range.
     [Fact]
     public void RpgBlastHurtsTheEnemiesWithinItsRange()
     {
-        EnemyModel[] e = Level1();
-        AimAt(e[0].BodyPoint[0].transform.position);
-        RoleController role = GameObject.Find("Police").GetComponent<RoleController>();
-        role.RPGAim();
-        EngineLoop.RunFrames(3);
-        role.RPGFire();
-        EngineLoop.RunFrames(30);
+        EnemyModel[] e = Level(4, () => Veteran(402));
+        AimAt(e[1].BodyPoint[0].transform.position);
+        Program.Tap("item_1");
+        EngineLoop.RunSeconds(1);
+        Program.Tap("fireButton");
+        EngineLoop.RunSeconds(2);
+        Assert.Equal(2, ItemManager.instance.getItemNumById(402));
         Assert.Equal(0f, e[0].Enemy_CurrentHp);
         Assert.Equal(0f, e[1].Enemy_CurrentHp);
     }
 
-    // The big skill (as its button sends it): six bombs fall before the player, each blast reaching the item's range.
+    // The big skill's button: six bombs fall before the player, each blast reaching the item's range.
     [Fact]
     public void BigSkillBombsHurtTheEnemies()
     {
-        EnemyModel[] e = Level1();
-        vp_GlobalEvent.Send(EventName.RELEASSKILL);
-        EngineLoop.RunFrames(20);
+        EnemyModel[] e = Level(4, () => Veteran(901));
+        Program.Tap("BigSkill");
+        EngineLoop.RunSeconds(1);
         Assert.Equal(0f, e[0].Enemy_CurrentHp);
         Assert.Equal(0f, e[1].Enemy_CurrentHp);
     }
 
     // Level 1's cannon: its tree takes the enemy nearest the cannon, turns the turret's barrel (its down axis) to it
-    // and fires the cannon's gun.
+    // and fires until it dies, then does the same with the next.
     [Fact]
-    public void CannonTakesTheNearestEnemyTurnsToItAndFires()
+    public void CannonFiresAtTheNearestEnemyUntilItDiesThenTheNext()
     {
-        EnemyModel[] e = Level1();
+        EnemyModel[] e = Level(1, () => Veteran());
         Cannon cannon = GameObject.Find("cannon1").GetComponent<Cannon>();
-        Assert.Same(e[1].transform, cannon.m_scanTarget);
         Transform barrel = cannon.m_Turrettransform;
-        Assert.True(Vector3.Distance(barrel.rotation * Vector3.down, (e[1].transform.position - barrel.position).normalized) < 0.01f);
-        Assert.Contains(ResoucesLoading.Instance.GetComponentsInChildren<Transform>(true), t => t.name == "PlayerGunBullet");
+        foreach (EnemyModel target in new[] { e[1], e[0] })
+        {
+            Assert.Same(target.transform, cannon.m_scanTarget);
+            Assert.True(Vector3.Distance(barrel.rotation * Vector3.down, (target.transform.position - barrel.position).normalized) < 0.01f);
+            for (int i = 0; i < 150 * 30 && target.Enemy_CurrentHp > 0; i++) EngineLoop.RunFrames(1);
+            Assert.Equal(0f, target.Enemy_CurrentHp);
+            EngineLoop.RunFrames(2);
+        }
     }
 
     // A zombie's blast, made as AcZombieExplosion makes it (the pool's ZombieBomb, ZOMBIEEXPLOSION_CREATE): it hurts
@@ -77,7 +92,7 @@ public class BlastTests
     [Fact]
     public void ZombieBlastHurtsEachSecondForItsTime()
     {
-        Level1();
+        Level(1);
         PlayerData pd = GameObject.Find("Police").GetComponent<PlayerData>();
         ItemUseData item = new ItemUseData();
         item.Item_ID = "2101";

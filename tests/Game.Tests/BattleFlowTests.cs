@@ -1,0 +1,206 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The battle's flow as the host runs it: waves, victory, the HUD, the animation events of the player's clips, the end
+// boards and the scene's covers. Enemies are hurt the way the game's damage path does (vp_TargetEvent DAMAGE).
+public class BattleFlowTests
+{
+    // Title, map, level 1, its start, the item choice (and the taps given there), the battle; a player who has passed
+    // the first levels when asked (so the battle's buttons are unlocked).
+    static void ToBattle(bool veteran = false, params string[] choose)
+    {
+        TestSupport.NewGame();
+        Program.Boot();
+        EngineLoop.LoadSceneNow("TitleScene");
+        EngineLoop.RunFrames(30);
+        if (veteran) for (int i = 1; i <= 8; i++) SaveManager.Instance.saveLevelStatus(i, 2);
+        foreach (string tap in new[] { "EnterGame", "SceneButton", "level_1", "battleStart" }.Concat(choose).Append("itemBattleButton"))
+        {
+            Assert.True(Program.Tap(tap), tap);
+            EngineLoop.RunFrames(30);
+        }
+        EngineLoop.RunFrames(120);
+        Assert.Equal("PlayScene_1", EngineLoop.CurrentScene);
+    }
+
+    static void Hurt(EnemyModel e, float damage)
+    {
+        vp_TargetEvent<DamageInfo>.Send(e.gameObject, EventName.DAMAGE, new DamageInfo(null, DamageInfo.DamageType.PlayerExplosion, e.transform, damage));
+    }
+
+    // A bullet's hit on an object's collider, sent as the bullet sends it.
+    static void Shot(GameObject target, object source, DamageInfo.DamageType type)
+    {
+        DamageInfo d = new DamageInfo(source, type, target.transform, 0);
+        d.Hit = new Hit { hit = target.GetComponent<Collider>(), hit_pos = target.transform.position };
+        vp_TargetEvent<DamageInfo>.Send(target, EventName.DAMAGE, d);
+    }
+
+    static EnemyModel Enemy(string id) { return EnemyBornManager.Instance.GetEnemy(id); }
+    static Animator Police { get { return GameObject.Find("Police").GetComponent<Animator>(); } }
+    static string Text(string path) { return Program.Find(path).GetComponent<Text>().text; }
+
+    static void KillAll()
+    {
+        Hurt(Enemy("1"), 10000);
+        Hurt(Enemy("2"), 10000);
+        EngineLoop.RunSeconds(3);
+        Hurt(Enemy("3"), 10000);
+        EngineLoop.RunFrames(3);
+    }
+
+    // Hit by the first enemy (its attack through the player's DAMAGE receiver) until dead, then the death clip plays.
+    static void Die()
+    {
+        PlayerData pd = Police.GetComponent<PlayerData>();
+        EnemyModel a = Enemy("1");
+        for (int i = 0; i < 5000 && pd.Hero_CurHP > 0; i++)
+            vp_TargetEvent<DamageInfo>.Send(pd.gameObject, EventName.DAMAGE, new DamageInfo(a, DamageInfo.DamageType.EnemyHand, a.transform, 0));
+        EngineLoop.RunFrames(3);
+        Assert.Equal((int)GameDefine.RoleActionType.E_Dead, Police.GetInteger("State"));
+        Assert.Null(Object.FindObjectOfType<ReBornManager>());
+        EngineLoop.RunSeconds(2);
+    }
+
+    [Fact]
+    public void KillingAWaveBringsTheNextThenVictory()
+    {
+        ToBattle();
+        Assert.True(Enemy("1").Loaded && Enemy("2").Loaded && !Enemy("3").Loaded);
+        Hurt(Enemy("1"), 10000);
+        EngineLoop.RunSeconds(3);
+        Assert.False(Enemy("3").Loaded);
+        Hurt(Enemy("2"), 10000);
+        EngineLoop.RunSeconds(3);
+        Assert.True(Enemy("3").Loaded);
+        Assert.NotEqual((int)GameDefine.RoleActionType.E_Vectory, Police.GetInteger("State"));
+        Hurt(Enemy("3"), 10000);
+        EngineLoop.RunFrames(3);
+        Assert.Equal((int)GameDefine.RoleActionType.E_Vectory, Police.GetInteger("State"));
+    }
+
+    [Fact]
+    public void HudShowsHpComboCountdownAndNamePlates()
+    {
+        ToBattle();
+        Assert.Equal("1500/1500", Text("hpProgress/hpProgressText"));
+        Assert.StartsWith("4 : 5", Text("timePanel/time"));
+        Transform plate = Enemy("1").GetComponentInChildren<NamePlate>().transform;
+        Assert.Equal("士兵", plate.Find("namePlate/Panel/name").GetComponent<Text>().text);
+        Assert.Equal("等级 1", plate.Find("namePlate/Panel/level").GetComponent<Text>().text);
+        Assert.False(plate.Find("namePlate").gameObject.activeSelf);
+        Hurt(Enemy("1"), 90);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(0.1f, plate.Find("namePlate/Panel/blood").GetComponent<Image>().fillAmount, 1);
+        Assert.True(plate.Find("namePlate").gameObject.activeSelf);
+
+        EnemyModel a = Enemy("1");
+        vp_TargetEvent<DamageInfo>.Send(Police.gameObject, EventName.DAMAGE, new DamageInfo(a, DamageInfo.DamageType.EnemyHand, a.transform, 0));
+        Assert.Equal("1499/1500", Text("hpProgress/hpProgressText"));
+        Hurt(Enemy("1"), 10000);
+        Hurt(Enemy("2"), 10000);
+        Assert.Equal("2", Text("commbo/comboText"));
+    }
+
+    [Fact]
+    public void TheGrenadeLeavesTheHandAtItsClipsEvent()
+    {
+        ToBattle(true, "itemChooseBoard_1/buy");
+        Assert.True(Program.Tap("item_2"));
+        EngineLoop.RunFrames(10);
+        Grenades grenade = Object.FindObjectOfType<Grenades>();
+        Assert.Equal("RightHand", grenade.transform.parent.name);
+        Assert.True(Program.Tap("fireButton"));
+        EngineLoop.RunFrames(3);
+        Assert.True(Police.GetCurrentAnimatorStateInfo(0).IsName("FireGrenadeTree"));
+        Assert.Equal("RightHand", grenade.transform.parent.name);
+        EngineLoop.RunSeconds(0.5f);
+        Assert.NotEqual("RightHand", grenade.transform.parent.name);
+        EngineLoop.RunSeconds(0.5f);
+        Assert.False(Police.GetCurrentAnimatorStateInfo(0).IsName("FireGrenadeTree"));
+    }
+
+    [Fact]
+    public void SuccessBoardOpensAfterTheVictoryClipGrantsSavesAndReturnsToTheMenu()
+    {
+        ToBattle();
+        int gold = PlayerDataManager.GetInstance().GoldMoney, diamonds = PlayerDataManager.GetInstance().Diamonds;
+        KillAll();
+        GameObject board = GameObject.Find("resultSucess").transform.Find("resultSucessImage").gameObject;
+        EngineLoop.RunSeconds(1);
+        Assert.False(board.activeSelf);
+        EngineLoop.RunSeconds(1.5f);
+        Assert.True(board.activeSelf);
+        EngineLoop.RunSeconds(5);
+        Assert.True(PlayerDataManager.GetInstance().GoldMoney > gold);
+        Assert.True(PlayerDataManager.GetInstance().Diamonds > diamonds);
+        Assert.Equal((int)PlayerDataManager.GetInstance().GoldMoney, PlayerPrefs.GetInt("PlayerInfo_m_GoldMoney"));
+        Assert.Equal((int)PlayerDataManager.GetInstance().Diamonds, PlayerPrefs.GetInt("PlayerInfo_m_Diamonds"));
+        Assert.Equal(2, (int)SaveManager.Instance.loadLevelStatusForLevel(1));
+        Assert.Equal(1, (int)SaveManager.Instance.loadLevelStatusForLevel(2));
+
+        Assert.True(Program.Tap("exitButtonFirst"));
+        EngineLoop.RunFrames(60);
+        Assert.Equal("MenuScene", EngineLoop.CurrentScene);
+    }
+
+    [Fact]
+    public void DeathOffersReviveThenTheFailBoardWhoseRetryAndExitWork()
+    {
+        ToBattle();
+        Die();
+        Assert.NotNull(Object.FindObjectOfType<ReBornManager>());
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Program.Tap("ButtonFirstReborn"));
+        EngineLoop.RunFrames(30);
+        Assert.Null(Object.FindObjectOfType<ReBornManager>());
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal("1500/1500", Text("hpProgress/hpProgressText"));
+
+        EngineLoop.RunSeconds(4);
+        Die();
+        Assert.True(Program.Tap("ButtonClose"));
+        EngineLoop.RunFrames(30);
+        Assert.NotNull(Object.FindObjectOfType<FailBoardManager>());
+        int energy = EnergyMgr.Instance.getCurrentEnergy();
+        Assert.True(Program.Tap("retry"));
+        EngineLoop.RunFrames(200);
+        Assert.Equal("PlayScene_1", EngineLoop.CurrentScene);
+        Assert.Null(Object.FindObjectOfType<FailBoardManager>());
+        Assert.Equal(energy - 5, EnergyMgr.Instance.getCurrentEnergy());
+        Assert.True(Enemy("1").Loaded);
+
+        Die();
+        EngineLoop.RunSeconds(10);
+        Assert.NotNull(Object.FindObjectOfType<FailBoardManager>());
+        Assert.True(Program.Tap("exit"));
+        EngineLoop.RunFrames(60);
+        Assert.Equal("MenuScene", EngineLoop.CurrentScene);
+    }
+
+    [Fact]
+    public void CoverBricksBreakFromTheOtherSidesBulletsAndTheOilDrumBursts()
+    {
+        ToBattle();
+        BlindageDamage mine = Program.Find("barrier/barrier_shiTou/break_1").GetComponent<BlindageDamage>();
+        BlindageDamage theirs = Program.Find("blindage/wall_1/break_1").GetComponent<BlindageDamage>();
+        Assert.Equal(500f, mine.MaxHp);
+        Assert.Equal(300f, theirs.MaxHp);
+        EnemyModel enemy = Enemy("1");
+        PlayerData player = Police.GetComponent<PlayerData>();
+        Shot(mine.gameObject, player, DamageInfo.DamageType.PlayerBullet);
+        Assert.Equal(500f, mine.CurrentHp);
+        for (int i = 0; i < 1000 && mine.gameObject.activeSelf; i++) Shot(mine.gameObject, enemy, DamageInfo.DamageType.EnemyBullet);
+        Assert.False(mine.gameObject.activeSelf);
+        Assert.False(mine.transform.parent.Find("break_2").gameObject.activeSelf);
+        for (int i = 0; i < 1000 && theirs.gameObject.activeSelf; i++) Shot(theirs.gameObject, player, DamageInfo.DamageType.PlayerBullet);
+        Assert.False(theirs.gameObject.activeSelf);
+
+        GameObject drum = GameObject.Find("oilDrum");
+        for (int i = 0; i < 1000 && drum.GetComponent<Collider>().enabled; i++) Shot(drum, player, DamageInfo.DamageType.PlayerBullet);
+        Assert.Equal(1, GameStatistics.GetCrateCount());
+        Assert.False(drum.GetComponent<Collider>().enabled);
+    }
+}
