@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class BlastTests
@@ -38,8 +39,8 @@ public class BlastTests
     // The player's view turned to a point, as dragging the aim does.
     static void AimAt(Vector3 p)
     {
-        Transform root = GameObject.Find("CameraRoot").transform;
-        root.rotation = Quaternion.LookRotation(p - Camera.main.transform.position);
+        Transform root = GameObject.Find("CameraRoot").transform, cam = Camera.main.transform;
+        root.rotation = Quaternion.LookRotation(p - cam.position) * Quaternion.Inverse(cam.localRotation);
     }
 
     // The player's RPG in level 4 (no cannon there), aimed at one enemy, taken by its button and fired by the fire
@@ -111,5 +112,47 @@ public class BlastTests
         Assert.True(hp[0] < pd.HeroData1.hero_total_HP);
         Assert.True(hp[1] < hp[0]);
         Assert.Equal(hp[2], hp[3]);
+    }
+
+    // The endless battle (a player with the golden AK and big skills): a headshot kill and a skill kill count into
+    // the score the HUD shows; when the player falls and gives up the revive, the endless board shows the score, the
+    // headshots and the best combo, and the week's rank keeps the score.
+    [Fact]
+    public void EndlessBattleScoresKillsThenShowsTheBoardAndSendsTheWeekScore()
+    {
+        Play(() =>
+        {
+            Veteran(901);
+            GameDefine.P_WeaponData[] weapons = PlayerDataManager.GetInstance().P_weaponData;
+            weapons[0].m_weaponID = 1106001;
+            SaveManager.Instance.SaveWeaponData(weapons);
+        }, "EnterGame", "InfiniteButton", "firstBattleButton");
+        EngineLoop.RunSeconds(8);
+        EnemyModel a = EnemyBornManager.Instance.GetEnemy("1"), b = EnemyBornManager.Instance.GetEnemy("2");
+        PlayerDataManager.GetInstance().IsAssistAim = false;
+        Program.Tap("fireButton");
+        EngineLoop.RunSeconds(1);
+        AimAt(a.HitPoint.transform.position);
+        Program.Tap("fireButton");
+        EngineLoop.RunFrames(3);
+        Assert.Equal(0f, a.Enemy_CurrentHp);
+        Program.Tap("BigSkill");
+        EngineLoop.RunSeconds(1);
+        Assert.Equal(0f, b.Enemy_CurrentHp);
+        int score = (int)EndlessCalculation.Instance.TotalScore;
+        Assert.True(score > 0);
+        Assert.Equal(score.ToString(), Program.Find("ScoreDes(Clone)/Score").GetComponent<Text>().text);
+
+        PlayerData pd = GameObject.Find("Police").GetComponent<PlayerData>();
+        pd.ChangeHp(-pd.Hero_CurHP);
+        EngineLoop.RunSeconds(3);
+        Assert.True(Program.Tap("ButtonClose"));
+        EngineLoop.RunSeconds(2);
+        Transform board = Program.Find("resultSucessImage2").transform;
+        Assert.True(board.gameObject.activeInHierarchy);
+        Assert.Equal(score.ToString(), board.Find("endCounts/allCount").GetComponent<Text>().text);
+        Assert.Equal("爆 头 : 1", board.Find("endCounts/headCount").GetComponent<Text>().text);
+        Assert.Equal("最 多 连 续 击 杀 : 2", board.Find("endCounts/comboMax").GetComponent<Text>().text);
+        Assert.Equal(score, (int)SaveManager.Instance.LoadRankData().m_weekScore);
     }
 }
