@@ -1,6 +1,7 @@
 // Stands in for BehaviorDesigner's tree components and assets (BehaviorDesigner.Runtime: Behavior, BehaviorTree,
-// ExternalBehavior, ExternalBehaviorTree, GlobalVariables). The tree assets are absent, so a tree is a task list
-// built in code (AddTask) and run as a sequence, restarting when it ends or a task fails.
+// ExternalBehavior, ExternalBehaviorTree, GlobalVariables). The tree assets are absent, so a tree is built in code:
+// an asset's RootTask (the host's tables build them), or tasks added one by one (AddTask) under a root Sequence.
+// The tree runs from its root each tick until a task is running, and starts again when it ends.
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
@@ -37,8 +38,7 @@ namespace BehaviorDesigner.Runtime
     public class ExternalBehavior : Object
     {
         internal readonly Variables variables = new Variables();
-        public readonly List<Task> Tasks = new List<Task>();
-        public ExternalBehavior AddTask(Task task) { Tasks.Add(task); return this; }
+        public Task RootTask;
         public SharedVariable GetVariable(string name) { return variables.GetVariable(name); }
         public void SetVariable(string name, SharedVariable item) { variables.SetVariable(name, item); }
         public void SetVariableValue(string name, object value) { variables.SetVariableValue(name, value); }
@@ -49,20 +49,31 @@ namespace BehaviorDesigner.Runtime
     public abstract class Behavior : MonoBehaviour
     {
         readonly Variables variables = new Variables();
-        readonly List<Task> tasks = new List<Task>();
+        [System.NonSerialized] Task root;
         ExternalBehavior external;
-        int current;
         bool running;
         public bool StartWhenEnabled = true;
-        public IList<Task> Tasks { get { return tasks.AsReadOnly(); } }
 
         public SharedVariable GetVariable(string name) { return variables.GetVariable(name); }
         public void SetVariable(string name, SharedVariable item) { variables.SetVariable(name, item); }
         public void SetVariableValue(string name, object value) { variables.SetVariableValue(name, value); }
 
-        // Adds a task at the end of the sequence: it gets this tree as owner, and its SharedVariable fields
-        // refer to the tree's variables of their Name (or, unnamed, of the field's name); the rest get their own.
+        // Adds a task at the end of the root sequence.
         public Behavior AddTask(Task task)
+        {
+            if (!(root is Sequence))
+            {
+                var seq = new Sequence();
+                if (root != null) seq.AddChild(root, 0);
+                root = seq;
+            }
+            ((Sequence)root).AddChild(Bind(task), ((Sequence)root).Children.Count);
+            return this;
+        }
+
+        // A task and its children get this tree as owner, and their SharedVariable fields refer to the tree's
+        // variables of their Name (or, unnamed, of the field's name); the rest get their own.
+        Task Bind(Task task)
         {
             task.Owner = this; task.gameObject = gameObject; task.transform = transform;
             foreach (var f in SharedVariable.Fields(task.GetType()))
@@ -75,8 +86,8 @@ namespace BehaviorDesigner.Runtime
                 else if (!string.IsNullOrEmpty(v.Name)) SetVariable(v.Name, v);
                 f.SetValue(task, v);
             }
-            tasks.Add(task);
-            return this;
+            if (task is ParentTask p) foreach (var c in p.Children) Bind(c);
+            return task;
         }
 
         public ExternalBehavior ExternalBehavior
@@ -86,12 +97,12 @@ namespace BehaviorDesigner.Runtime
             {
                 bool was = running;
                 DisableBehavior();
-                tasks.Clear();
+                root = null;
                 external = value;
                 if (value != null)
                 {
                     foreach (var kv in value.variables.vars) SetVariable(kv.Key, kv.Value.Copy());
-                    foreach (var t in value.Tasks) AddTask(t.Clone());
+                    if (value.RootTask != null) root = Bind(value.RootTask.Clone());
                 }
                 if (was) EnableBehavior();
             }
@@ -99,34 +110,32 @@ namespace BehaviorDesigner.Runtime
 
         public void EnableBehavior() { running = true; }
 
+        // Ends the running tasks; the tree starts again from its root when enabled.
         public void DisableBehavior()
         {
-            if (running && current < tasks.Count && tasks[current].started) { tasks[current].started = false; tasks[current].OnEnd(); }
-            running = false; current = 0;
+            if (running) foreach (var t in All(root)) if (t.started) { t.started = false; t.OnEnd(); }
+            running = false;
+        }
+
+        static IEnumerable<Task> All(Task t)
+        {
+            if (t == null) yield break;
+            yield return t;
+            if (t is ParentTask p) foreach (var c in p.Children) foreach (var d in All(c)) yield return d;
         }
 
         // An instantiated copy loads its tree from the same ExternalBehavior asset.
-        public void Awake() { if (external != null && tasks.Count == 0) ExternalBehavior = external; }
+        public void Awake() { if (external != null && root == null) ExternalBehavior = external; }
         public void OnEnable() { if (StartWhenEnabled) EnableBehavior(); }
         public void OnDisable() { DisableBehavior(); }
 
-        // One tick: OnAwake once per task, then the sequence from the current task until one is Running,
-        // fails or the list ends (the next tick starts again from the first task).
+        // One tick: OnAwake once per task, then the tree from its root (or from the running task).
         public void Update()
         {
-            if (!running) return;
-            foreach (var t in tasks.ToArray()) if (!t.awake) { t.awake = true; t.OnAwake(); }
-            if (current >= tasks.Count) current = 0;
-            while (running && current < tasks.Count)
-            {
-                var t = tasks[current];
-                if (!t.started) { t.started = true; t.OnStart(); }
-                var s = t.OnUpdate();
-                if (s == TaskStatus.Running) return;
-                t.started = false; t.OnEnd();
-                current = s == TaskStatus.Success ? current + 1 : tasks.Count;
-            }
-            current = 0;
+            if (!running || root == null) return;
+            foreach (var t in All(root)) if (!t.awake) { t.awake = true; t.OnAwake(); }
+            if (!root.started) { root.started = true; root.OnStart(); }
+            if (root.OnUpdate() != TaskStatus.Running && running) { root.started = false; root.OnEnd(); }
         }
     }
 
