@@ -178,6 +178,7 @@ public static partial class SceneTable
         Put("cannons/cannon1/hand", typeof(RightHand), typeof(AudioSource), typeof(Shooter), typeof(MuzzleFlashOwer));
         for (int i = 1; i <= 7; i++) Put("bornPoint/spawnPoint_" + i).transform.position = new Vector3(i * 4 - 16, 0, 30);
         for (int i = 1; i <= 3; i++) Put("blindage/blindage_" + i).transform.position = new Vector3(i * 6 - 12, 0, 20);
+        Role();
         // EnemyBornManager before ResoucesLoading: it is destroyed first, and its OnDestroy still finds the pools.
         Put("EnemyBornManager", typeof(EnemyBornManager));
         Put("ResoucesLoading", typeof(ResoucesLoading));
@@ -204,6 +205,7 @@ public static partial class SceneTable
         {
             for (int i = 0; i < 5; i++) Put(g, "BossBlood/s" + i, typeof(Slider));
             Put(g, "BossBlood", typeof(BossKingBlood));
+            Put(g, "Axe").SetActive(false);
         };
         EngineLoop.Assets["actor/common/CountDownView"] = g => Put(g, "", typeof(CountDownView));
         EngineLoop.Assets["actor/common/Bomb"] = g => Put(g, "", typeof(BombModel));
@@ -211,6 +213,9 @@ public static partial class SceneTable
         EngineLoop.Assets["items/ZombieBomb"] = g => Put(g, "", typeof(ZombieBomb));
         EngineLoop.Assets["items/SprayVenom"] = g => Put(g, "", typeof(CreateZombieBomb), typeof(PathHandle));
         EngineLoop.Assets["items/Storm"] = g => Put(g, "", typeof(StormSkill));
+        EngineLoop.Assets["items/EnemyGrenade"] = g => Put(g, "", typeof(Grenades));
+        EngineLoop.Assets["items/FireBomb"] = g => Put(g, "", typeof(FireBomb));
+        EngineLoop.Assets["RP_projectile_enemy"] = EngineLoop.Assets["Shrapnel_enemy"] = g => Put(Put(g, "", typeof(RPGProjectile)), "tail", typeof(RPGTail));
         EngineLoop.Assets["battleui/hitHead"] = g => Put(g, "", typeof(HitHeadEffect));
         EngineLoop.Assets["battleui/hitDead"] = g => Put(g, "", typeof(AudioSource), typeof(HitDeadEffect));
         EngineLoop.Assets["actor/common/resultFail"] = g =>
@@ -231,6 +236,7 @@ public static partial class SceneTable
         Put(g, "gun/flash", typeof(MuzzleFlashOwer));
         Put(g, "gun/laser", typeof(LaserOwer));
         Put(g, "rpg", typeof(RPGGun));
+        Put(g, "rpg/warn");
         Put(g, "", typeof(CureEnemy), typeof(EnemyModel).Assembly.GetType("EffectOnBoss")).GetComponent<CureEnemy>().m_curePrefeb = Prefab("cure");
         g.GetComponent<EnemyModel>().m_rhand = Put(g, "Bip001 R Hand/rocketfirepoint").transform.parent;
     }

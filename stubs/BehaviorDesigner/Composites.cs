@@ -1,7 +1,10 @@
-// Stands in for BehaviorDesigner's own parent tasks (BehaviorDesigner.Runtime.Tasks: ParentTask, Composite,
-// Decorator, Sequence, Selector, Inverter, ReturnSuccess): a tree asset's inner nodes, run as BehaviorDesigner's
-// runtime runs them, each child started (OnStart), updated and ended (OnEnd) in turn within a tick.
+// Stands in for BehaviorDesigner's own tasks the trees use: its parent tasks (BehaviorDesigner.Runtime.Tasks:
+// ParentTask, Composite, Decorator, Sequence, Selector, Inverter, ReturnSuccess), a tree asset's inner nodes, run as
+// BehaviorDesigner's runtime runs them, each child started (OnStart), updated and ended (OnEnd) in turn within a tick;
+// and its NavMeshAgent task (BehaviorDesigner.Runtime.Tasks.Unity.UnityNavMeshAgent.SetDestination).
 using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.AI;
 
 namespace BehaviorDesigner.Runtime.Tasks
 {
@@ -65,5 +68,18 @@ namespace BehaviorDesigner.Runtime.Tasks
     public class ReturnSuccess : Decorator
     {
         public override TaskStatus OnUpdate() { return Run(children[0]) == TaskStatus.Running ? TaskStatus.Running : TaskStatus.Success; }
+    }
+}
+
+namespace BehaviorDesigner.Runtime.Tasks.Unity.UnityNavMeshAgent
+{
+    public class SetDestination : Action
+    {
+        public SharedGameObject targetGameObject;
+        public SharedVector3 destination;
+        NavMeshAgent agent;
+
+        public override void OnStart() { agent = (targetGameObject.Value != null ? targetGameObject.Value : gameObject).GetComponent<NavMeshAgent>(); }
+        public override TaskStatus OnUpdate() { return agent.SetDestination(destination.Value) ? TaskStatus.Success : TaskStatus.Failure; }
     }
 }
