@@ -139,6 +139,7 @@ public class EnemyModel : MonoBehaviour
                 ColliderCache.Instance.Add(cols[i].gameObject, gameObject);
             }
             vp_TargetEvent<DamageInfo>.Register(gameObject, EventName.DAMAGE, Damage);
+            vp_TargetEvent<object>.Register(gameObject, EventName.HAND_ATTACK, HandAttack);
         }
         SetData(id);
     }
@@ -284,6 +285,20 @@ public class EnemyModel : MonoBehaviour
     }
 
     /// <summary>
+    /// 近身攻击（AcHandAttack）：够得着的玩家受到enemy_atk的伤害，镜头震动
+    /// </summary>
+    void HandAttack(object attacker)
+    {
+        float reach = atk_distance == -1f ? 3f : atk_distance;
+        DamageInfo damage = new DamageInfo(this, DamageInfo.DamageType.EnemyHand, HitPoint.transform, 0f);
+        BattleUtil.AttackOneScope(damage, reach + 1f, 1 << Layers.Police);
+        if (damage.Hit != null)
+        {
+            vp_GlobalEvent<int, Vector3>.Send(EventName.SHAKECAMERA, 2, transform.position);
+        }
+    }
+
+    /// <summary>
     /// 按drop表掉落
     /// </summary>
     void Drop()
@@ -373,5 +388,6 @@ public class EnemyModel : MonoBehaviour
     void OnDestroy()
     {
         vp_TargetEvent<DamageInfo>.Unregister(gameObject, EventName.DAMAGE, Damage);
+        vp_TargetEvent<object>.Unregister(gameObject, EventName.HAND_ATTACK, HandAttack);
     }
 }
