@@ -29,6 +29,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
                 {
                     this.transform.LookAt(m_peopleTrans.transform);
                     m_peopleTrans.BehaviorTree.SetVariableValue("m_aiState", 2);
+                    vp_TargetEvent<EnemyModel, int>.Send(m_peopleTrans, EventName.WHOKIDNAP, m_enemyModel, 2, vp_TargetEventOptions.DontRequireReceiver);
                     m_view = CountDownCtrl.Instance.Create(m_enemyModel.Item_power, m_peopleTrans.HitPoint.transform.position + Vector3.up * 0.5f, m_enemyModel.name);
                     m_view.m_onTimeover += SendPeopleDead;
                     return TaskStatus.Success;

@@ -23,6 +23,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
                     if (surrenderMdl != null)
                     {
                         surrenderMdl.BehaviorTree.SetVariableValue("m_aiState", 1);
+                        surrenderMdl.BehaviorTree.SetVariableValue("KidnapGO", gameObject);
                         Owner.SetVariableValue("SurrenderGo", surrenderMdl.gameObject);
                         return TaskStatus.Success;
                     }
