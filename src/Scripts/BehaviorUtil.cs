@@ -58,7 +58,10 @@ public class BehaviorUtil
         else if (enemyModel.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.UAV)
         {
             SharedGameObject surrenderGo = (enemyModel.BehaviorTree.GetVariable("SurrenderGo") as SharedGameObject);
-            surrenderGo.Value.GetComponent<EnemyModel>().BehaviorTree.SetVariableValue("m_aiState", (int)EnemyModel.E_ENEMY_STATE.KIDNAPED);
+            if (surrenderGo.Value != null)
+            {
+                surrenderGo.Value.GetComponent<EnemyModel>().BehaviorTree.SetVariableValue("m_aiState", (int)EnemyModel.E_ENEMY_STATE.KIDNAPED);
+            }
         }
         
         if(enemyModel.RpgGun)
