@@ -104,9 +104,11 @@ namespace UnityEngine
         }
 
         // For tests: every object destroyed (DontDestroyOnLoad ones and loaded assets too), placeholders forgotten,
-        // coroutines, invokes, posted actions and a pending scene load dropped, time back to 0, event receivers forgotten.
+        // coroutines, invokes, posted actions and a pending scene load dropped, time back to 0, event receivers forgotten,
+        // the host's tables empty (as before the program registers them).
         public static void Reset()
         {
+            Scenes.Clear(); Assets.Clear(); AssetTypes.Clear(); AssetContents.Clear();
             foreach (var g in GameObject.s_all.ToArray()) if (!g.m_destroyed && g.transform.m_parent == null) g.Kill(true);
             GameObject.s_all.Clear();
             GameObject.s_placeholders.Clear();
