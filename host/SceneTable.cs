@@ -223,7 +223,7 @@ public static partial class SceneTable
         EngineLoop.Assets["items/Storm"] = g => Put(g, "", typeof(StormSkill));
         EngineLoop.Assets["items/EnemyGrenade"] = g => Put(g, "", typeof(Grenades));
         EngineLoop.Assets["items/FireBomb"] = g => Put(g, "", typeof(FireBomb));
-        EngineLoop.Assets["RP_projectile_enemy"] = EngineLoop.Assets["Shrapnel_enemy"] = g => Put(Put(g, "", typeof(RPGProjectile)), "tail", typeof(RPGTail));
+        EngineLoop.Assets["RP_projectile_enemy"] = EngineLoop.Assets["Shrapnel_enemy"] = EngineLoop.Assets["RP_projectile"];
         EngineLoop.Assets["battleui/hitHead"] = g => Put(g, "", typeof(HitHeadEffect));
         EngineLoop.Assets["battleui/hitDead"] = g => Put(g, "", typeof(AudioSource), typeof(HitDeadEffect));
         EngineLoop.Assets["actor/common/resultFail"] = g =>

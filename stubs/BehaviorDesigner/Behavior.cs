@@ -39,6 +39,13 @@ namespace BehaviorDesigner.Runtime
     {
         internal readonly Variables variables = new Variables();
         public Task RootTask;
+        // Adds a task at the end of the root sequence.
+        public ExternalBehavior AddTask(Task task)
+        {
+            if (!(RootTask is Sequence)) RootTask = Behavior.Append(new Sequence(), RootTask);
+            Behavior.Append((Sequence)RootTask, task);
+            return this;
+        }
         public SharedVariable GetVariable(string name) { return variables.GetVariable(name); }
         public void SetVariable(string name, SharedVariable item) { variables.SetVariable(name, item); }
         public void SetVariableValue(string name, object value) { variables.SetVariableValue(name, value); }
@@ -61,14 +68,15 @@ namespace BehaviorDesigner.Runtime
         // Adds a task at the end of the root sequence.
         public Behavior AddTask(Task task)
         {
-            if (!(root is Sequence))
-            {
-                var seq = new Sequence();
-                if (root != null) seq.AddChild(root, 0);
-                root = seq;
-            }
-            ((Sequence)root).AddChild(Bind(task), ((Sequence)root).Children.Count);
+            if (!(root is Sequence)) root = Append(new Sequence(), root);
+            Append((Sequence)root, Bind(task));
             return this;
+        }
+
+        internal static Sequence Append(Sequence seq, Task task)
+        {
+            if (task != null) seq.AddChild(task, seq.Children.Count);
+            return seq;
         }
 
         // A task and its children get this tree as owner, and their SharedVariable fields refer to the tree's
