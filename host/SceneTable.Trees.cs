@@ -9,6 +9,7 @@ using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 using UnityEngine.AI;
+using PointType = BehaviorDesigner.Runtime.Tasks.Enemy.SetNextPointByType.PointType;
 
 public static partial class SceneTable
 {
@@ -124,15 +125,15 @@ public static partial class SceneTable
     static Task Runner(Task atLast)
     {
         return Sel(
-            State(START, T("PointInit"), Next(BehaviorDesigner.Runtime.Tasks.Enemy.SetNextPointByType.PointType.T_First), T("MoveToPoint"), Anim("Base Layer.Run"), To(MOVE)),
+            State(START, T("PointInit"), Next(PointType.T_First), T("MoveToPoint"), Anim("Base Layer.Run"), To(MOVE)),
             State(MOVE, T("IsArriveDestination"), Sel(
                 Seq(T("IsLastPoint"), T("AcStop"), To(DONE), atLast),
-                Seq(Next(BehaviorDesigner.Runtime.Tasks.Enemy.SetNextPointByType.PointType.T_OrderUp), T("MoveToPoint")))));
+                Seq(Next(PointType.T_OrderUp), T("MoveToPoint")))));
     }
 
-    static Task Next(BehaviorDesigner.Runtime.Tasks.Enemy.SetNextPointByType.PointType type) { return T("SetNextPointByType", "m_nextPointType", type); }
+    static Task Next(PointType type) { return T("SetNextPointByType", "m_nextPointType", type); }
 
-    // ---- the escorted and the hostages: the escorted walks its path (pm_move); seized, held and freed by a kidnapper ----
+    // ---- the escorted and the hostages: the escorted walks its path (pm_move); seized and held by a kidnapper ----
 
     static Task People(bool walks)
     {
