@@ -12,18 +12,22 @@ public class AiTests
 {
     PlayerData m_player;
 
-    // The level chosen on the map and started with its items, the first wave spawned.
+    // The level chosen on the map (by a player who has passed the ones before it) and started with its items, its
+    // first wave spawned.
     void Battle(int level)
     {
         TestSupport.NewGame();
         Program.Boot();
         EngineLoop.LoadSceneNow("TitleScene");
         EngineLoop.RunFrames(30);
-        foreach (string tap in new[] { "EnterGame", "SceneButton", "level_" + level, "battleStart", "itemBattleButton" })
+        for (int n = 1; n < level; n++) SaveManager.Instance.saveLevelStatus(n, 2);
+        foreach (string tap in new[] { "EnterGame", "SceneButton", "", "battleStart", "itemBattleButton" })
         {
-            Assert.True(Program.Tap(tap), tap);
+            if (tap == "") Object.FindObjectOfType<LevelManager>().gotoLevel(level);
+            else Assert.True(Program.Tap(tap), tap);
             EngineLoop.RunFrames(30);
         }
+        Assert.Equal(level, (int)GlobalData.levelNum);
         Assert.StartsWith("PlayScene_", EngineLoop.CurrentScene);
         m_player = Object.FindObjectOfType<PlayerData>();
         Assert.True(Within(10, () => Object.FindObjectsOfType<EnemyModel>().Any(e => e.Loaded)));
@@ -95,6 +99,116 @@ public class AiTests
         float hp = wounded.Enemy_CurrentHp;
         Assert.True(hp < wounded.enemy_HP);
         Assert.True(Within(15, () => wounded.Enemy_CurrentHp > hp));
+    }
+
+    // The player shoots every enemy of the wave but those of the type it watches.
+    void ShootAllBut(EnemyModel keep)
+    {
+        foreach (EnemyModel e in EnemyBornManager.Instance.GetActiveEnemys().Select(t => t.GetComponent<EnemyModel>()).Where(e => e.enemy_type != keep.enemy_type).ToList())
+            for (int i = 0; i < 100 && e.Enemy_CurrentHp > 0; i++) Shoot(e);
+    }
+
+    static bool FailBoardShown() { return Object.FindObjectOfType<FailBoardManager>() != null; }
+
+    [Fact]
+    public void DroneFliesFromCoverToCoverHealsTheWoundedAndFallsWhenShot()
+    {
+        Battle(9);
+        EnemyModel drone = Enemy(17), wounded = Enemy(1);
+        Vector3 from = drone.transform.position;
+        Assert.True(Within(10, () => V<int>(drone, "m_aiState") == 2));
+        Assert.Contains(V<List<Vector3>>(drone, "m_allTarget"), p => Near(p, drone.transform.position, 1));
+        Shoot(wounded);
+        float hp = wounded.Enemy_CurrentHp;
+        Assert.True(Within(10, () => wounded.Enemy_CurrentHp > hp));
+        var log = new System.IO.StringWriter();
+        System.IO.TextWriter console = Console.Out;
+        Console.SetOut(log);
+        try { while (drone.Enemy_CurrentHp > 0) Shoot(drone); EngineLoop.RunSeconds(3); }
+        finally { Console.SetOut(console); }
+        Assert.DoesNotContain("BehaviorUtil", log.ToString());
+        Assert.False(drone.Animator.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void BombPlanterPlantsATimedBombAtItsLastPointThatFailsTheMission()
+    {
+        Battle(7);
+        EnemyModel e = Enemy(7);
+        Assert.True(Within(20, () => Object.FindObjectOfType<BombModel>() != null));
+        Assert.True(Near(e.transform.position, V<List<Vector3>>(e, "m_allTarget").Last()));
+        Assert.False(FailBoardShown());
+        Assert.True(Within(e.Item_power + 3, FailBoardShown));
+    }
+
+    [Fact]
+    public void BombPlanterShotBeforeItsBombGoesOffLeavesNoBomb()
+    {
+        Battle(7);
+        EnemyModel e = Enemy(7);
+        Assert.True(Within(20, () => Object.FindObjectOfType<BombModel>() != null));
+        while (e.Enemy_CurrentHp > 0) Shoot(e);
+        EngineLoop.RunSeconds(e.Item_power + 3);
+        Assert.Null(Object.FindObjectOfType<BombModel>());
+        Assert.False(FailBoardShown());
+    }
+
+    [Fact]
+    public void EscapeeRunsItsWaypointsAndFailsTheMissionWhenItEscapes()
+    {
+        Battle(3);
+        EnemyModel e = Enemy(9);
+        List<Vector3> points = V<List<Vector3>>(e, "m_allTarget");
+        foreach (Vector3 p in points) Assert.True(Within(10, () => Near(e.transform.position, p)));
+        Assert.True(Within(2, FailBoardShown));
+    }
+
+    [Fact]
+    public void KidnapperTakesItsHostageWithACountdownOverIt()
+    {
+        Battle(12);
+        EnemyModel kidnapper = Enemy(12), hostage = EnemyBornManager.Instance.GetPeople("1");
+        Vector3 at = hostage.transform.position;
+        Assert.True(Within(15, () => Object.FindObjectOfType<CountDownView>() != null));
+        Assert.True(Near(kidnapper.transform.position, at - hostage.transform.forward));
+        Assert.Equal(at, hostage.transform.position);
+        Assert.True(Near(Object.FindObjectOfType<CountDownView>().transform.position, hostage.HitPoint.transform.position, 1));
+    }
+
+    [Fact]
+    public void KingShieldChoosesItsSkillsAndItsAxeHurtsThePlayer()
+    {
+        Battle(9);
+        EnemyModel king = Enemy(13);
+        ShootAllBut(king);
+        var skills = new HashSet<string>();
+        GameObject axe = BattleUIManager.Instance.BossUIMgr.transform.Find("Axe").gameObject;
+        int hp = m_player.Hero_CurHP;
+        Assert.True(Within(30, () => { skills.Add(V<string>(king, "m_curSkillId")); return axe.activeSelf; }));
+        Assert.True(m_player.Hero_CurHP < hp);
+        Assert.True(Within(30, () => { skills.Add(V<string>(king, "m_curSkillId")); return skills.Count > 3; }));
+    }
+
+    [Fact]
+    public void CowBoysFireBombBurnsThePlayer()
+    {
+        Battle(9);
+        EnemyModel cowboy = Enemy(15);
+        ShootAllBut(cowboy);
+        Assert.True(Within(30, () => Object.FindObjectsOfType<FireBomb>().Any(b => Near(b.transform.position, m_player.BodyPoint.transform.position, 2))));
+        int hp = m_player.Hero_CurHP;
+        Assert.True(Within(2, () => m_player.Hero_CurHP < hp));
+    }
+
+    [Fact]
+    public void ZombiesWalkToThePlayerAndClawIt()
+    {
+        Battle(17);
+        EnemyModel e = Enemy(19);
+        int hp = m_player.Hero_CurHP;
+        GameObject claw = Program.Find("ZombieAttack");
+        Assert.True(Within(20, () => claw.activeSelf && m_player.Hero_CurHP < hp));
+        Assert.True(Vector3.Distance(e.transform.position, m_player.transform.position) < 4);
     }
 
     [Fact]
