@@ -1,6 +1,7 @@
 // The host's scene table: for each scene the game loads, the game's root scripts that scene holds;
 // and its asset table: for a prefab the game loads, the game's scripts it holds.
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using BehaviorDesigner.Runtime;
 using UnityEngine;
@@ -223,8 +224,10 @@ public static partial class SceneTable
         GameObject cam = Put("Player/CameraRoot/Main Camera", typeof(Camera), typeof(AudioSource), typeof(Shoot), typeof(FPSCameraController));
         cam.tag = "MainCamera";
         cam.GetComponent<Shoot>().MuzzleFlashPrefab = Prefab("muzzleFlash");
+        cam.GetComponent<Shoot>().ProjectilePrefab = Resources.Load<GameObject>(ResoucesLoading.PLAYER_BULLET);
         CameraRootController root = Put("Player/CameraRoot", typeof(CameraRootController)).GetComponent<CameraRootController>();
         root.m_limitAnglesUp = root.m_limitAnglesDown = new Vector3(20, 40, 0);
+        root.transform.localPosition = new Vector3(0, 1.6f, 0);
         Put(cam, "gun", typeof(MuzzleFlashOwer));
         GameObject police = Put("Player/Police", typeof(Animator), typeof(AudioSource), typeof(PlayerData), typeof(CoversManager), typeof(CannonsManager), typeof(RoleController), typeof(ActionManager));
         Put(police, "RightHand", typeof(RightHand));
@@ -244,10 +247,33 @@ public static partial class SceneTable
         Put("cannons/cannon1/hand", typeof(RightHand), typeof(AudioSource), typeof(Shooter), typeof(MuzzleFlashOwer));
         for (int i = 1; i <= 7; i++) Put("bornPoint/spawnPoint_" + i).transform.position = new Vector3(i * 4 - 16, 0, 30);
         for (int i = 1; i <= 3; i++) Put("blindage/blindage_" + i).transform.position = new Vector3(i * 6 - 12, 0, 20);
+        // Cover bricks: the player's stone walls before the covers (enemy bullets break them), the enemies' walls before
+        // their covers; and an oil barrel (item 701).
+        for (int i = 1; i <= 2; i++) Wall("barrier", "barrier_shiTou", new Vector3(i * 6 - 9, 0, 1.5f), Layers.PlayerCover);
+        for (int i = 1; i <= 3; i++) Wall("blindage", "wall_" + i, new Vector3(i * 6 - 12, 0, 18), Layers.Default);
+        GameObject barrel = Put("oilDrum", typeof(BoxCollider), typeof(Renderer), typeof(SimpleDamage));
+        barrel.layer = Layers.Crate;
+        barrel.transform.position = new Vector3(-8, 0.5f, 15);
+        barrel.GetComponent<SimpleDamage>().m_itemId = "701";
         Role();
         // EnemyBornManager before ResoucesLoading: it is destroyed first, and its OnDestroy still finds the pools.
         Put("EnemyBornManager", typeof(EnemyBornManager));
         Put("ResoucesLoading", typeof(ResoucesLoading));
+    }
+
+    // A wall of two bricks under its side's root ("barrier" or "blindage"), where BlindageHP reads the level's brick HP.
+    static void Wall(string side, string name, Vector3 at, int layer)
+    {
+        GameObject wall = Put(new GameObject(name), "", typeof(AudioSource), typeof(BlindageHP));
+        wall.transform.SetParent(GameObject.Find("/" + side).transform, false);
+        wall.transform.position = at;
+        for (int i = 1; i <= 2; i++)
+        {
+            GameObject brick = Put(wall, "break_" + i, typeof(BoxCollider), typeof(BlindageDamage));
+            brick.layer = layer;
+            brick.transform.localPosition = new Vector3(i * 1.2f - 1.8f, 0.25f, 0);
+            brick.transform.localScale = new Vector3(1.2f, 0.5f, 0.3f);
+        }
     }
 
     static void BattleAssets()
@@ -265,6 +291,16 @@ public static partial class SceneTable
         EngineLoop.Assets["RP_projectile"] = g => Put(Put(g, "", typeof(RPGProjectile)), "tail", typeof(RPGTail));
         EngineLoop.Assets["items/RPG_Gun"] = g => Put(g, "", typeof(RPGGun));
         EngineLoop.Assets["AvatarBomb"] = g => Put(g, "", typeof(AudioSource), typeof(AvatarBomb));
+        EngineLoop.Assets["effect/Laser_Player"] = g => Put(g, "", typeof(LineRenderer), typeof(PlayerLaser));
+        // The buy boards (PopUiManager) the special bullets' and the big skill's buttons open when none are left:
+        // buy, close, and the box that buys without asking the next time.
+        foreach ((string path, Type board) in new[] { ("common/BulletclipBuyBoard", typeof(BulletClipBuyBoard)), ("common/AvatarBombBuyBoard", typeof(BuyItemTips)) })
+            EngineLoop.Assets[path] = g =>
+            {
+                Put(g, "board", board);
+                foreach ((string button, string call) in new[] { ("buy", "OnClick"), ("close", "RemoveSelf"), ("check", "OnCheckClick") })
+                    Click(Put(g, "board/" + button), b => board.GetMethod(call).Invoke(b.transform.parent.GetComponent(board), null));
+            };
         EngineLoop.Assets["effect/ef_gunfire"] = g => Put(g, "laser", typeof(LaserOwer));
         // The bosses' and special enemies' prefabs.
         EngineLoop.Assets["battleui/BossUI"] = g =>
@@ -288,7 +324,17 @@ public static partial class SceneTable
         {
             Put(g, "resultFailImage", typeof(AudioSource), typeof(FailBoardManager));
             Click(Put(g, "resultFailImage/exit", typeof(RsetScene)), b => b.GetComponent<RsetScene>().ReturnChoose());
+            Click(Put(g, "resultFailImage/retry", typeof(RsetScene)), b => b.GetComponent<RsetScene>().ReSetScene());
         };
+        // The revive offer (PopUiManager.ShowReBornPresent): revive by the first-time or the usual offer, or give up.
+        EngineLoop.Assets["common/ReBornPresent"] = g =>
+        {
+            Put(g, "ReBorn", typeof(ReBornManager));
+            Click(Put(g, "ReBorn/PanelBg/ImageBg/ButtonReborn"), b => b.GetComponentInParent<ReBornManager>().ClickButton(18));
+            Click(Put(g, "ReBorn/PanelBg/ImageBg/ButtonFirstReborn"), b => b.GetComponentInParent<ReBornManager>().ClickButton(33));
+            Click(Put(g, "ReBorn/PanelBg/ImageBg/ButtonClose"), b => b.GetComponentInParent<ReBornManager>().ClickButton(0));
+        };
+        PlayerAnimations();
     }
 
     // An enemy model: its agent, tree and animator, hit boxes for body and head, and its gun.
@@ -305,6 +351,40 @@ public static partial class SceneTable
         Put(g, "rpg/warn");
         Put(g, "", typeof(CureEnemy), typeof(EnemyModel).Assembly.GetType("EffectOnBoss")).GetComponent<CureEnemy>().m_curePrefeb = Prefab("cure");
         g.GetComponent<EnemyModel>().m_rhand = Put(g, "Bip001 R Hand/rocketfirepoint").transform.parent;
+        Put(g, "NamePlate", typeof(NamePlate));
+        Put(g, "ScanEnemy", typeof(ScanEnemy));
+    }
+
+    // The player's animator controller: its states follow the int parameters State and UpState (the upper body's
+    // layer) as GameDefine.m_ActionDir names them, and the animation events its clips raise, at seconds into the state.
+    static void PlayerAnimations()
+    {
+        Animator.Controller c = Animator.Controllers["Police"] = new Animator.Controller();
+        foreach (var s in GameDefine.m_ActionDir)
+        {
+            bool up = s.Key == GameDefine.RoleActionType.E_UpIdle || s.Key == GameDefine.RoleActionType.E_SwapWeapon || s.Value.StartsWith("Reload");
+            c.Transitions[(up ? "UpState=" : "State=") + (int)s.Key] = (up ? "DownMask." : "Base Layer.") + s.Value;
+        }
+        c.Transitions["State=" + (int)GameDefine.RoleActionType.E_TurnRightCrouch] = "Base Layer.TurnRightCrouch";
+        c.Transitions["State=" + (int)GameDefine.RoleActionType.E_AvatarSkill] = "Base Layer.AvatarCall";
+        Clip(c, "Base Layer.StandingAim", (0, "AniEventAimBegin"), (0.3f, "AniEventStandEnd"));
+        Clip(c, "Base Layer.FireTree", (0, "AniEventFireBegin"), (0.1f, "AniEventFireEnd"));
+        Clip(c, "Base Layer.CrouchTree", (0, "AniEventCrouchBegin"), (0.3f, "AniEventCrouchEnd"));
+        Clip(c, "Base Layer.TurnRightCrouch", (0, "AniEventCrouchBegin"), (0.3f, "AniEventCrouchEnd"));
+        Clip(c, "Base Layer.AimGrenadeTree", (0.5f, "AniGrenadeAimEnd"));
+        Clip(c, "Base Layer.FireGrenadeTree", (0.3f, "AniGrenadeFire"), (0.5f, "AniEventThrowEnd"), (0.7f, "AniGrenadeFireEnd"));
+        Clip(c, "Base Layer.aim_stand_RPG_right", (0.5f, "AniEventRPGAimEnd"));
+        Clip(c, "Base Layer.fire_RPG_right", (0.5f, "AniEventRPGFireEnd"));
+        Clip(c, "Base Layer.AvatarCall", (2, "AniAvatarCallEnd"));
+        Clip(c, "Base Layer.victory", (2, "AniEventSucessEnd"));
+        Clip(c, "Base Layer.Dead", (1.5f, "AniEventDieEnd"));
+        Clip(c, "DownMask.Sweapweapon", (0.15f, "AniEventSwapEnd"));
+        foreach (string r in new[] { "ReloadTree", "ReloadLeft", "ReloadRight" }) Clip(c, "DownMask." + r, (0, "AniEventReloadBegin"), (1, "AniEventReloadEnd"));
+    }
+
+    static void Clip(Animator.Controller c, string state, params (float time, string method)[] events)
+    {
+        c.Events[state] = new List<(float, string)>(events);
     }
 
     // The battle UI: the joystick panel with its buttons, crosshair, weapon slots, items and HUD.
@@ -316,7 +396,9 @@ public static partial class SceneTable
         Put(j, "Crosshair", typeof(CrossHairSight), typeof(CrosshairColorChange));
         Put(j, "Crosshair/FireCrosshair", typeof(FireCrosshairEffect));
         Put(j, "scanEnemy", typeof(ScanEnemyUI));
-        Put(j, "enemyTips", typeof(EnemyLevelTips));
+        Put(j, "enemyTips", typeof(EnemyLevelTips)).GetComponent<EnemyLevelTips>().tipSprites = new[] { new Sprite(), new Sprite() };
+        Put(j, "enemyTips/enemyTipsLeft");
+        Put(j, "enemyTips/enemyTipsRight");
         foreach (string t in new[] { "leftOneTips", "leftTwoTips", "middleTips", "rightOneTips", "rightTwoTips" }) Put(j, "hitTips/" + t, typeof(PlayerHitEffect));
         Put(j, "hitTips", typeof(PlayerHitTips));
         Put(j, "fireButton", typeof(FireButtonPress));
@@ -325,18 +407,29 @@ public static partial class SceneTable
         Put(j, "crouchButton", typeof(CrouchButtonPress));
         Put(j, "leftDirection", typeof(LeftDirectionButtonPress));
         Put(j, "rightDirection", typeof(RightDirectionButtonPress));
-        Put(j, "wp_change", typeof(ChangeWeapon));
-        for (int i = 1; i <= 3; i++) Put(j, "wp_change/weapon_" + i).GetComponent<Image>().sprite = new Sprite();
+        // The weapon switch: its slots (the current weapon and the two small ones beside it) switch by number.
+        Click(Put(j, "wp_change", typeof(ChangeWeapon)), g => g.GetComponent<ChangeWeapon>().ClickChangeButton(0));
+        for (int i = 1; i <= 2; i++) { int n = i; Click(Put(j, "wp_change_" + n), g => g.transform.parent.Find("wp_change").GetComponent<ChangeWeapon>().ClickChangeButton(n)); }
+        for (int i = 1; i <= 3; i++) Put(j, "weapon_" + i).GetComponent<Image>().sprite = new Sprite();
         Put(j, "itemManager/item_1", typeof(ThrowGrenades));
         Put(j, "itemManager/item_2", typeof(ThrowGrenades));
         Put(j, "itemManager/item_3", typeof(AddHpButton));
         Put(j, "hpProgress", typeof(HPProgressUpdate));
+        Put(j, "hpProgress/hpProgressText");
         Put(j, "hurt", typeof(PlayerHurtEffect));
         Put(j, "commbo", typeof(Animator), typeof(AudioSource), typeof(CommboStatus));
-        Put(j, "time", typeof(PlayTimeCount));
-        Put(j, "skill", typeof(PlaySkills));
+        Put(j, "commbo/comboText");
+        Put(j, "commbo/commboProgress/ef_kill_guangxiao");
+        Put(j, "timePanel/time", typeof(PlayTimeCount));
+        // The big skill's button calls its own (non-public) click method.
+        Click(Put(j, "BigSkill", typeof(PlaySkills)), g => typeof(PlaySkills).GetMethod("PlaySkillClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g.GetComponent<PlaySkills>(), null));
         Put(ui, "Canvas/resultSucess/resultSucessImage", typeof(AudioSource), typeof(SucessBoardManager)).SetActive(false);
-        Click(Put(ui, "Canvas/resultSucess/resultSucessImage/exitButtonFirst", typeof(RsetScene)), g => g.GetComponent<RsetScene>().SucessReturnChoose());
+        Click(Put(ui, "Canvas/resultSucess/resultSucessImage/exitButtonFirst", typeof(RsetScene)), g =>
+        {
+            g.GetComponentInParent<SucessBoardManager>().ExitButton();
+            g.GetComponent<RsetScene>().SucessReturnChoose();
+        });
+        Put(ui, "Canvas/dropDiamond", typeof(DropItemHandle)).GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_diamond;
         Put(ui, "Canvas/resultSucess/resultSucessImage2", typeof(SucessBoardManager2)).SetActive(false);
         // The pause panel (ActiveStateToggler) with the sound and aim switches and the touch sensitivity slider.
         GameObject pause = Put(ui, "Canvas/PausePanel", typeof(ActiveStateToggler));
