@@ -186,6 +186,8 @@ public class BattleTests
         Battle(() => Veteran(401));
         Pdm.IsAssistAim = false;
         EnemyModel a = EnemyBornManager.Instance.GetEnemy("1"), b = EnemyBornManager.Instance.GetEnemy("2");
+        // The enemies change cover: the grenade is thrown when they stand near each other.
+        for (int i = 0; i < 1800 && Vector3.Distance(a.transform.position, b.transform.position) > 4; i++) EngineLoop.Frame();
         GameObject.Find("CameraRoot").transform.rotation = Quaternion.LookRotation(a.BodyPoint[0].transform.position - Camera.main.transform.position);
         Program.Tap("item_2");
         EngineLoop.RunFrames(10);
