@@ -344,7 +344,7 @@ public static partial class SceneTable
         Put(g, "model", typeof(Animator));
         Hitbox(g, "model/body", Layers.Enemy, 1, typeof(BodyPoint));
         Hitbox(g, "model/head", Layers.Enemy, 2, typeof(HitPoint));
-        Put(g, "gun", typeof(AudioSource), typeof(Shooter));
+        Put(g, "gun", typeof(AudioSource), typeof(Shooter)).transform.localPosition = new Vector3(0, 1.4f, 0);
         Put(g, "gun/flash", typeof(MuzzleFlashOwer));
         Put(g, "gun/laser", typeof(LaserOwer));
         Put(g, "rpg", typeof(RPGGun));

@@ -179,6 +179,7 @@ public class ProgressTests
         Assert.Equal(30, Energy);
         foreach (string tap in new[] { "SceneButton", "level_1", "battleStart", "itemBattleButton" }) Tap(tap);
         Assert.Equal(25, Energy);
+        EngineLoop.LoadSceneNow("MenuScene");
         EngineLoop.RunSeconds(301);
         Assert.Equal(26, Energy);
 
