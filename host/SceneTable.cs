@@ -261,6 +261,7 @@ public static partial class SceneTable
         barrel.layer = Layers.Crate;
         barrel.transform.position = new Vector3(-8, 0.5f, 15);
         barrel.GetComponent<SimpleDamage>().m_itemId = "701";
+        Role();
         // EnemyBornManager before ResoucesLoading: it is destroyed first, and its OnDestroy still finds the pools.
         Put("EnemyBornManager", typeof(EnemyBornManager));
         Put("ResoucesLoading", typeof(ResoucesLoading));
@@ -294,7 +295,6 @@ public static partial class SceneTable
         EngineLoop.Assets["EnemyGunBullet"] = g => Put(g, "", typeof(AudioSource), typeof(Renderer), typeof(HitScanBullet));
         EngineLoop.Assets["PlayerGrenade"] = g => Put(g, "", typeof(Grenades));
         EngineLoop.Assets["RP_projectile"] = g => Put(Put(g, "", typeof(RPGProjectile), typeof(DamageManager)), "tail", typeof(RPGTail));
-        EngineLoop.Assets["RP_projectile_enemy"] = EngineLoop.Assets["RP_projectile"];
         EngineLoop.Assets["items/RPG_Gun"] = g => Put(g, "", typeof(RPGGun));
         EngineLoop.Assets["AvatarBomb"] = g => Put(g, "", typeof(AudioSource), typeof(AvatarBomb), typeof(DamageManager));
         EngineLoop.Assets["effect/Laser_Player"] = g => Put(g, "", typeof(LineRenderer), typeof(PlayerLaser));
@@ -313,6 +313,7 @@ public static partial class SceneTable
         {
             for (int i = 0; i < 5; i++) Put(g, "BossBlood/s" + i, typeof(Slider));
             Put(g, "BossBlood", typeof(BossKingBlood));
+            Put(g, "Axe").SetActive(false);
         };
         EngineLoop.Assets["actor/common/CountDownView"] = g => Put(g, "", typeof(CountDownView));
         EngineLoop.Assets["actor/common/Bomb"] = g => Put(g, "", typeof(BombModel));
@@ -320,6 +321,9 @@ public static partial class SceneTable
         EngineLoop.Assets["items/ZombieBomb"] = g => Put(g, "", typeof(ZombieBomb), typeof(DamageManager));
         EngineLoop.Assets["items/SprayVenom"] = g => Put(g, "", typeof(CreateZombieBomb), typeof(PathHandle));
         EngineLoop.Assets["items/Storm"] = g => Put(g, "", typeof(StormSkill));
+        EngineLoop.Assets["items/EnemyGrenade"] = g => Put(g, "", typeof(Grenades));
+        EngineLoop.Assets["items/FireBomb"] = g => Put(g, "", typeof(FireBomb));
+        EngineLoop.Assets["RP_projectile_enemy"] = EngineLoop.Assets["Shrapnel_enemy"] = EngineLoop.Assets["RP_projectile"];
         EngineLoop.Assets["battleui/hitHead"] = g => Put(g, "", typeof(HitHeadEffect));
         EngineLoop.Assets["battleui/hitDead"] = g => Put(g, "", typeof(AudioSource), typeof(HitDeadEffect));
         EngineLoop.Assets["actor/common/resultFail"] = g =>
@@ -345,11 +349,16 @@ public static partial class SceneTable
         Put(g, "", typeof(AudioSource), typeof(NavMeshAgent), typeof(BehaviorTree), typeof(EnemyModel), typeof(HitHand));
         Put(g, "model", typeof(Animator));
         Hitbox(g, "model/body", Layers.Enemy, 1, typeof(BodyPoint));
+        // The body's box reaches the feet (the cannon aims at an enemy's root, at its feet).
+        BoxCollider body = g.transform.Find("model/body").GetComponent<BoxCollider>();
+        body.center = new Vector3(0, -0.25f, 0);
+        body.size = new Vector3(1, 1.5f, 1);
         Hitbox(g, "model/head", Layers.Enemy, 2, typeof(HitPoint));
-        Put(g, "gun", typeof(AudioSource), typeof(Shooter));
+        Put(g, "gun", typeof(AudioSource), typeof(Shooter)).transform.localPosition = new Vector3(0, 1.4f, 0);
         Put(g, "gun/flash", typeof(MuzzleFlashOwer));
         Put(g, "gun/laser", typeof(LaserOwer));
         Put(g, "rpg", typeof(RPGGun));
+        Put(g, "rpg/warn");
         Put(g, "", typeof(CureEnemy), typeof(EnemyModel).Assembly.GetType("EffectOnBoss")).GetComponent<CureEnemy>().m_curePrefeb = Prefab("cure");
         g.GetComponent<EnemyModel>().m_rhand = Put(g, "Bip001 R Hand/rocketfirepoint").transform.parent;
         Put(g, "NamePlate", typeof(NamePlate));

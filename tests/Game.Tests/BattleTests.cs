@@ -11,20 +11,20 @@ public class BattleTests
     static AddBulletButtonPress Clip => GameObject.Find("addBulletButton").GetComponent<AddBulletButtonPress>();
 
     // A new player (or, with `player`, one whose saved game the setup writes) into level 1, at the first cover.
-    static void Battle(Action player = null)
+    static void Battle(Action player = null, int level = 1)
     {
         TestSupport.NewGame();
         Program.Boot();
         EngineLoop.LoadSceneNow("TitleScene");
         EngineLoop.RunFrames(30);
         if (player != null) player();
-        foreach (string tap in new[] { "EnterGame", "SceneButton", "level_1", "battleStart", "itemBattleButton" })
+        foreach (string tap in new[] { "EnterGame", "SceneButton", "level_" + level, "battleStart", "itemBattleButton" })
         {
             Assert.True(Program.Tap(tap), tap);
             EngineLoop.RunFrames(30);
         }
         EngineLoop.RunSeconds(8);
-        Assert.Equal("PlayScene_1", EngineLoop.CurrentScene);
+        Assert.Equal(level, (int)GlobalData.levelNum);
     }
 
     // A player past the guide and the first eight levels, as the saved game holds one.
@@ -99,7 +99,7 @@ public class BattleTests
     [Fact]
     public void AnAimedShotSpawnsTheBulletAndHurtsTheEnemyMoreOnTheHead()
     {
-        Battle(Veteran);
+        Battle(Veteran, 6);
         Pdm.IsAssistAim = false;
         Program.Tap("fireButton");
         EngineLoop.RunSeconds(1);
@@ -183,12 +183,15 @@ public class BattleTests
     [Fact]
     public void AGrenadeThrownByItsButtonHurtsTheEnemiesNearIt()
     {
-        Battle(() => Veteran(401));
+        Battle(() => Veteran(401), 6);
         Pdm.IsAssistAim = false;
         EnemyModel a = EnemyBornManager.Instance.GetEnemy("1"), b = EnemyBornManager.Instance.GetEnemy("2");
-        GameObject.Find("CameraRoot").transform.rotation = Quaternion.LookRotation(a.BodyPoint[0].transform.position - Camera.main.transform.position);
         Program.Tap("item_2");
         EngineLoop.RunFrames(10);
+        // The enemies change cover: the grenade is thrown when they stand near each other, both at a cover.
+        Func<EnemyModel, bool> atCover = e => (int)e.BehaviorTree.GetVariable("m_aiState").GetValue() > 1;
+        for (int i = 0; i < 1800 && (Vector3.Distance(a.transform.position, b.transform.position) > 4 || !atCover(a) || !atCover(b)); i++) EngineLoop.Frame();
+        GameObject.Find("CameraRoot").transform.rotation = Quaternion.LookRotation(a.BodyPoint[0].transform.position - Camera.main.transform.position);
         Program.Tap("fireButton");
         EngineLoop.RunSeconds(3);
         Assert.Equal(2, ItemManager.instance.getItemNumById(401));

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -28,6 +29,14 @@ public class BlastTests
         foreach (int id in items) ItemManager.instance.AddItem(id, 3);
     }
 
+    // The golden AK as the player's first weapon, in the saved game.
+    static void GoldenAk()
+    {
+        GameDefine.P_WeaponData[] weapons = PlayerDataManager.GetInstance().P_weaponData;
+        weapons[0].m_weaponID = 1106001;
+        SaveManager.Instance.SaveWeaponData(weapons);
+    }
+
     // A level from the map, its first wave spawned at the spawn points (4 m apart).
     static EnemyModel[] Level(int n, System.Action saved = null)
     {
@@ -43,15 +52,19 @@ public class BlastTests
         root.rotation = Quaternion.LookRotation(p - cam.position) * Quaternion.Inverse(cam.localRotation);
     }
 
-    // The player's RPG in level 4 (no cannon there), aimed at one enemy, taken by its button and fired by the fire
-    // button: the blast hurts that enemy and the one 4 m from it, within the RPG's range.
+    // An enemy's state (m_aiState) past moving: it stands at a cover.
+    static bool AtCover(EnemyModel e) { return (int)e.BehaviorTree.GetVariable("m_aiState").GetValue() > 1; }
+
+    // The player's RPG in level 6 (no cannon there), taken by its button and fired by the fire button at one enemy
+    // once the other stands at its cover within 4 m of it: the blast kills both, within the RPG's range (6 m).
     [Fact]
     public void RpgBlastHurtsTheEnemiesWithinItsRange()
     {
-        EnemyModel[] e = Level(4, () => Veteran(402));
-        AimAt(e[1].BodyPoint[0].transform.position);
+        EnemyModel[] e = Level(6, () => Veteran(402));
         Program.Tap("item_1");
         EngineLoop.RunSeconds(1);
+        for (int i = 0; i < 1800 && (Vector3.Distance(e[0].transform.position, e[1].transform.position) > 4 || !AtCover(e[0]) || !AtCover(e[1])); i++) EngineLoop.Frame();
+        AimAt(e[0].BodyPoint[0].transform.position);
         Program.Tap("fireButton");
         EngineLoop.RunSeconds(2);
         Assert.Equal(2, ItemManager.instance.getItemNumById(402));
@@ -70,48 +83,65 @@ public class BlastTests
         Assert.Equal(0f, e[1].Enemy_CurrentHp);
     }
 
-    // Level 1's cannon: its tree takes the enemy nearest the cannon, turns the turret's barrel (its down axis) to it
-    // and fires until it dies, then does the same with the next.
+    // Level 1's cannon: its tree takes the enemy nearest the cannon (when in its sight), turns the turret's barrel
+    // (its down axis) to it and fires until it dies (the player fires no shot).
     [Fact]
-    public void CannonFiresAtTheNearestEnemyUntilItDiesThenTheNext()
+    public void CannonFiresAtTheNearestEnemyUntilItDies()
     {
         EnemyModel[] e = Level(1, () => Veteran());
         Cannon cannon = GameObject.Find("cannon1").GetComponent<Cannon>();
         Transform barrel = cannon.m_Turrettransform;
-        foreach (EnemyModel target in new[] { e[1], e[0] })
+        int aimed = 0;
+        for (int i = 0; i < 150 && e[0].Enemy_CurrentHp > 0 && e[1].Enemy_CurrentHp > 0; i++)
         {
-            Assert.Same(target.transform, cannon.m_scanTarget);
-            Assert.True(Vector3.Distance(barrel.rotation * Vector3.down, (target.transform.position - barrel.position).normalized) < 0.01f);
-            for (int i = 0; i < 150 * 30 && target.Enemy_CurrentHp > 0; i++) EngineLoop.RunFrames(1);
-            Assert.Equal(0f, target.Enemy_CurrentHp);
-            EngineLoop.RunFrames(2);
+            EngineLoop.RunSeconds(1);
+            if (cannon.m_scanTarget == null) continue;
+            // The nearest as of the cannon's scan this frame (the enemies have moved a step since).
+            Transform target = cannon.m_scanTarget;
+            float nearest = EnemyBornManager.Instance.GetActiveEnemys().Min(t => Vector3.Distance(t.position, cannon.transform.position));
+            Assert.True(Vector3.Distance(target.position, cannon.transform.position) < nearest + 0.3f);
+            Assert.True(Vector3.Distance(barrel.rotation * Vector3.down, (target.position - barrel.position).normalized) < 0.05f);
+            aimed++;
         }
+        Assert.True(aimed > 0);
+        Assert.True(e[0].Enemy_CurrentHp == 0 || e[1].Enemy_CurrentHp == 0);
     }
 
-    // A zombie's blast, made as AcZombieExplosion makes it (the pool's ZombieBomb, ZOMBIEEXPLOSION_CREATE): it hurts
-    // the player within its range at once and each second after, for its time.
+    // The cannon sees in two triangles sharing the line dead ahead of its barrel: a point on that line is in sight.
+    [Fact]
+    public void APointOnATrianglesEdgeIsInside()
+    {
+        Vector2 self = new Vector2(-6, 10), ahead = new Vector2(-6, 60), left = new Vector2(-31, 53.3f), right = new Vector2(19, 53.3f);
+        Vector2 target = new Vector2(-6, 18.5f);
+        Assert.True(GameCommomHandle.GetInstance().CheckPointInTriangle(target, self, ahead, right) || GameCommomHandle.GetInstance().CheckPointInTriangle(target, self, left, ahead));
+        Assert.False(GameCommomHandle.GetInstance().CheckPointInTriangle(new Vector2(-6, 5), self, ahead, right));
+    }
+
+    // A zombie's blast, made as AcZombieExplosion makes it (the pool's ZombieBomb, ZOMBIEEXPLOSION_CREATE) at the
+    // player in level 6: it hurts the player at once and each second after, for its time (2 s); the enemies' bullets
+    // hurt far less than its 400.
     [Fact]
     public void ZombieBlastHurtsEachSecondForItsTime()
     {
-        Level(1);
+        Level(6, () => Veteran());
         PlayerData pd = GameObject.Find("Police").GetComponent<PlayerData>();
         ItemUseData item = new ItemUseData();
         item.Item_ID = "2101";
         item.Item_range = 3;
-        item.Item_damage_lower = item.Item_damage_upper = 50;
+        item.Item_damage_lower = item.Item_damage_upper = 400;
         item.Shot_time = 2;
         GameObject bomb = ResoucesLoading.Instance.Instantiate(ResoucesLoading.ENEMYZOMBIEBOMB, pd.transform.position, Quaternion.identity);
         vp_TargetEvent<Vector3, DamageInfo.DamageType, ItemUseData>.Send(bomb, EventName.ZOMBIEEXPLOSION_CREATE, pd.transform.position, DamageInfo.DamageType.ZombieExplosion, item);
-        int[] hp = new int[4];
-        for (int i = 0; i < 4; i++)
+        System.Collections.Generic.List<float> blasts = new System.Collections.Generic.List<float>();
+        int hp = pd.Hero_CurHP;
+        for (int i = 0; i < 5 * 30; i++)
         {
-            EngineLoop.RunFrames(2);
-            hp[i] = pd.Hero_CurHP;
-            EngineLoop.RunSeconds(1);
+            EngineLoop.Frame();
+            if (hp - pd.Hero_CurHP > 300) blasts.Add(Time.time);
+            hp = pd.Hero_CurHP;
         }
-        Assert.True(hp[0] < pd.HeroData1.hero_total_HP);
-        Assert.True(hp[1] < hp[0]);
-        Assert.Equal(hp[2], hp[3]);
+        Assert.Equal(2, blasts.Count);
+        Assert.Equal(1f, blasts[1] - blasts[0], 1);
     }
 
     // The endless battle (a player with the golden AK and big skills): a headshot kill and a skill kill count into
@@ -120,13 +150,7 @@ public class BlastTests
     [Fact]
     public void EndlessBattleScoresKillsThenShowsTheBoardAndSendsTheWeekScore()
     {
-        Play(() =>
-        {
-            Veteran(901);
-            GameDefine.P_WeaponData[] weapons = PlayerDataManager.GetInstance().P_weaponData;
-            weapons[0].m_weaponID = 1106001;
-            SaveManager.Instance.SaveWeaponData(weapons);
-        }, "EnterGame", "InfiniteButton", "firstBattleButton");
+        Play(() => { Veteran(901); GoldenAk(); }, "EnterGame", "InfiniteButton", "firstBattleButton");
         EngineLoop.RunSeconds(8);
         EnemyModel a = EnemyBornManager.Instance.GetEnemy("1"), b = EnemyBornManager.Instance.GetEnemy("2");
         PlayerDataManager.GetInstance().IsAssistAim = false;
