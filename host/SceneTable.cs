@@ -257,7 +257,7 @@ public static partial class SceneTable
         // their covers; and an oil barrel (item 701).
         for (int i = 1; i <= 2; i++) Wall("barrier", "barrier_shiTou", new Vector3(i * 6 - 9, 0, 1.5f), Layers.PlayerCover);
         for (int i = 1; i <= 3; i++) Wall("blindage", "wall_" + i, new Vector3(i * 6 - 12, 0, 18), Layers.Default);
-        GameObject barrel = Put("oilDrum", typeof(BoxCollider), typeof(Renderer), typeof(SimpleDamage));
+        GameObject barrel = Put("oilDrum", typeof(BoxCollider), typeof(Renderer), typeof(SimpleDamage), typeof(DamageManager));
         barrel.layer = Layers.Crate;
         barrel.transform.position = new Vector3(-8, 0.5f, 15);
         barrel.GetComponent<SimpleDamage>().m_itemId = "701";
@@ -316,7 +316,7 @@ public static partial class SceneTable
             Put(g, "Axe").SetActive(false);
         };
         EngineLoop.Assets["actor/common/CountDownView"] = g => Put(g, "", typeof(CountDownView));
-        EngineLoop.Assets["actor/common/Bomb"] = g => Put(g, "", typeof(BombModel));
+        EngineLoop.Assets["actor/common/Bomb"] = g => Put(g, "", typeof(BombModel), typeof(DamageManager));
         EngineLoop.Assets["items/KingShieldAxe"] = g => Put(g, "axe").transform.parent.gameObject.AddComponent(typeof(EnemyModel).Assembly.GetType("AxeControl"));
         EngineLoop.Assets["items/ZombieBomb"] = g => Put(g, "", typeof(ZombieBomb), typeof(DamageManager));
         EngineLoop.Assets["items/SprayVenom"] = g => Put(g, "", typeof(CreateZombieBomb), typeof(PathHandle));

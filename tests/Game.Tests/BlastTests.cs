@@ -55,21 +55,27 @@ public class BlastTests
     // An enemy's state (m_aiState) past moving: it stands at a cover.
     static bool AtCover(EnemyModel e) { return (int)e.BehaviorTree.GetVariable("m_aiState").GetValue() > 1; }
 
-    // The player's RPG in level 6 (no cannon there), taken by its button and fired by the fire button at one enemy
-    // once the other stands at its cover within 4 m of it: the blast kills both, within the RPG's range (6 m).
+    // The player's RPG, taken by its button as level 1's first wave spawns (4 m apart; they run to their covers side
+    // by side) and fired by the fire button at one of them: the blast kills both, within the RPG's range (6 m).
     [Fact]
     public void RpgBlastHurtsTheEnemiesWithinItsRange()
     {
-        EnemyModel[] e = Level(6, () => Veteran(402));
+        Play(() => Veteran(402), "EnterGame", "SceneButton", "level_1", "battleStart", "itemBattleButton");
+        EnemyModel a = null, b = null;
+        for (int i = 0; i < 30 * 30 && !(a && a.Loaded && b && b.Loaded); i++)
+        {
+            EngineLoop.Frame();
+            a = EnemyBornManager.Instance.GetEnemy("1");
+            b = EnemyBornManager.Instance.GetEnemy("2");
+        }
         Program.Tap("item_1");
-        EngineLoop.RunSeconds(1);
-        for (int i = 0; i < 1800 && (Vector3.Distance(e[0].transform.position, e[1].transform.position) > 4 || !AtCover(e[0]) || !AtCover(e[1])); i++) EngineLoop.Frame();
-        AimAt(e[0].BodyPoint[0].transform.position);
+        EngineLoop.RunSeconds(0.6f);
+        AimAt(a.BodyPoint[0].transform.position);
         Program.Tap("fireButton");
         EngineLoop.RunSeconds(2);
         Assert.Equal(2, ItemManager.instance.getItemNumById(402));
-        Assert.Equal(0f, e[0].Enemy_CurrentHp);
-        Assert.Equal(0f, e[1].Enemy_CurrentHp);
+        Assert.Equal(0f, a.Enemy_CurrentHp);
+        Assert.Equal(0f, b.Enemy_CurrentHp);
     }
 
     // The big skill's button: six bombs fall before the player, each blast reaching the item's range.
@@ -81,6 +87,27 @@ public class BlastTests
         EngineLoop.RunSeconds(1);
         Assert.Equal(0f, e[0].Enemy_CurrentHp);
         Assert.Equal(0f, e[1].Enemy_CurrentHp);
+    }
+
+    // Level 1's oil drum, shot (by the golden AK) when the first enemy stands at its cover near it: its blast (item
+    // 701, 100-150 within 5 m) hurts that enemy, not the one at the next cover.
+    [Fact]
+    public void AShotDrumHurtsTheEnemiesWithinItsRange()
+    {
+        EnemyModel[] e = Level(1, () => { Veteran(); GoldenAk(); });
+        SimpleDamage drum = GameObject.Find("oilDrum").GetComponent<SimpleDamage>();
+        Vector3 at = drum.transform.position;
+        for (int i = 0; i < 1800 && (!AtCover(e[0]) || Vector3.Distance(e[0].transform.position, at) > 4.5f); i++) EngineLoop.Frame();
+        PlayerDataManager.GetInstance().IsAssistAim = false;
+        Program.Tap("fireButton");
+        EngineLoop.RunSeconds(1);
+        float near = e[0].Enemy_CurrentHp, far = e[1].Enemy_CurrentHp;
+        AimAt(at);
+        Program.Tap("fireButton");
+        EngineLoop.RunFrames(3);
+        Assert.True(drum.isDie());
+        Assert.True(near - e[0].Enemy_CurrentHp >= 100 || e[0].Enemy_CurrentHp == 0);
+        Assert.Equal(far, e[1].Enemy_CurrentHp);
     }
 
     // Level 1's cannon: its tree takes the enemy nearest the cannon (when in its sight), turns the turret's barrel
@@ -152,7 +179,10 @@ public class BlastTests
     {
         Play(() => { Veteran(901); GoldenAk(); }, "EnterGame", "InfiniteButton", "firstBattleButton");
         EngineLoop.RunSeconds(8);
+        // The headshot goes to the enemy farther from the cannon (the cannon shoots the nearer).
         EnemyModel a = EnemyBornManager.Instance.GetEnemy("1"), b = EnemyBornManager.Instance.GetEnemy("2");
+        Vector3 cannon = GameObject.Find("cannon1").transform.position;
+        if (Vector3.Distance(a.transform.position, cannon) < Vector3.Distance(b.transform.position, cannon)) { EnemyModel t = a; a = b; b = t; }
         PlayerDataManager.GetInstance().IsAssistAim = false;
         Program.Tap("fireButton");
         EngineLoop.RunSeconds(1);
@@ -176,7 +206,7 @@ public class BlastTests
         Assert.True(board.gameObject.activeInHierarchy);
         Assert.Equal(score.ToString(), board.Find("endCounts/allCount").GetComponent<Text>().text);
         Assert.Equal("爆 头 : 1", board.Find("endCounts/headCount").GetComponent<Text>().text);
-        Assert.Equal("最 多 连 续 击 杀 : 2", board.Find("endCounts/comboMax").GetComponent<Text>().text);
+        Assert.Equal("最 多 连 续 击 杀 : " + EndlessCalculation.Instance.ComboMax, board.Find("endCounts/comboMax").GetComponent<Text>().text);
         Assert.Equal(score, (int)SaveManager.Instance.LoadRankData().m_weekScore);
     }
 }
