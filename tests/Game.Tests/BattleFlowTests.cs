@@ -4,7 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // The battle's flow as the host runs it: waves, victory, the HUD, the animation events of the player's clips, the end
-// boards and the scene's covers. Enemies are hurt the way the game's damage path does (vp_TargetEvent DAMAGE).
+// boards and the scene's covers. The player shoots by the fire button; the player is hurt (the enemies' trees don't
+// shoot yet), and covers are hit, the way the game's damage path does (vp_TargetEvent DAMAGE).
 public class BattleFlowTests
 {
     // Title, map, level 1, its start, the item choice (and the taps given there), the battle; a player who has passed
@@ -25,9 +26,33 @@ public class BattleFlowTests
         Assert.Equal("PlayScene_1", EngineLoop.CurrentScene);
     }
 
-    static void Hurt(EnemyModel e, float damage)
+    // A new player's first battle steps, as the guide asks for them: they unlock fire, crouch and reload.
+    static void Learn()
     {
-        vp_TargetEvent<DamageInfo>.Send(e.gameObject, EventName.DAMAGE, new DamageInfo(null, DamageInfo.DamageType.PlayerExplosion, e.transform, damage));
+        EngineLoop.RunSeconds(4);
+        foreach (string tap in new[] { "guideSystem", "fireButton", "crouchButton", "fireButton", "fireButton", "crouchButton", "addBulletButton" })
+        {
+            Assert.True(Program.Tap(tap), tap);
+            EngineLoop.RunFrames(30);
+        }
+    }
+
+    // Aims at the enemy's body: the camera root turned at it, as a drag on the aim joystick turns it.
+    static void Aim(EnemyModel e)
+    {
+        Transform root = GameObject.Find("CameraRoot").transform;
+        root.rotation = Quaternion.LookRotation(e.BodyPoint[0].transform.position - Camera.main.transform.position);
+    }
+
+    // Aims and holds fire until the enemy falls.
+    static void ShootDown(EnemyModel e)
+    {
+        for (int i = 0; i < 30 && e.Enemy_CurrentHp > 0; i++)
+        {
+            Aim(e);
+            Program.Drag("fireButton", 0, 0, 30);
+        }
+        Assert.Equal(0, e.Enemy_CurrentHp);
     }
 
     // A bullet's hit on an object's collider, sent as the bullet sends it.
@@ -44,11 +69,10 @@ public class BattleFlowTests
 
     static void KillAll()
     {
-        Hurt(Enemy("1"), 10000);
-        Hurt(Enemy("2"), 10000);
-        EngineLoop.RunSeconds(3);
-        Hurt(Enemy("3"), 10000);
-        EngineLoop.RunFrames(3);
+        ShootDown(Enemy("1"));
+        ShootDown(Enemy("2"));
+        EngineLoop.RunSeconds(2);
+        ShootDown(Enemy("3"));
     }
 
     // Hit by the first enemy (its attack through the player's DAMAGE receiver) until dead, then the death clip plays.
@@ -68,15 +92,17 @@ public class BattleFlowTests
     public void KillingAWaveBringsTheNextThenVictory()
     {
         ToBattle();
+        Learn();
         Assert.True(Enemy("1").Loaded && Enemy("2").Loaded && !Enemy("3").Loaded);
-        Hurt(Enemy("1"), 10000);
-        EngineLoop.RunSeconds(3);
-        Assert.False(Enemy("3").Loaded);
-        Hurt(Enemy("2"), 10000);
-        EngineLoop.RunSeconds(3);
+        ShootDown(Enemy("1"));
+        EngineLoop.RunSeconds(2);
+        // The second wave comes when the first is all down (the held fire may have felled the second enemy too).
+        Assert.Equal(Enemy("2").Enemy_CurrentHp <= 0, Enemy("3").Loaded);
+        ShootDown(Enemy("2"));
+        EngineLoop.RunSeconds(2);
         Assert.True(Enemy("3").Loaded);
         Assert.NotEqual((int)GameDefine.RoleActionType.E_Vectory, Police.GetInteger("State"));
-        Hurt(Enemy("3"), 10000);
+        ShootDown(Enemy("3"));
         EngineLoop.RunFrames(3);
         Assert.Equal((int)GameDefine.RoleActionType.E_Vectory, Police.GetInteger("State"));
     }
@@ -87,20 +113,23 @@ public class BattleFlowTests
         ToBattle();
         Assert.Equal("1500/1500", Text("hpProgress/hpProgressText"));
         Assert.StartsWith("4 : 5", Text("timePanel/time"));
-        Transform plate = Enemy("1").GetComponentInChildren<NamePlate>().transform;
-        Assert.Equal("士兵", plate.Find("namePlate/Panel/name").GetComponent<Text>().text);
-        Assert.Equal("等级 1", plate.Find("namePlate/Panel/level").GetComponent<Text>().text);
-        Assert.False(plate.Find("namePlate").gameObject.activeSelf);
-        Hurt(Enemy("1"), 90);
-        EngineLoop.RunFrames(5);
-        Assert.Equal(0.1f, plate.Find("namePlate/Panel/blood").GetComponent<Image>().fillAmount, 1);
-        Assert.True(plate.Find("namePlate").gameObject.activeSelf);
-
         EnemyModel a = Enemy("1");
         vp_TargetEvent<DamageInfo>.Send(Police.gameObject, EventName.DAMAGE, new DamageInfo(a, DamageInfo.DamageType.EnemyHand, a.transform, 0));
         Assert.Equal("1499/1500", Text("hpProgress/hpProgressText"));
-        Hurt(Enemy("1"), 10000);
-        Hurt(Enemy("2"), 10000);
+
+        Learn();
+        Transform plate = a.GetComponentInChildren<NamePlate>().transform;
+        Assert.Equal("士兵", plate.Find("namePlate/Panel/name").GetComponent<Text>().text);
+        Assert.Equal("等级 1", plate.Find("namePlate/Panel/level").GetComponent<Text>().text);
+        Assert.False(plate.Find("namePlate").gameObject.activeSelf);
+        Aim(a);
+        EngineLoop.RunFrames(5);
+        Assert.True(plate.Find("namePlate").gameObject.activeSelf);
+        Image blood = plate.Find("namePlate/Panel/blood").GetComponent<Image>();
+        Assert.Equal(1, blood.fillAmount);
+        ShootDown(a);
+        Assert.Equal(0, blood.fillAmount);
+        ShootDown(Enemy("2"));
         Assert.Equal("2", Text("commbo/comboText"));
     }
 
@@ -126,12 +155,13 @@ public class BattleFlowTests
     public void SuccessBoardOpensAfterTheVictoryClipGrantsSavesAndReturnsToTheMenu()
     {
         ToBattle();
+        Learn();
         int gold = PlayerDataManager.GetInstance().GoldMoney, diamonds = PlayerDataManager.GetInstance().Diamonds;
         KillAll();
         GameObject board = GameObject.Find("resultSucess").transform.Find("resultSucessImage").gameObject;
-        EngineLoop.RunSeconds(1);
+        Assert.Equal((int)GameDefine.RoleActionType.E_Vectory, Police.GetInteger("State"));
         Assert.False(board.activeSelf);
-        EngineLoop.RunSeconds(1.5f);
+        EngineLoop.RunSeconds(2.5f);
         Assert.True(board.activeSelf);
         EngineLoop.RunSeconds(5);
         Assert.True(PlayerDataManager.GetInstance().GoldMoney > gold);
