@@ -108,7 +108,7 @@ public class BattleFlowTests
     }
 
     [Fact]
-    public void HudShowsHpComboCountdownAndNamePlates()
+    public void HudShowsHpCountdownEnemyTipsNamePlatesAndCombo()
     {
         ToBattle();
         Assert.Equal("1500/1500", Text("hpProgress/hpProgressText"));
@@ -116,6 +116,13 @@ public class BattleFlowTests
         EnemyModel a = Enemy("1");
         vp_TargetEvent<DamageInfo>.Send(Police.gameObject, EventName.DAMAGE, new DamageInfo(a, DamageInfo.DamageType.EnemyHand, a.transform, 0));
         Assert.Equal("1499/1500", Text("hpProgress/hpProgressText"));
+        // Turned away from the enemies: the tip on their side shows.
+        Image tip = Program.Find("enemyTips/enemyTipsLeft").GetComponent<Image>();
+        Assert.Equal(0, tip.color.a);
+        GameObject.Find("CameraRoot").transform.rotation = Quaternion.Euler(0, 70, 0);
+        EngineLoop.RunFrames(10);
+        Assert.True(tip.color.a > 0);
+        Assert.Same(Program.Find("enemyTips").GetComponent<EnemyLevelTips>().tipSprites[0], tip.sprite);
 
         Learn();
         Transform plate = a.GetComponentInChildren<NamePlate>().transform;
