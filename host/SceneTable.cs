@@ -255,6 +255,7 @@ public static partial class SceneTable
         barrel.layer = Layers.Crate;
         barrel.transform.position = new Vector3(-8, 0.5f, 15);
         barrel.GetComponent<SimpleDamage>().m_itemId = "701";
+        Role();
         // EnemyBornManager before ResoucesLoading: it is destroyed first, and its OnDestroy still finds the pools.
         Put("EnemyBornManager", typeof(EnemyBornManager));
         Put("ResoucesLoading", typeof(ResoucesLoading));
@@ -306,6 +307,7 @@ public static partial class SceneTable
         {
             for (int i = 0; i < 5; i++) Put(g, "BossBlood/s" + i, typeof(Slider));
             Put(g, "BossBlood", typeof(BossKingBlood));
+            Put(g, "Axe").SetActive(false);
         };
         EngineLoop.Assets["actor/common/CountDownView"] = g => Put(g, "", typeof(CountDownView));
         EngineLoop.Assets["actor/common/Bomb"] = g => Put(g, "", typeof(BombModel));
@@ -313,6 +315,9 @@ public static partial class SceneTable
         EngineLoop.Assets["items/ZombieBomb"] = g => Put(g, "", typeof(ZombieBomb));
         EngineLoop.Assets["items/SprayVenom"] = g => Put(g, "", typeof(CreateZombieBomb), typeof(PathHandle));
         EngineLoop.Assets["items/Storm"] = g => Put(g, "", typeof(StormSkill));
+        EngineLoop.Assets["items/EnemyGrenade"] = g => Put(g, "", typeof(Grenades));
+        EngineLoop.Assets["items/FireBomb"] = g => Put(g, "", typeof(FireBomb));
+        EngineLoop.Assets["RP_projectile_enemy"] = EngineLoop.Assets["Shrapnel_enemy"] = EngineLoop.Assets["RP_projectile"];
         EngineLoop.Assets["battleui/hitHead"] = g => Put(g, "", typeof(HitHeadEffect));
         EngineLoop.Assets["battleui/hitDead"] = g => Put(g, "", typeof(AudioSource), typeof(HitDeadEffect));
         EngineLoop.Assets["actor/common/resultFail"] = g =>
@@ -339,10 +344,11 @@ public static partial class SceneTable
         Put(g, "model", typeof(Animator));
         Hitbox(g, "model/body", Layers.Enemy, 1, typeof(BodyPoint));
         Hitbox(g, "model/head", Layers.Enemy, 2, typeof(HitPoint));
-        Put(g, "gun", typeof(AudioSource), typeof(Shooter));
+        Put(g, "gun", typeof(AudioSource), typeof(Shooter)).transform.localPosition = new Vector3(0, 1.4f, 0);
         Put(g, "gun/flash", typeof(MuzzleFlashOwer));
         Put(g, "gun/laser", typeof(LaserOwer));
         Put(g, "rpg", typeof(RPGGun));
+        Put(g, "rpg/warn");
         Put(g, "", typeof(CureEnemy), typeof(EnemyModel).Assembly.GetType("EffectOnBoss")).GetComponent<CureEnemy>().m_curePrefeb = Prefab("cure");
         g.GetComponent<EnemyModel>().m_rhand = Put(g, "Bip001 R Hand/rocketfirepoint").transform.parent;
         Put(g, "NamePlate", typeof(NamePlate));
