@@ -119,8 +119,7 @@ public class BattleFlowTests
         // Turned away from the enemies: the tip on their side shows.
         Image tip = Program.Find("enemyTips/enemyTipsLeft").GetComponent<Image>();
         Assert.Equal(0, tip.color.a);
-        GameObject.Find("CameraRoot").transform.rotation = Quaternion.Euler(0, 70, 0);
-        EngineLoop.RunFrames(10);
+        Assert.True(Program.Drag("joyStickControl", 400, 0, 20));
         Assert.True(tip.color.a > 0);
         Assert.Same(Program.Find("enemyTips").GetComponent<EnemyLevelTips>().tipSprites[0], tip.sprite);
 
@@ -129,8 +128,13 @@ public class BattleFlowTests
         Assert.Equal("士兵", plate.Find("namePlate/Panel/name").GetComponent<Text>().text);
         Assert.Equal("等级 1", plate.Find("namePlate/Panel/level").GetComponent<Text>().text);
         Assert.False(plate.Find("namePlate").gameObject.activeSelf);
-        Aim(a);
-        EngineLoop.RunFrames(5);
+        // The crosshair kept on the enemy (it moves between covers; the aim assist, a player's setting, off) shows its plate.
+        PlayerDataManager.GetInstance().IsAssistAim = false;
+        for (int i = 0; i < 10 && !plate.Find("namePlate").gameObject.activeSelf; i++)
+        {
+            Aim(a);
+            EngineLoop.RunFrames(5);
+        }
         Assert.True(plate.Find("namePlate").gameObject.activeSelf);
         Image blood = plate.Find("namePlate/Panel/blood").GetComponent<Image>();
         Assert.Equal(1, blood.fillAmount);
