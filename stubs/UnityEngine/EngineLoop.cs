@@ -120,6 +120,7 @@ namespace UnityEngine
             s_pendingOps.Clear();
             CurrentScene = "";
             Time.s_time = Time.s_real = 0; Time.s_delta = 0; Time.s_scale = 1; Time.s_frame = 0;
+            Random.InitState(0);
             foreach (var clear in s_onReset) clear();
         }
 

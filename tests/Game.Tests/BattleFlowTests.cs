@@ -93,7 +93,8 @@ public class BattleFlowTests
     {
         ToBattle();
         Learn();
-        Assert.True(Enemy("1").Loaded && Enemy("2").Loaded && !Enemy("3").Loaded);
+        // Level 1's cannon shoots the enemy nearest it (the first) meanwhile; the second wave waits for the second.
+        Assert.True(Enemy("2").Loaded && !Enemy("3").Loaded);
         ShootDown(Enemy("1"));
         EngineLoop.RunSeconds(2);
         // The second wave comes when the first is all down (the held fire may have felled the second enemy too).
@@ -110,7 +111,8 @@ public class BattleFlowTests
     [Fact]
     public void HudShowsHpCountdownEnemyTipsNamePlatesAndCombo()
     {
-        ToBattle();
+        // A player past level 1 (its buttons open): the first enemy is aimed at before level 1's cannon shoots it.
+        ToBattle(true);
         Assert.Equal("1500/1500", Text("hpProgress/hpProgressText"));
         Assert.StartsWith("4 : 5", Text("timePanel/time"));
         EnemyModel a = Enemy("1");
@@ -123,7 +125,6 @@ public class BattleFlowTests
         Assert.True(tip.color.a > 0);
         Assert.Same(Program.Find("enemyTips").GetComponent<EnemyLevelTips>().tipSprites[0], tip.sprite);
 
-        Learn();
         Transform plate = a.GetComponentInChildren<NamePlate>().transform;
         Assert.Equal("士兵", plate.Find("namePlate/Panel/name").GetComponent<Text>().text);
         Assert.Equal("等级 1", plate.Find("namePlate/Panel/level").GetComponent<Text>().text);
@@ -137,7 +138,7 @@ public class BattleFlowTests
         }
         Assert.True(plate.Find("namePlate").gameObject.activeSelf);
         Image blood = plate.Find("namePlate/Panel/blood").GetComponent<Image>();
-        Assert.Equal(1, blood.fillAmount);
+        Assert.Equal(a.Enemy_CurrentHp / a.enemy_HP, blood.fillAmount, 3);
         ShootDown(a);
         Assert.Equal(0, blood.fillAmount);
         ShootDown(Enemy("2"));

@@ -188,9 +188,16 @@ public class BattleTests
         EnemyModel a = EnemyBornManager.Instance.GetEnemy("1"), b = EnemyBornManager.Instance.GetEnemy("2");
         Program.Tap("item_2");
         EngineLoop.RunFrames(10);
-        // The enemies change cover: the grenade is thrown when they stand near each other, both at a cover.
+        // The enemies change cover: the grenade is thrown when they stand near each other, both still at a cover.
         Func<EnemyModel, bool> atCover = e => (int)e.BehaviorTree.GetVariable("m_aiState").GetValue() > 1;
-        for (int i = 0; i < 1800 && (Vector3.Distance(a.transform.position, b.transform.position) > 4 || !atCover(a) || !atCover(b)); i++) EngineLoop.Frame();
+        Vector3 pa = Vector3.zero, pb = Vector3.zero;
+        for (int i = 0; i < 3600 && (Vector3.Distance(a.transform.position, b.transform.position) > 4 || !atCover(a) || !atCover(b)
+            || pa != a.transform.position || pb != b.transform.position); i++)
+        {
+            pa = a.transform.position;
+            pb = b.transform.position;
+            EngineLoop.Frame();
+        }
         GameObject.Find("CameraRoot").transform.rotation = Quaternion.LookRotation(a.BodyPoint[0].transform.position - Camera.main.transform.position);
         Program.Tap("fireButton");
         EngineLoop.RunSeconds(3);
