@@ -63,6 +63,15 @@ public class TimerUtil : MonoBehaviour
         }
     }
 
+    //取消这个对象的这个方法
+    public static void Cancel(Callback func)
+    {
+        if (m_instance != null)
+        {
+            m_instance.m_timers.RemoveAll(t => t.m_func.Equals(func));
+        }
+    }
+
     public static void DestroyAll()
     {
         if (m_instance != null)

@@ -47,7 +47,7 @@ public class DamageManager : MonoBehaviour
     {
         if (m_totaltime <= 0f)
         {
-            TimerUtil.CancelAll("PreDamage");
+            TimerUtil.Cancel(PreDamage);
             return;
         }
         m_totaltime -= 1f;
