@@ -45,17 +45,17 @@ public static partial class SceneTable
             ["N_zombie_bombAi"] = () => Zombie(T("AcZombieExplosion")),
             ["N_zombie_throwAi"] = () => Zombie(Venom()),
             ["N_zombie_boss1Ai"] = ZombieBoss,
+            ["CannonAi"] = CannonAi,
         };
-        foreach (string t in "N_NormalAi N_CureAi N_SnipeAi N_GrendAi N_MachiAi N_RocketAi BustAi People1Ai EscapeAi FleePeopleAi SurrenderPeopleAi KidnapAi EscapeModeAi BossShooter KingShield CowBoy UavCureAi CannonAi N_zombie_nf1Ai N_zombie_nm1Ai N_zombie_bombAi N_zombie_sheildAi N_zombie_boss1Ai N_zombie_throwAi".Split(' '))
+        foreach (var t in trees)
         {
-            EngineLoop.AssetTypes[t] = typeof(ExternalBehaviorTree);
-            EngineLoop.AssetContents[t] = a =>
+            EngineLoop.AssetTypes[t.Key] = typeof(ExternalBehaviorTree);
+            EngineLoop.AssetContents[t.Key] = a =>
             {
                 Variables((ExternalBehaviorTree)a);
-                if (trees.TryGetValue(t, out var root)) ((ExternalBehaviorTree)a).RootTask = root();
+                ((ExternalBehaviorTree)a).RootTask = t.Value();
             };
         }
-        EngineLoop.AssetContents["CannonAi"] += a => CannonAi((ExternalBehaviorTree)a);
     }
 
     // The variables an enemy's tree holds.
@@ -340,9 +340,9 @@ public static partial class SceneTable
 
     // The cannon's tree: once loaded, it takes the nearest enemy in its sight and turns its turret to it; it fires
     // when both its weapon's rate and its item's shot gap allow.
-    static void CannonAi(ExternalBehaviorTree b)
+    static Task CannonAi()
     {
-        b.RootTask = Seq(T("AICannonInit"), T("IsCheckedTarget"), T("AcScan"), T("AcCannonAim"), T("IsAniTimeOver"), T("IsCdTimeOver"),
+        return Seq(T("AICannonInit"), T("IsCheckedTarget"), T("AcScan"), T("AcCannonAim"), T("IsAniTimeOver"), T("IsCdTimeOver"),
             T("SetCannonAttackTimeBegin"), T("SetCannonCdTimeBegin"), T("AcCannonFire"));
     }
 }

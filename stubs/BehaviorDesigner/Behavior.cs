@@ -1,7 +1,7 @@
 // Stands in for BehaviorDesigner's tree components and assets (BehaviorDesigner.Runtime: Behavior, BehaviorTree,
 // ExternalBehavior, ExternalBehaviorTree, GlobalVariables). The tree assets are absent, so a tree is built in code:
-// an asset's RootTask (the host's tables build them), or tasks added one by one (AddTask) under a root Sequence.
-// The tree runs from its root each tick until a task is running, and starts again when it ends.
+// an asset's RootTask (the host's tables build them). The tree runs from its root each tick until a task is
+// running, and starts again when it ends.
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
@@ -39,13 +39,6 @@ namespace BehaviorDesigner.Runtime
     {
         internal readonly Variables variables = new Variables();
         public Task RootTask;
-        // Adds a task at the end of the root sequence.
-        public ExternalBehavior AddTask(Task task)
-        {
-            if (!(RootTask is Sequence)) RootTask = Behavior.Append(new Sequence(), RootTask);
-            Behavior.Append((Sequence)RootTask, task);
-            return this;
-        }
         public SharedVariable GetVariable(string name) { return variables.GetVariable(name); }
         public void SetVariable(string name, SharedVariable item) { variables.SetVariable(name, item); }
         public void SetVariableValue(string name, object value) { variables.SetVariableValue(name, value); }
@@ -64,20 +57,6 @@ namespace BehaviorDesigner.Runtime
         public SharedVariable GetVariable(string name) { return variables.GetVariable(name); }
         public void SetVariable(string name, SharedVariable item) { variables.SetVariable(name, item); }
         public void SetVariableValue(string name, object value) { variables.SetVariableValue(name, value); }
-
-        // Adds a task at the end of the root sequence.
-        public Behavior AddTask(Task task)
-        {
-            if (!(root is Sequence)) root = Append(new Sequence(), root);
-            Append((Sequence)root, Bind(task));
-            return this;
-        }
-
-        internal static Sequence Append(Sequence seq, Task task)
-        {
-            if (task != null) seq.AddChild(task, seq.Children.Count);
-            return seq;
-        }
 
         // A task and its children get this tree as owner, and their SharedVariable fields refer to the tree's
         // variables of their Name (or, unnamed, of the field's name); the rest get their own.

@@ -60,8 +60,9 @@ namespace UnityEngine
         public float GetFloat(string name) => parms.TryGetValue(StringToHash(name), out var v) ? v : 0;
         public void SetInteger(string name, int v)
         {
-            bool same = parms.TryGetValue(StringToHash(name), out var old) && old == v;
-            parms[StringToHash(name)] = v;
+            int hash = StringToHash(name);
+            bool same = parms.TryGetValue(hash, out var old) && old == v;
+            parms[hash] = v;
             if (!same && Table != null && Table.Transitions.TryGetValue(name + "=" + v, out var state)) Enter(state, -1);
         }
         public int GetInteger(string name) => (int)GetFloat(name);
