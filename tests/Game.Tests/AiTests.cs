@@ -16,17 +16,10 @@ public class AiTests
     // first wave spawned.
     void Battle(int level)
     {
-        TestSupport.NewGame();
-        Program.Boot();
-        EngineLoop.LoadSceneNow("TitleScene");
+        TestSupport.Play(() => { for (int n = 1; n < level; n++) SaveManager.Instance.saveLevelStatus(n, 2); }, "EnterGame", "SceneButton");
+        Object.FindObjectOfType<LevelManager>().gotoLevel(level);
         EngineLoop.RunFrames(30);
-        for (int n = 1; n < level; n++) SaveManager.Instance.saveLevelStatus(n, 2);
-        foreach (string tap in new[] { "EnterGame", "SceneButton", "", "battleStart", "itemBattleButton" })
-        {
-            if (tap == "") Object.FindObjectOfType<LevelManager>().gotoLevel(level);
-            else Assert.True(Program.Tap(tap), tap);
-            EngineLoop.RunFrames(30);
-        }
+        TestSupport.Tap("battleStart", "itemBattleButton");
         Assert.Equal(level, (int)GlobalData.levelNum);
         Assert.StartsWith("PlayScene_", EngineLoop.CurrentScene);
         m_player = Object.FindObjectOfType<PlayerData>();

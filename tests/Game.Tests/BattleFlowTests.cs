@@ -12,16 +12,8 @@ public class BattleFlowTests
     // the first levels when asked (so the battle's buttons are unlocked).
     static void ToBattle(bool veteran = false, params string[] choose)
     {
-        TestSupport.NewGame();
-        Program.Boot();
-        EngineLoop.LoadSceneNow("TitleScene");
-        EngineLoop.RunFrames(30);
-        if (veteran) for (int i = 1; i <= 8; i++) SaveManager.Instance.saveLevelStatus(i, 2);
-        foreach (string tap in new[] { "EnterGame", "SceneButton", "level_1", "battleStart" }.Concat(choose).Append("itemBattleButton"))
-        {
-            Assert.True(Program.Tap(tap), tap);
-            EngineLoop.RunFrames(30);
-        }
+        TestSupport.Play(() => { if (veteran) for (int i = 1; i <= 8; i++) SaveManager.Instance.saveLevelStatus(i, 2); },
+            new[] { "EnterGame", "SceneButton", "level_1", "battleStart" }.Concat(choose).Append("itemBattleButton").ToArray());
         EngineLoop.RunFrames(120);
         Assert.Equal("PlayScene_1", EngineLoop.CurrentScene);
     }
@@ -30,11 +22,7 @@ public class BattleFlowTests
     static void Learn()
     {
         EngineLoop.RunSeconds(4);
-        foreach (string tap in new[] { "guideSystem", "fireButton", "crouchButton", "fireButton", "fireButton", "crouchButton", "addBulletButton" })
-        {
-            Assert.True(Program.Tap(tap), tap);
-            EngineLoop.RunFrames(30);
-        }
+        TestSupport.Tap("guideSystem", "fireButton", "crouchButton", "fireButton", "fireButton", "crouchButton", "addBulletButton");
     }
 
     // Aims at the enemy's body: the camera root turned at it, as a drag on the aim joystick turns it.

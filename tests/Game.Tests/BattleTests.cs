@@ -13,16 +13,7 @@ public class BattleTests
     // A new player (or, with `player`, one whose saved game the setup writes) into level 1, at the first cover.
     static void Battle(Action player = null, int level = 1)
     {
-        TestSupport.NewGame();
-        Program.Boot();
-        EngineLoop.LoadSceneNow("TitleScene");
-        EngineLoop.RunFrames(30);
-        if (player != null) player();
-        foreach (string tap in new[] { "EnterGame", "SceneButton", "level_" + level, "battleStart", "itemBattleButton" })
-        {
-            Assert.True(Program.Tap(tap), tap);
-            EngineLoop.RunFrames(30);
-        }
+        TestSupport.Play(player, "EnterGame", "SceneButton", "level_" + level, "battleStart", "itemBattleButton");
         EngineLoop.RunSeconds(8);
         Assert.Equal(level, (int)GlobalData.levelNum);
     }

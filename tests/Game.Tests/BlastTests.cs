@@ -6,19 +6,7 @@ using Xunit;
 public class BlastTests
 {
     // The game started as the host starts it (a saved game written first, when given), driven by taps a second apart.
-    static void Play(System.Action saved, params string[] taps)
-    {
-        TestSupport.NewGame();
-        Program.Boot();
-        EngineLoop.LoadSceneNow("TitleScene");
-        EngineLoop.RunFrames(30);
-        if (saved != null) saved();
-        foreach (string tap in taps)
-        {
-            Assert.True(Program.Tap(tap), tap);
-            EngineLoop.RunFrames(30);
-        }
-    }
+    static void Play(System.Action saved, params string[] taps) { TestSupport.Play(saved, taps); }
 
     // A player past the guide and the first levels, with three of each item given, as the saved game holds one.
     static void Veteran(params int[] items)

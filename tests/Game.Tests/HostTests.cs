@@ -6,12 +6,7 @@ public class HostTests
     // The host's boot and scene table: the title's start tap leads through loading to the menu.
     static void ToMenu()
     {
-        TestSupport.NewGame();
-        Program.Boot();
-        EngineLoop.LoadSceneNow("TitleScene");
-        EngineLoop.RunFrames(30);
-        Assert.True(Program.Tap("EnterGame"));
-        EngineLoop.RunFrames(30);
+        TestSupport.Play(null, "EnterGame");
     }
 
     [Fact]
@@ -27,11 +22,7 @@ public class HostTests
     public void LevelMapStartBattleSpawnsTheFirstWaveAtTheFirstCover()
     {
         ToMenu();
-        foreach (string tap in new[] { "SceneButton", "level_1", "battleStart", "itemBattleButton" })
-        {
-            Assert.True(Program.Tap(tap), tap);
-            EngineLoop.RunFrames(30);
-        }
+        TestSupport.Tap("SceneButton", "level_1", "battleStart", "itemBattleButton");
         EngineLoop.RunFrames(120);
         Assert.Equal("PlayScene_1", EngineLoop.CurrentScene);
         Assert.Equal(2, EnemyBornManager.Instance.GetActiveEnemys().Count);

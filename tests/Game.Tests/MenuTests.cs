@@ -11,11 +11,7 @@ public class MenuTests
     // The title, its start tap, the menu; saved is what the player's earlier games left (before the menu loads).
     static void Start(Action saved = null)
     {
-        Program.Boot();
-        EngineLoop.LoadSceneNow("TitleScene");
-        EngineLoop.RunFrames(30);
-        saved?.Invoke();
-        Tap("EnterGame");
+        TestSupport.Start(saved, "EnterGame");
     }
 
     static void NewGame(Action saved = null)
@@ -31,14 +27,7 @@ public class MenuTests
         Start();
     }
 
-    static void Tap(params string[] paths)
-    {
-        foreach (string p in paths)
-        {
-            Assert.True(Program.Tap(p), p);
-            EngineLoop.RunFrames(30);
-        }
-    }
+    static void Tap(params string[] paths) { TestSupport.Tap(paths); }
 
     static string Text(string path) => Program.Find(path).GetComponent<Text>().text;
     static bool Shown(string path) => Program.Find(path) != null;

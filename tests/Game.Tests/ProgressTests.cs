@@ -11,10 +11,7 @@ public class ProgressTests
     // The title, its start tapped, on to the menu (the activities fetched from the server stand-in at the day's first login).
     static void Start()
     {
-        Program.Boot();
-        EngineLoop.LoadSceneNow("TitleScene");
-        EngineLoop.RunFrames(30);
-        Tap("EnterGame");
+        TestSupport.Start(null, "EnterGame");
         Until(() => EngineLoop.CurrentScene == "MenuScene" && UDActMgr.Instance.m_waitActList.Count > 0);
     }
 
@@ -25,11 +22,7 @@ public class ProgressTests
         Start();
     }
 
-    static void Tap(string path)
-    {
-        Assert.True(Program.Tap(path), path);
-        EngineLoop.RunFrames(30);
-    }
+    static void Tap(string path) { TestSupport.Tap(path); }
 
     // Frames until the server stand-in has answered.
     static void Until(Func<bool> done)

@@ -33,6 +33,34 @@ public static class TestSupport
         ResetStatics();
     }
 
+    // The program started as the host starts it: the title, what the player's earlier games saved (before the menu
+    // loads), then the taps.
+    public static void Start(Action saved, params string[] taps)
+    {
+        Program.Boot();
+        EngineLoop.LoadSceneNow("TitleScene");
+        EngineLoop.RunFrames(30);
+        saved?.Invoke();
+        Tap(taps);
+    }
+
+    // A new game started and played by the taps.
+    public static void Play(Action saved, params string[] taps)
+    {
+        NewGame();
+        Start(saved, taps);
+    }
+
+    // Taps on the objects at these paths, each followed by a second of frames.
+    public static void Tap(params string[] paths)
+    {
+        foreach (string p in paths)
+        {
+            Assert.True(Program.Tap(p), p);
+            EngineLoop.RunFrames(30);
+        }
+    }
+
     // The program started again: a fresh engine and the game's static state as at start, the saved data kept.
     public static void Restart()
     {
