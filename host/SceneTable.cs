@@ -81,6 +81,8 @@ public static partial class SceneTable
         foreach (string s in new[] { "musicVol", "musicEffect", "aimSwitch" }) Put("MainCanvas/SettingPanel/" + s, typeof(SwitchManager));
         Click(Put("MainCanvas/PanelPresent/PresentCenter"), g => g.GetComponentInParent<MainUiControl>().OpenActCenter());
         for (int i = 1; i <= 6; i++) Put("MainCanvas/PanelBtm/Imagefuc" + i, typeof(MainFunc));
+        // The main screen's weapon slots: each opens the weapon screen on its equipped weapon (or the shop's weapons).
+        for (int i = 0; i < 3; i++) Put("MainCanvas/PanelWeapon/Weapon" + i, typeof(MianWeaponSwitch)).GetComponent<MianWeaponSwitch>().m_index = i;
         Put("MainCanvas/PanelInfo", typeof(PlayerDetail));
         Put("MainCanvas/SelectMode", typeof(SelectModeUI));
         Put("MainCanvas/OnlineInfo/ActivityItem/awardItem", typeof(AwardItem));
@@ -95,6 +97,7 @@ public static partial class SceneTable
         Set(equip, "m_effect", Prefab("effect"));
         Set(equip, "m_effectSmall", Prefab("effect"));
         Put(equip.gameObject, "equipBg/grid/materItem", typeof(EquipMaterItem));
+        Put(equip.gameObject, "ItemGetUi", typeof(ItemGet)).GetComponent<ItemGet>().m_itemGetPrefab = Prefab("itemGetRow", typeof(ItemSingleGet));
         for (int i = 0; i < 5; i++)
         {
             int n = i;
@@ -169,17 +172,32 @@ public static partial class SceneTable
             GameObject row = Prefab("missionRow", typeof(MissionModel));
             Click(Put(row, "StatePanel/State1"), b => b.GetComponentInParent<MissionModel>().ClickGetAward());
             Put(g, "", typeof(MissionUIManager)).GetComponent<MissionUIManager>().m_missionPrefab = row;
+            // The daily and main-line tabs, and the close of the award pop-up.
+            for (int i = 1; i <= 2; i++)
+            {
+                int n = i;
+                Click(Put(g, "BottomBoard/Mission" + n), b => b.GetComponentInParent<MissionUIManager>().ClickButton(n));
+            }
+            Click(Put(g, "AwardPop/closeButton"), b => b.GetComponentInParent<MissionUIManager>().HideAwardPop());
         };
+        // The weapon screen (WeaponCanvasUI): the weapon's info panel, its upgrade panel of parts, the where-to-get board;
+        // the type tabs (WeaponchangeType: all, assault, sniper, shotgun, machine gun) and the arrows through a type.
         EngineLoop.Assets["mainUI/WeaponCanvas"] = g =>
         {
-            Set(Put(g, "", typeof(WeaponMainUi)).GetComponent<WeaponMainUi>(), "m_sprite", new Sprite[10]);
-            Put(g, "ImagePowerUp").GetComponent<Image>().sprite = new Sprite();
+            Put(g, "", typeof(WeaponCanvasUI));
+            for (int i = 1; i <= 6; i++) Put(g, "weaponInfoPanel/start/star" + i);
+            foreach (string s in new[] { "ImageWep11", "ImageSniperGun", "ImageSanDangGun", "ImageMachineGun" }) Put(g, s);
+            for (int i = 0; i <= 4; i++)
+            {
+                Put(g, "ImageWep" + i + "/UpIdentify");
+                Put(g, "ImageWep" + i, typeof(WeaponchangeType)).GetComponent<WeaponchangeType>().m_typeId = Math.Max(i - 1, 0);
+            }
             Put(g, "ButtonWpLeft", typeof(WeaponChange));
             Put(g, "ButtonWpRight", typeof(WeaponChange));
-            Put(g, "ButtonEquip", typeof(WeponEquip));
-            for (int i = 1; i <= 6; i++) Put(g, "partUI/start/star" + i);
-            Put(g, "partUI/partInfo/grid/materItem", typeof(EquipMaterItem));
-            Put(g, "partUI", typeof(WeaponPartUI)).GetComponent<WeaponPartUI>().UpgradeEffectPrefab = Prefab("effect");
+            for (int i = 1; i <= 6; i++) Put(g, "weaponUpgradePanel/start/star" + i);
+            Put(g, "weaponUpgradePanel/partInfo/grid/materItem", typeof(EquipMaterItem));
+            Put(g, "weaponUpgradePanel", typeof(WeaponPartUI)).GetComponent<WeaponPartUI>().UpgradeEffectPrefab = Prefab("effect");
+            Put(g, "ItemGetUi", typeof(ItemGet)).GetComponent<ItemGet>().m_itemGetPrefab = Prefab("itemGetRow", typeof(ItemSingleGet));
         };
         EngineLoop.Assets["common/PresentModel"] = g =>
         {
@@ -213,6 +231,7 @@ public static partial class SceneTable
             Click(Put(g, "board/rightBoard/addGetAward/addGetAwardButton"), b => b.transform.root.GetComponentInChildren<AttendanceAdd>().GetAward());
             g.transform.Find("board/leftBoard/month/scroll");
             Put(g, "board/leftBoard/month", typeof(AttendanceMonth)).GetComponent<AttendanceMonth>().m_itemPrefab = Prefab("attendace/attItem", typeof(AttendanceItem));
+            Click(Put(g, "board/closeButton"), b => b.transform.root.GetComponentInChildren<AttendanceMonth>().CloseAttendance());
         };
     }
 

@@ -130,19 +130,65 @@ public class MenuTests
         Assert.NotEqual("MenuScene", EngineLoop.CurrentScene);
     }
 
+    // The weapon screen writes the weapon's name into its typeNameText (WeaponCanvasUI.SetUiData).
+    static string WeaponName => Text("weaponInfoPanel/name/typeNameText");
+
     [Fact]
     public void WeaponScreenBrowsesAndEquips()
     {
         NewGame();
         BuyM4A1();
         Tap("Imagefuc1");
-        Assert.Equal("AK47", Text("TextWpName"));
+        Assert.Equal("AK47", WeaponName);
         Tap("ButtonWpRight");
-        Assert.Equal("M4A1", Text("TextWpName"));
-        Tap("ButtonEquip");
+        Assert.Equal("M4A1", WeaponName);
+        Tap("dress/dressButton");
         Assert.Equal(1102, Pdm.GetFirstWeaponIDs() / 1000);
         Tap("ButtonWpLeft");
-        Assert.Equal("AK47", Text("TextWpName"));
+        Assert.Equal("AK47", WeaponName);
+    }
+
+    // The AWP and the M200 from earlier games (the first sniper owned is put in the second slot).
+    static void Snipers() { WeaponDataManager.instance.weaponUnLock(1202); WeaponDataManager.instance.weaponUnLock(1203); }
+
+    [Fact]
+    public void WeaponTypeTabsBrowseTheSniperListAndEquipOne()
+    {
+        NewGame(Snipers);
+        Tap("Imagefuc1", "ImageWep2");
+        Assert.Equal("SVD", WeaponName);
+        Tap("ButtonWpRight", "ButtonWpRight", "dress/dressButton");
+        Assert.Equal("M200", WeaponName);
+        Assert.Equal(1203, Pdm.GetSecondWeaponIDs() / 1000);
+        Tap("ImageWep1");
+        Assert.Equal("AK47", WeaponName);
+    }
+
+    [Fact]
+    public void MainScreenWeaponSlotsOpenTheirWeaponOrTheShop()
+    {
+        NewGame(Snipers);
+        Tap("PanelWeapon/Weapon1");
+        Assert.StartsWith("WeaponCanvas", MainFunc.m_currentMenu.name);
+        Assert.Equal("AWP", WeaponName);
+        Tap("BackBtn", "PanelWeapon/Weapon2");
+        Assert.StartsWith("ShopCanvas", MainFunc.m_currentMenu.name);
+    }
+
+    [Fact]
+    public void PartMaterialShowsWhereToGetIt()
+    {
+        NewGame();
+        Tap("Imagefuc1", "upgrade/upgradeButton", "partInfo/grid/materItem(Clone)");
+        Assert.Equal("枪械零件", Text("WeaponCanvas/ItemGetUi/Panel/TextItemNameGet"));
+    }
+
+    [Fact]
+    public void EquipmentMaterialShowsWhereToGetIt()
+    {
+        NewGame();
+        Tap("Imagefuc2", "equipBg/buttonGrid/upgradeButton", "equipBg/grid/materItem(Clone)");
+        Assert.Equal("枪械零件", Text("EquipCanvas/Panel/ItemGetUi/Panel/TextItemNameGet"));
     }
 
     [Fact]
@@ -174,7 +220,7 @@ public class MenuTests
         // The 39 diamond upgrades to level 40 cost 10 + 20 + ... + 390 = 7800 diamonds: 130 packs.
         Tap("Imagefuc5", "bottmBg/Button1");
         for (int i = 0; i < 130; i++) Assert.True(Program.Tap("scoll1/content/goodCell(Clone)/buy"));
-        Tap("BackBtn", "Imagefuc1");
+        Tap("BackBtn", "Imagefuc1", "upgrade/upgradeButton");
         Assert.Equal("1", Text("partInfo/level/curText"));
         for (int i = 1; i < 40; i++)
         {

@@ -113,6 +113,23 @@ public class ProgressTests
         Assert.Equal((gold + 1500).ToString(), Text("TextGold"));
         Assert.Equal(1, PlayerPrefs.GetInt("awardStatus_1"));
         Assert.True(Shown(sys, "board/rightBoard/addGetAward/addGetAwardFinish"));
+        Tap("board/closeButton");
+        Assert.Null(Program.Find("attendanceSystem"));
+    }
+
+    [Fact]
+    public void Missions_MainLineShownByItsTabClaimedAndTheAwardPopClosed()
+    {
+        TestSupport.NewGame();
+        TestSupport.Start(() => PlayerDataManager.GetInstance().P_gameData.m_HeadShootNum = 10, "EnterGame");   // as the battles' boards count them
+        int gold = Gold;
+        Tap("Imagefuc4");
+        Tap("BottomBoard/Mission2");
+        Tap("Scoll2/Content/missionRow(Clone)/StatePanel/State1");
+        Assert.Equal(gold + 500, Gold);
+        Assert.Equal("x500", Text("AwardPop/AwardPanel/Award1/Num"));
+        Tap("AwardPop/closeButton");
+        Assert.Null(Program.Find("AwardPop"));
     }
 
     [Fact]
