@@ -12,8 +12,7 @@ public static class Program
     {
         string scene = args.Length > 0 ? args[0] : "TitleScene";
         int frames = args.Length > 1 ? int.Parse(args[1]) : 150;
-        Boot();
-        EngineLoop.LoadSceneNow(scene);
+        Start(scene);
         Console.WriteLine("host: scene " + EngineLoop.CurrentScene);
         Run(frames);
         if (Console.IsInputRedirected)
@@ -35,8 +34,25 @@ public static class Program
             }
         }
         Console.WriteLine("host: stopped in " + EngineLoop.CurrentScene + " after " + Time.frameCount + " frames");
-        PlayerPrefs.Save();
+        Quit();
         return 0;
+    }
+
+    // The program's start as Unity's player gives it: the first scene, its first frame, then the focus the program gains.
+    public static void Start(string scene)
+    {
+        Boot();
+        EngineLoop.LoadSceneNow(scene);
+        EngineLoop.Frame();
+        EngineLoop.Broadcast("OnApplicationFocus", true);
+    }
+
+    // The program's end: the focus lost, then the quit; what the game saved is kept.
+    public static void Quit()
+    {
+        EngineLoop.Broadcast("OnApplicationFocus", false);
+        EngineLoop.Broadcast("OnApplicationQuit");
+        PlayerPrefs.Save();
     }
 
     // Frames, saying each scene the game reaches; a frame waits for the answers to the requests in flight.
@@ -123,12 +139,16 @@ public static class Program
         return true;
     }
 
+    // The live object at a path (or the end of one); "path#n" is the n-th of same-named copies there, in the order made.
     public static GameObject Find(string path)
     {
+        int at = path.LastIndexOf('#'), n;
+        if (at < 0 || !int.TryParse(path.Substring(at + 1), out n)) n = 1;
+        else path = path.Substring(0, at);
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
             string full = PathOf(t);
-            if (full == path || full.EndsWith("/" + path))
+            if ((full == path || full.EndsWith("/" + path)) && --n == 0)
             {
                 return t.gameObject;
             }

@@ -17,6 +17,8 @@ public static partial class SceneTable
             GameObject title = new GameObject("Title");
             title.AddComponent<TitleMain>();
             title.transform.Find("TitleCanvas/MainPanel/EnterGame").gameObject.AddComponent<EnterGame>();
+            // The server-time asker, as in the menu: the focus the program gains at its start asks it for energy's time.
+            new GameObject("GetNetTime").AddComponent<GetNetTime>();
         };
         EngineLoop.Scenes["loading"] = delegate
         {
@@ -55,9 +57,6 @@ public static partial class SceneTable
         });
         Show(info, false, "itemChoose", "itemBattleButton");
         Put("LevelCanvas/background/chapterPoint", typeof(LevelPointManager));
-        DirectionButtonEvent pages = Put("LevelCanvas/background/directionButton", typeof(DirectionButtonEvent)).GetComponent<DirectionButtonEvent>();
-        Click(Put(pages.gameObject, "leftButton"), g => pages.leftButtonClick());
-        Click(Put(pages.gameObject, "rightButton"), g => pages.rightButtonClick());
         Put("LevelCanvas/background/scollNode", typeof(LevelScollManager));
         LevelManager map = Put("LevelCanvas/background/scollNode/allMap/level", typeof(LevelManager)).GetComponent<LevelManager>();
         for (int i = 1; i <= 40; i++)
@@ -65,6 +64,10 @@ public static partial class SceneTable
             int n = i;
             Click(Put("LevelCanvas/background/scollNode/allMap/level/level_" + n), g => map.ChooseLevel(n));
         }
+        // The page buttons over the map, after it: their OnEnable asks the map's LevelManager (awake) for the page.
+        DirectionButtonEvent pages = Put("LevelCanvas/background/directionButton", typeof(DirectionButtonEvent)).GetComponent<DirectionButtonEvent>();
+        Click(Put(pages.gameObject, "leftButton"), g => pages.leftButtonClick());
+        Click(Put(pages.gameObject, "rightButton"), g => pages.rightButtonClick());
         // The map's difficulty switch: its 40 buttons are levels 1-40, or 41-80 (SetDifficulty).
         Click(Put("LevelCanvas/background/difficulty/simpleButton"), g => map.SetDifficulty(true));
         Click(Put("LevelCanvas/background/difficulty/hardButton"), g => map.SetDifficulty(false));
@@ -223,6 +226,8 @@ public static partial class SceneTable
         Put("Player", typeof(NavMeshAgent), typeof(PlayerRootController)).transform.position = new Vector3(0, 0, -10);
         GameObject cam = Put("Player/CameraRoot/Main Camera", typeof(Camera), typeof(AudioSource), typeof(Shoot), typeof(FPSCameraController));
         cam.tag = "MainCamera";
+        // Right of the root's middle: FPSCameraController moves it between here and 1.3 to the left, by the sign of where it goes.
+        cam.transform.localPosition = new Vector3(0.65f, 0, 0);
         cam.GetComponent<Shoot>().MuzzleFlashPrefab = Prefab("muzzleFlash");
         cam.GetComponent<Shoot>().ProjectilePrefab = Resources.Load<GameObject>(ResoucesLoading.PLAYER_BULLET);
         CameraRootController root = Put("Player/CameraRoot", typeof(CameraRootController)).GetComponent<CameraRootController>();
@@ -439,12 +444,27 @@ public static partial class SceneTable
             g.GetComponentInParent<SucessBoardManager>().ExitButton();
             g.GetComponent<RsetScene>().SucessReturnChoose();
         });
+        // Its buttons wait for the rewards to be counted (SucessBoardManager.EnableButton makes them interactable).
+        foreach (string b in new[] { "exitButtonFirst", "nextLevel" }) Put(ui, "Canvas/resultSucess/resultSucessImage/" + b).GetComponent<Button>().interactable = false;
         Put(ui, "Canvas/dropDiamond", typeof(DropItemHandle)).GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_diamond;
+        // The endless battle's board: back to the menu or again, as the fail board's buttons do; they too wait for its count.
         Put(ui, "Canvas/resultSucess/resultSucessImage2", typeof(SucessBoardManager2)).SetActive(false);
+        Click(Put(ui, "Canvas/resultSucess/resultSucessImage2/ok", typeof(RsetScene)), g =>
+        {
+            g.GetComponentInParent<SucessBoardManager2>().ExitButton();
+            g.GetComponent<RsetScene>().ReturnChoose();
+        });
+        Click(Put(ui, "Canvas/resultSucess/resultSucessImage2/repeat", typeof(RsetScene)), g =>
+        {
+            g.GetComponentInParent<SucessBoardManager2>().repeatButton();
+            g.GetComponent<RsetScene>().ReSetScene();
+        });
+        foreach (string b in new[] { "ok", "repeat" }) Put(ui, "Canvas/resultSucess/resultSucessImage2/" + b).GetComponent<Button>().interactable = false;
         // The pause panel (ActiveStateToggler) with the sound and aim switches and the touch sensitivity slider.
         GameObject pause = Put(ui, "Canvas/PausePanel", typeof(ActiveStateToggler));
         Click(Put(j, "pauseButton"), g => g.GetComponentInParent<SceneUI>().transform.Find("Canvas/PausePanel").GetComponent<ActiveStateToggler>().ToggleActive());
         Click(Put(pause, "resumeButton"), g => g.GetComponentInParent<ActiveStateToggler>().ToggleActive());
+        Click(Put(pause, "returnButton", typeof(RsetScene)), g => g.GetComponent<RsetScene>().PauseReturnChoose());
         foreach (string s in new[] { "musicVol", "musicEffect", "aimSwitch" }) Put(pause, s, typeof(SwitchManager));
         Put(pause, "touchSlider", typeof(Slider), typeof(PauseSliderManager));
         Click(Put(pause, "touchSlider/addButton"), g => g.GetComponentInParent<PauseSliderManager>().AddButtonPress());

@@ -163,7 +163,10 @@ public class BattleFlowTests
         Assert.False(board.activeSelf);
         EngineLoop.RunSeconds(2.5f);
         Assert.True(board.activeSelf);
+        // Its exit waits for the rewards to be counted.
+        Assert.True(Program.Tap("exitButtonFirst"));
         EngineLoop.RunSeconds(5);
+        Assert.Equal("PlayScene_1", EngineLoop.CurrentScene);
         Assert.True(PlayerDataManager.GetInstance().GoldMoney > gold);
         Assert.True(PlayerDataManager.GetInstance().Diamonds > diamonds);
         Assert.Equal((int)PlayerDataManager.GetInstance().GoldMoney, PlayerPrefs.GetInt("PlayerInfo_m_GoldMoney"));
@@ -206,6 +209,27 @@ public class BattleFlowTests
         EngineLoop.RunSeconds(10);
         Assert.NotNull(Object.FindObjectOfType<FailBoardManager>());
         Assert.True(Program.Tap("exit"));
+        EngineLoop.RunFrames(60);
+        Assert.Equal("MenuScene", EngineLoop.CurrentScene);
+    }
+
+    // The endless battle: fallen and the revive given up, its board's ok returns to the menu (the rank screen, with its
+    // start); in the next, the pause panel's return does.
+    [Fact]
+    public void EndlessBoardAndPausePanelReturnToTheMenu()
+    {
+        TestSupport.Play(null, "EnterGame", "InfiniteButton", "firstBattleButton");
+        EngineLoop.RunFrames(120);
+        Die();
+        TestSupport.Tap("ButtonClose");
+        EngineLoop.RunSeconds(1);
+        TestSupport.Tap("resultSucessImage2/ok");
+        EngineLoop.RunFrames(30);
+        Assert.Equal("MenuScene", EngineLoop.CurrentScene);
+        TestSupport.Tap("firstBattleButton");
+        EngineLoop.RunFrames(120);
+        Assert.Equal("PlayScene_Base", EngineLoop.CurrentScene);
+        TestSupport.Tap("pauseButton", "returnButton");
         EngineLoop.RunFrames(60);
         Assert.Equal("MenuScene", EngineLoop.CurrentScene);
     }

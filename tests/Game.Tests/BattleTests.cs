@@ -67,8 +67,8 @@ public class BattleTests
     [Fact]
     public void DragOnTheAimJoystickTurnsTheCamera()
     {
-        Battle(Veteran);
-        Pdm.IsAssistAim = false;
+        // The aim assist (a player's setting) off from the start: nothing turns the camera but the drag.
+        Battle(() => { Veteran(); Pdm.IsAssistAim = false; });
         Transform root = GameObject.Find("CameraRoot").transform;
         float yaw = root.localEulerAngles.y, pitch = root.localEulerAngles.x;
         float scale = (Player.m_IsFirst ? (float)Player.WeaponData.aim_angle : 100f) * Mathf.Pow(2, Pdm.P_playerinfo.m_TouchSen / 50f);
@@ -100,6 +100,27 @@ public class BattleTests
         Assert.True(body > 0);
         ShootAt(b.HitPoint.transform.position);
         Assert.True(b.enemy_HP - b.Enemy_CurrentHp > body);
+    }
+
+    // To the other cover and back: the camera goes with the move and settles where it was in the rig; aimed shots still hit.
+    [Fact]
+    public void AfterCoverMovesTheCameraSettlesAndAimedShotsHit()
+    {
+        Battle(Veteran, 6);
+        Pdm.IsAssistAim = false;
+        Transform cam = Camera.main.transform;
+        Vector3 at = cam.localPosition;
+        foreach (string move in new[] { "rightDirection", "leftDirection" })
+        {
+            Assert.True(Program.Tap(move));
+            EngineLoop.RunSeconds(4);
+        }
+        Assert.True(Vector3.Distance(at, cam.localPosition) < 0.05f);
+        Program.Tap("fireButton");
+        EngineLoop.RunSeconds(1);
+        EnemyModel a = EnemyBornManager.Instance.GetEnemy("1");
+        ShootAt(a.BodyPoint[0].transform.position);
+        Assert.True(a.Enemy_CurrentHp < a.enemy_HP);
     }
 
     [Fact]

@@ -18,6 +18,17 @@ public class HostTests
         Assert.Equal(GameObject.Find("MainCanvas"), MainFunc.m_currentMenu);
     }
 
+    // A line names one of same-named copies by its number: the shop's fourth gun (the FRF2) bought before the first.
+    [Fact]
+    public void ALineNamesTheNthOfSameNamedCopies()
+    {
+        ToMenu();
+        string pack = "scoll1/content/goodCell(Clone)/buy";
+        TestSupport.Tap("Imagefuc5", "bottmBg/Button1", pack, pack, pack, "bottmBg/Button3", "scoll3/content/goodCell(Clone)/buy#4");
+        Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1203));
+        Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1102));
+    }
+
     [Fact]
     public void LevelMapStartBattleSpawnsTheFirstWaveAtTheFirstCover()
     {

@@ -238,6 +238,18 @@ public class MenuTests
         Assert.Equal(0, pages.getCurrentPage());
     }
 
+    // The map opens on the page of the last level reached; back from a passed level played again, on that level's page.
+    [Fact]
+    public void TheMapOpensOnTheLastLevelsPageOrTheReplayedOnes()
+    {
+        NewGame(() => { for (int i = 1; i <= 40; i++) SaveManager.Instance.saveLevelStatus(i, 2); });
+        Tap("SceneButton");
+        Assert.Equal(7, UnityEngine.Object.FindObjectOfType<DirectionButtonEvent>().getCurrentPage());
+        Tap("level_12", "battleStart", "itemBattleButton", "pauseButton", "returnButton");
+        EngineLoop.RunFrames(30);
+        Assert.Equal(2, UnityEngine.Object.FindObjectOfType<DirectionButtonEvent>().getCurrentPage());
+    }
+
     [Fact]
     public void VipOfferBoughtOpensTheSignInBoardAtTheNextStart()
     {

@@ -185,6 +185,22 @@ public class ProgressTests
         Assert.StartsWith("56 /", Text("Energy/TextVit"));
     }
 
+    // The program's focus at its start asks the time: what ten minutes away regained (one every 5 minutes) is added.
+    [Fact]
+    public void Energy_RegainedWhileTheProgramWasClosed()
+    {
+        TestSupport.NewGame();
+        Start();
+        foreach (string tap in new[] { "SceneButton", "level_1", "battleStart", "itemBattleButton" }) Tap(tap);
+        Assert.Equal(25, Energy);
+        // Closed, and started again ten minutes later (the saved time of the last connection moved back by them).
+        TestSupport.Restart();
+        DateTime last = DateTime.Parse(PlayerPrefs.GetString("EnergyData_lastConnetTime"));
+        PlayerPrefs.SetString("EnergyData_lastConnetTime", last.AddMinutes(-10).ToString("yyyy-MM-dd HH:mm:ss"));
+        Start();
+        Assert.Equal(27, Energy);
+    }
+
     [Fact]
     public void TopBar_ShowsTheNewLevelRightAfterExperienceIsAdded()
     {

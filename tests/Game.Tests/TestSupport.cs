@@ -37,9 +37,8 @@ public static class TestSupport
     // loads), then the taps.
     public static void Start(Action saved, params string[] taps)
     {
-        Program.Boot();
-        EngineLoop.LoadSceneNow("TitleScene");
-        EngineLoop.RunFrames(30);
+        Program.Start("TitleScene");
+        EngineLoop.RunFrames(29);
         saved?.Invoke();
         Tap(taps);
     }
@@ -64,7 +63,7 @@ public static class TestSupport
     // The program started again: a fresh engine and the game's static state as at start, the saved data kept.
     public static void Restart()
     {
-        PlayerPrefs.Save();
+        Program.Quit();
         EngineLoop.Reset();
         DG.Tweening.DOTween.Clear();
         ResetStatics();
