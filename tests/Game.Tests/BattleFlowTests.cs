@@ -177,6 +177,27 @@ public class BattleFlowTests
     }
 
     [Fact]
+    public void ALevelUpPastLevelThreeOpensItsBoardWhoseCloseStartsTheGuidesLastStep()
+    {
+        // A player past the first eight levels, at the guide's last step, 10 experience short of level 4.
+        TestSupport.Play(() =>
+        {
+            SaveManager.Instance.loadGuide(1);
+            SaveManager.Instance.saveGuide(1, GlobalData.ENTERENCE_GUIDE_END);
+            for (int i = 1; i <= 8; i++) SaveManager.Instance.saveLevelStatus(i, 2);
+            PlayerDataManager.GetInstance().AddExp(590);
+        }, "EnterGame", "SceneButton", "level_1", "battleStart", "itemBattleButton");
+        EngineLoop.RunFrames(120);
+        KillAll();
+        EngineLoop.RunSeconds(10);
+        Assert.Equal(4, (int)PlayerDataManager.GetInstance().P_playerData.m_level);
+        Assert.False(GuideManager.Instance().isGuide());
+        Assert.True(Program.Tap("lvUp/closeButton"));
+        Assert.True(GuideManager.Instance().isGuide());
+        Assert.Equal(GlobalData.ENTERENCE_GUIDE_END, GuideManager.Instance().GetCurrentID());
+    }
+
+    [Fact]
     public void DeathOffersReviveThenTheFailBoardWhoseRetryAndExitWork()
     {
         ToBattle();

@@ -256,9 +256,9 @@ public class CoreTests
     {
         TestSupport.NewGame();
         Boot();
-        Assert.True(Pdm.AddExp(10000));
-        Assert.Equal(3, (int)Pdm.P_playerData.m_level);
-        Assert.Equal(300, (int)Pdm.P_playerData.m_curExp);
+        Assert.True(Pdm.AddExp(100000));
+        Assert.Equal(40, (int)Pdm.P_playerData.m_level);
+        Assert.Equal(4000, (int)Pdm.P_playerData.m_curExp);
         Assert.False(Pdm.AddExp(-5));
         Assert.False(Pdm.AddExp(50));
     }
