@@ -125,8 +125,12 @@ public class MenuTests
         Tap("itemChooseBoard_4/buy");
         Assert.Equal(60, (int)Pdm.Diamonds);
         Assert.Equal(1, SaveManager.Instance.loadDailyDataByType(GameDefine.DailyDataType.e_useBuff));
+        string buff = Text("itemBattleButton/bufferBoard/bufferText");
         Tap("itemBattleButton");
         Assert.InRange(Pdm.m_battlebuffID, 601, 609);
+        // Its value (item_use's item_damage_lower..upper), shown in its name, is what the battle's PlayerData.AddBattlebuff adds.
+        Assert.True(Pdm.m_battlebuffValue > 0);
+        Assert.EndsWith("+" + (Pdm.m_battlebuffValue * 100).ToString("f0") + "%", buff);
         Assert.NotEqual("MenuScene", EngineLoop.CurrentScene);
     }
 
