@@ -440,6 +440,7 @@ public static partial class SceneTable
             g.GetComponent<RsetScene>().SucessReturnChoose();
         });
         Put(ui, "Canvas/dropDiamond", typeof(DropItemHandle)).GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_diamond;
+        Put(ui, "Canvas/dropItem", typeof(DropItemHandle)).GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_equip;
         Put(ui, "Canvas/resultSucess/resultSucessImage2", typeof(SucessBoardManager2)).SetActive(false);
         // The pause panel (ActiveStateToggler) with the sound and aim switches and the touch sensitivity slider.
         GameObject pause = Put(ui, "Canvas/PausePanel", typeof(ActiveStateToggler));

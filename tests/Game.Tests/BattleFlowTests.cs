@@ -166,6 +166,8 @@ public class BattleFlowTests
         EngineLoop.RunSeconds(5);
         Assert.True(PlayerDataManager.GetInstance().GoldMoney > gold);
         Assert.True(PlayerDataManager.GetInstance().Diamonds > diamonds);
+        // The part the third enemy dropped (level 1's, items.csv), in the bag.
+        Assert.True(ItemManager.instance.getItemNumById(3001) > 0);
         Assert.Equal((int)PlayerDataManager.GetInstance().GoldMoney, PlayerPrefs.GetInt("PlayerInfo_m_GoldMoney"));
         Assert.Equal((int)PlayerDataManager.GetInstance().Diamonds, PlayerPrefs.GetInt("PlayerInfo_m_Diamonds"));
         Assert.Equal(2, (int)SaveManager.Instance.loadLevelStatusForLevel(1));
