@@ -51,6 +51,14 @@ public class BattleFlowTests
         vp_TargetEvent<DamageInfo>.Send(target, EventName.DAMAGE, d);
     }
 
+    // A player's bullet on an enemy's body, sent to the enemy as the bullet sends it.
+    static void Shot(EnemyModel e)
+    {
+        DamageInfo d = new DamageInfo(Police.GetComponent<PlayerData>(), DamageInfo.DamageType.PlayerBullet, e.transform, 0);
+        d.Hit = new Hit { hit = e.BodyPoint[0].GetComponent<Collider>(), hit_pos = e.BodyPoint[0].transform.position };
+        vp_TargetEvent<DamageInfo>.Send(e.gameObject, EventName.DAMAGE, d);
+    }
+
     static EnemyModel Enemy(string id) { return EnemyBornManager.Instance.GetEnemy(id); }
     static Animator Police { get { return GameObject.Find("Police").GetComponent<Animator>(); } }
     static string Text(string path) { return Program.Find(path).GetComponent<Text>().text; }
@@ -197,6 +205,26 @@ public class BattleFlowTests
         Assert.True(Program.Tap("lvUp/closeButton"));
         Assert.True(GuideManager.Instance().isGuide());
         Assert.Equal(GlobalData.ENTERENCE_GUIDE_END, GuideManager.Instance().GetCurrentID());
+    }
+
+    [Fact]
+    public void TheEndlessBattleGoesOnPastItsThirdWaveUntilThePlayerFallsThenItsBoard()
+    {
+        TestSupport.Play(null, "EnterGame", "InfiniteButton", "firstBattleButton");
+        // Each wave's enemies shot down: the waves go on past endless_level's last (the third).
+        for (int i = 0; i < 100 && GlobalData.InfiniteLevelCount < 4; i++)
+        {
+            foreach (EnemyModel e in Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded && e.Enemy_CurrentHp > 0)) Shot(e);
+            EngineLoop.RunSeconds(1);
+        }
+        EngineLoop.RunSeconds(5);
+        Assert.Equal(4, GlobalData.InfiniteLevelCount);
+        Assert.Contains(Object.FindObjectsOfType<EnemyModel>(), e => e.Loaded && e.Enemy_CurrentHp > 0);
+        Die();
+        Assert.True(Program.Tap("ButtonClose"));
+        EngineLoop.RunSeconds(5);
+        Assert.True(Program.Find("resultSucessImage2").activeSelf);
+        Assert.Equal(4, SaveManager.Instance.GetMaxInfinite());
     }
 
     [Fact]
