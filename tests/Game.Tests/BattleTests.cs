@@ -151,6 +151,18 @@ public class BattleTests
         Assert.Equal(normal, (int)Clip.getCurrentBullet());
     }
 
+    // The shop's M4A1 equipped: the battle's special-clip button offers its clip (item_special_bullet's row for it).
+    [Fact]
+    public void ABattleWithTheShopsM4A1OffersItsSpecialClip()
+    {
+        Battle(() => { Veteran(); Pdm.P_weaponData[0].m_weaponID = 1102001; Pdm.initWeapenData(); });
+        Assert.Equal(1102, (int)Player.WeaponData.wpn_ID);
+        Program.Tap("ReloadSpecialBullet");
+        EngineLoop.RunFrames(2);
+        Assert.True(Program.Tap("BulletclipBuyBoard(Clone)/board/buy"));
+        Assert.Equal((int)Player.WeaponData.BulletItem.item_number, ItemManager.instance.getItemNumById(5102));
+    }
+
     [Fact]
     public void TheWeaponSwitchSwapsToTheOtherWeapon()
     {
