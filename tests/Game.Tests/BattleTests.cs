@@ -103,6 +103,24 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheRecoilSettlesSoTheNextAimedTapHitsToo()
+    {
+        Battle(Veteran, 6);
+        Pdm.IsAssistAim = false;
+        Program.Tap("fireButton");
+        EngineLoop.RunSeconds(1);
+        Transform cam = Camera.main.transform;
+        Quaternion aim = cam.localRotation;
+        EnemyModel a = EnemyBornManager.Instance.GetEnemy("1");
+        ShootAt(a.BodyPoint[0].transform.position);
+        float hp = a.Enemy_CurrentHp;
+        EngineLoop.RunSeconds(1);
+        Assert.Equal(0, Quaternion.Angle(aim, cam.localRotation), 1);
+        ShootAt(a.BodyPoint[0].transform.position);
+        Assert.True(a.Enemy_CurrentHp < hp);
+    }
+
+    [Fact]
     public void HoldingFireShootsAtTheWeaponsRate()
     {
         Battle(Veteran);
