@@ -466,6 +466,7 @@ public static partial class SceneTable
         // Its buttons wait for the rewards to be counted (SucessBoardManager.EnableButton makes them interactable).
         foreach (string b in new[] { "exitButtonFirst", "nextLevel" }) Put(ui, "Canvas/resultSucess/resultSucessImage/" + b).GetComponent<Button>().interactable = false;
         Put(ui, "Canvas/dropDiamond", typeof(DropItemHandle)).GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_diamond;
+        Put(ui, "Canvas/dropItem", typeof(DropItemHandle)).GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_equip;
         // The endless battle's board: back to the menu or again, as the fail board's buttons do; they too wait for its count.
         Put(ui, "Canvas/resultSucess/resultSucessImage2", typeof(SucessBoardManager2)).SetActive(false);
         Click(Put(ui, "Canvas/resultSucess/resultSucessImage2/ok", typeof(RsetScene)), g =>

@@ -51,6 +51,14 @@ public class BattleFlowTests
         vp_TargetEvent<DamageInfo>.Send(target, EventName.DAMAGE, d);
     }
 
+    // A player's bullet on an enemy's body, sent to the enemy as the bullet sends it.
+    static void Shot(EnemyModel e)
+    {
+        DamageInfo d = new DamageInfo(Police.GetComponent<PlayerData>(), DamageInfo.DamageType.PlayerBullet, e.transform, 0);
+        d.Hit = new Hit { hit = e.BodyPoint[0].GetComponent<Collider>(), hit_pos = e.BodyPoint[0].transform.position };
+        vp_TargetEvent<DamageInfo>.Send(e.gameObject, EventName.DAMAGE, d);
+    }
+
     static EnemyModel Enemy(string id) { return EnemyBornManager.Instance.GetEnemy(id); }
     static Animator Police { get { return GameObject.Find("Police").GetComponent<Animator>(); } }
     static string Text(string path) { return Program.Find(path).GetComponent<Text>().text; }
@@ -169,6 +177,8 @@ public class BattleFlowTests
         Assert.Equal("PlayScene_1", EngineLoop.CurrentScene);
         Assert.True(PlayerDataManager.GetInstance().GoldMoney > gold);
         Assert.True(PlayerDataManager.GetInstance().Diamonds > diamonds);
+        // The part the third enemy dropped (level 1's, items.csv), in the bag.
+        Assert.True(ItemManager.instance.getItemNumById(3001) > 0);
         Assert.Equal((int)PlayerDataManager.GetInstance().GoldMoney, PlayerPrefs.GetInt("PlayerInfo_m_GoldMoney"));
         Assert.Equal((int)PlayerDataManager.GetInstance().Diamonds, PlayerPrefs.GetInt("PlayerInfo_m_Diamonds"));
         Assert.Equal(2, (int)SaveManager.Instance.loadLevelStatusForLevel(1));
@@ -177,6 +187,47 @@ public class BattleFlowTests
         Assert.True(Program.Tap("exitButtonFirst"));
         EngineLoop.RunFrames(60);
         Assert.Equal("MenuScene", EngineLoop.CurrentScene);
+    }
+
+    [Fact]
+    public void ALevelUpPastLevelThreeOpensItsBoardWhoseCloseStartsTheGuidesLastStep()
+    {
+        // A player past the first eight levels, at the guide's last step, 10 experience short of level 4.
+        TestSupport.Play(() =>
+        {
+            SaveManager.Instance.loadGuide(1);
+            SaveManager.Instance.saveGuide(1, GlobalData.ENTERENCE_GUIDE_END);
+            for (int i = 1; i <= 8; i++) SaveManager.Instance.saveLevelStatus(i, 2);
+            PlayerDataManager.GetInstance().AddExp(590);
+        }, "EnterGame", "SceneButton", "level_1", "battleStart", "itemBattleButton");
+        EngineLoop.RunFrames(120);
+        KillAll();
+        EngineLoop.RunSeconds(10);
+        Assert.Equal(4, (int)PlayerDataManager.GetInstance().P_playerData.m_level);
+        Assert.False(GuideManager.Instance().isGuide());
+        Assert.True(Program.Tap("lvUp/closeButton"));
+        Assert.True(GuideManager.Instance().isGuide());
+        Assert.Equal(GlobalData.ENTERENCE_GUIDE_END, GuideManager.Instance().GetCurrentID());
+    }
+
+    [Fact]
+    public void TheEndlessBattleGoesOnPastItsThirdWaveUntilThePlayerFallsThenItsBoard()
+    {
+        TestSupport.Play(null, "EnterGame", "InfiniteButton", "firstBattleButton");
+        // Each wave's enemies shot down: the waves go on past endless_level's last (the third).
+        for (int i = 0; i < 100 && GlobalData.InfiniteLevelCount < 4; i++)
+        {
+            foreach (EnemyModel e in Object.FindObjectsOfType<EnemyModel>().Where(e => e.Loaded && e.Enemy_CurrentHp > 0)) Shot(e);
+            EngineLoop.RunSeconds(1);
+        }
+        EngineLoop.RunSeconds(5);
+        Assert.Equal(4, GlobalData.InfiniteLevelCount);
+        Assert.Contains(Object.FindObjectsOfType<EnemyModel>(), e => e.Loaded && e.Enemy_CurrentHp > 0);
+        Die();
+        Assert.True(Program.Tap("ButtonClose"));
+        EngineLoop.RunSeconds(5);
+        Assert.True(Program.Find("resultSucessImage2").activeSelf);
+        Assert.Equal(4, SaveManager.Instance.GetMaxInfinite());
     }
 
     [Fact]

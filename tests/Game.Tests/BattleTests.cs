@@ -124,6 +124,24 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheRecoilSettlesSoTheNextAimedTapHitsToo()
+    {
+        Battle(Veteran, 6);
+        Pdm.IsAssistAim = false;
+        Program.Tap("fireButton");
+        EngineLoop.RunSeconds(1);
+        Transform cam = Camera.main.transform;
+        Quaternion aim = cam.localRotation;
+        EnemyModel a = EnemyBornManager.Instance.GetEnemy("1");
+        ShootAt(a.BodyPoint[0].transform.position);
+        float hp = a.Enemy_CurrentHp;
+        EngineLoop.RunSeconds(1);
+        Assert.Equal(0, Quaternion.Angle(aim, cam.localRotation), 1);
+        ShootAt(a.BodyPoint[0].transform.position);
+        Assert.True(a.Enemy_CurrentHp < hp);
+    }
+
+    [Fact]
     public void HoldingFireShootsAtTheWeaponsRate()
     {
         Battle(Veteran);
@@ -170,6 +188,18 @@ public class BattleTests
         EngineLoop.RunFrames(3);
         Assert.Equal(loaded - 1, (int)special.CurBulletnum);
         Assert.Equal(normal, (int)Clip.getCurrentBullet());
+    }
+
+    // The shop's M4A1 equipped: the battle's special-clip button offers its clip (item_special_bullet's row for it).
+    [Fact]
+    public void ABattleWithTheShopsM4A1OffersItsSpecialClip()
+    {
+        Battle(() => { Veteran(); Pdm.P_weaponData[0].m_weaponID = 1102001; Pdm.initWeapenData(); });
+        Assert.Equal(1102, (int)Player.WeaponData.wpn_ID);
+        Program.Tap("ReloadSpecialBullet");
+        EngineLoop.RunFrames(2);
+        Assert.True(Program.Tap("BulletclipBuyBoard(Clone)/board/buy"));
+        Assert.Equal((int)Player.WeaponData.BulletItem.item_number, ItemManager.instance.getItemNumById(5102));
     }
 
     [Fact]
