@@ -169,6 +169,44 @@ public class AiTests
         Assert.True(Near(Object.FindObjectOfType<CountDownView>().transform.position, hostage.HitPoint.transform.position, 1));
     }
 
+    static bool SuccessBoardShown() { return GameObject.Find("resultSucess").transform.Find("resultSucessImage").gameObject.activeSelf; }
+
+    [Fact]
+    public void AssassinationTargetShotWinsTheLevel()
+    {
+        Battle(3);
+        EnemyModel target = Enemy(9);
+        while (target.Enemy_CurrentHp > 0) Shoot(target);
+        Assert.True(Within(30, () => { ShootAllBut(target); return SuccessBoardShown(); }));
+        Assert.False(FailBoardShown());
+    }
+
+    [Fact]
+    public void KidnapperShotFreesItsHostageAndTheLevelIsWon()
+    {
+        Battle(12);
+        EnemyModel kidnapper = Enemy(12), hostage = EnemyBornManager.Instance.GetPeople("1");
+        Assert.True(Within(15, () => Object.FindObjectOfType<CountDownView>() != null));
+        while (kidnapper.Enemy_CurrentHp > 0) Shoot(kidnapper);
+        EngineLoop.RunFrames(2);
+        Assert.Equal(3, V<int>(hostage, "m_aiState"));
+        Assert.Null(Object.FindObjectOfType<CountDownView>());
+        Assert.True(Within(30, () => { ShootAllBut(hostage); return SuccessBoardShown(); }));
+        Assert.False(FailBoardShown());
+        Assert.Equal(hostage.enemy_HP, hostage.Enemy_CurrentHp);
+    }
+
+    [Fact]
+    public void KidnapperExecutesItsHostageWhenTheCountdownEndsAndTheLevelFails()
+    {
+        Battle(12);
+        EnemyModel kidnapper = Enemy(12), hostage = EnemyBornManager.Instance.GetPeople("1");
+        Assert.True(Within(15, () => Object.FindObjectOfType<CountDownView>() != null));
+        Assert.False(FailBoardShown());
+        Assert.True(Within(kidnapper.Item_power + 2, FailBoardShown));
+        Assert.Equal(0f, hostage.Enemy_CurrentHp);
+    }
+
     [Fact]
     public void KingShieldChoosesItsSkillsAndItsAxeHurtsThePlayer()
     {

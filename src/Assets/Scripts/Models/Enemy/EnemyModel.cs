@@ -140,6 +140,7 @@ public class EnemyModel : MonoBehaviour
             }
             vp_TargetEvent<DamageInfo>.Register(gameObject, EventName.DAMAGE, Damage);
             vp_TargetEvent<object>.Register(gameObject, EventName.HAND_ATTACK, HandAttack);
+            vp_TargetEvent<EnemyModel>.Register(this, EventName.ENEMYDEAD, Executed);
         }
         SetData(id);
     }
@@ -314,11 +315,25 @@ public class EnemyModel : MonoBehaviour
     }
 
     /// <summary>
-    /// 自爆等非玩家击杀
+    /// 人质被绑匪处决(DelayKill倒计时结束)，任务失败
+    /// </summary>
+    void Executed(EnemyModel model)
+    {
+        if (m_currentHp > 0)
+        {
+            m_currentHp = 0;
+            Dead();
+            vp_GlobalEvent<EnemyModel>.Send(EventName.GAMEFAIL_MODE, this);
+        }
+    }
+
+    /// <summary>
+    /// 自爆等非玩家击杀：按类型处理(DeadHand)；玩家的击杀由EnemyBornManager判定胜负
     /// </summary>
     public void SelfDead()
     {
         m_currentHp = 0;
+        BehaviorUtil.DeadHand(this);
         Dead();
     }
 
@@ -332,7 +347,6 @@ public class EnemyModel : MonoBehaviour
         {
             vp_GlobalEvent<int>.Send(EventName.GUIDE_START, guideKilled);
         }
-        BehaviorUtil.DeadHand(this);
         Stop();
         if (Animator && Animator.isActiveAndEnabled)
         {
@@ -389,5 +403,6 @@ public class EnemyModel : MonoBehaviour
     {
         vp_TargetEvent<DamageInfo>.Unregister(gameObject, EventName.DAMAGE, Damage);
         vp_TargetEvent<object>.Unregister(gameObject, EventName.HAND_ATTACK, HandAttack);
+        vp_TargetEvent<EnemyModel>.Unregister(this, EventName.ENEMYDEAD, Executed);
     }
 }
