@@ -284,6 +284,26 @@ public class MenuTests
     }
 
     [Fact]
+    public void MusicPlaysInTheMenuAndTheBattleAndItsSwitchHoldsAfterARestart()
+    {
+        NewGame();
+        AudioSource music = GameObject.Find(FunctionSwitch.AUDIOMGR).transform.Find("Music").GetComponent<AudioSource>();
+        Assert.Equal(GameDefine.BG_out_music, music.clip.name);
+        Assert.True(music.isPlaying);
+        Tap("SettingButton", "musicVol");
+        Assert.False(music.isPlaying);
+
+        Restart();
+        music = GameObject.Find(FunctionSwitch.AUDIOMGR).transform.Find("Music").GetComponent<AudioSource>();
+        Assert.False(music.isPlaying);
+        Tap("SettingButton", "musicVol", "SettingPanel/closeButton");
+        Assert.True(music.isPlaying);
+        Tap("SceneButton", "level_1", "battleStart", "itemBattleButton");
+        Assert.Equal(GameDefine.BG_in_music, music.clip.name);
+        Assert.True(music.isPlaying);
+    }
+
+    [Fact]
     public void BattlePausePanelSensitivitySliderIsSaved()
     {
         NewGame();

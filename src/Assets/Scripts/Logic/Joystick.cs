@@ -21,6 +21,7 @@ public class Joystick : MonoBehaviour, IDragHandler, IDropHandler
     private void Awake()
     {
         GlobalData.m_curScene = "PlayScene";
+        AudioMusicManager.PlayMusicByID(GameDefine.BG_in_music);
         vp_GlobalEvent.Register(EventName.CAMERAMOVE, new vp_GlobalCallback(EventCameraMove));
         vp_GlobalEvent.Register(EventName.PLAYARRIVE, new vp_GlobalCallback(PlayerArrive));
         EnableCrosshair();

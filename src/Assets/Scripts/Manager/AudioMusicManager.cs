@@ -120,4 +120,32 @@ public static class AudioMusicManager
     {
         m_playing.Clear();
     }
+
+    //背景音乐(菜单BG_out_music，战斗BG_in_music)：在声音管理器下的Music上循环播放，MUSICSTOP停止(true)或恢复(false)
+    private static AudioSource m_music;
+
+    public static void PlayMusicByID(string id)
+    {
+        if (m_music == null)
+        {
+            m_music = new GameObject("Music").AddComponent<AudioSource>();
+            m_music.transform.parent = GameObject.Find(FunctionSwitch.AUDIOMGR).transform;
+            vp_GlobalEvent<bool>.Register(EventName.MUSICSTOP, StopMusic);
+        }
+        m_music.clip = Resources.Load<AudioClip>("Audio/" + id);
+        m_music.loop = true;
+        StopMusic(IsMusicClose);
+    }
+
+    private static void StopMusic(bool stop)
+    {
+        if (stop)
+        {
+            m_music.Stop();
+        }
+        else
+        {
+            m_music.Play();
+        }
+    }
 }

@@ -91,6 +91,7 @@ public class MainUiControl : MonoBehaviour
 	private void Awake () 
 	{
 		GlobalData.m_curScene = "MenuScene";
+		AudioMusicManager.PlayMusicByID(GameDefine.BG_out_music);
 
 		m_animPos = GetComponent<AnimationPosition>();
 		
