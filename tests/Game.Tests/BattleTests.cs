@@ -202,6 +202,22 @@ public class BattleTests
         Assert.Equal((int)Player.WeaponData.BulletItem.item_number, ItemManager.instance.getItemNumById(5102));
     }
 
+    // Every weapon a player can hold (wpnConfig's, but the enemies' 9001) has a special clip of its type, an item of the bag.
+    [Fact]
+    public void EveryPlayersWeaponHasASpecialClipOfItsType()
+    {
+        TestSupport.NewGame();
+        for (int i = 0; i < wpnConfig.Instance().num(); i++)
+        {
+            int wpn = wpnConfig.Instance().getInt(i, "wpn_ID");
+            if (wpn >= 9000) continue;
+            SpecialBulletItem clip = new SpecialBulletItem();
+            clip.LoadSpecialBulletItem(wpn);
+            Assert.Equal(wpnConfig.Instance().getInt(i, "wpn_type"), (int)clip.item_type);
+            Assert.Equal(clip.item_name, items.Instance().getById(clip.item_ID.ToString(), "items_name"));
+        }
+    }
+
     [Fact]
     public void TheWeaponSwitchSwapsToTheOtherWeapon()
     {

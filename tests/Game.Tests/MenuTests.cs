@@ -168,6 +168,31 @@ public class MenuTests
         Assert.Equal("AK47", WeaponName);
     }
 
+    // Each weapon the screen offers has its price; too few diamonds are refused, then two diamond packs buy the SCAR.
+    [Fact]
+    public void WeaponScreenSellsTheWeaponShownForItsPrice()
+    {
+        NewGame();
+        Tap("Imagefuc1");
+        foreach (string tab in new[] { "ImageWep1", "ImageWep2", "ImageWep3" })
+        {
+            Tap(tab);
+            for (int i = 0; i < WeaponDataManager.WEAPONNUM; i++, Tap("ButtonWpRight"))
+                if (Shown("weaponInfoPanel/nohave/buyButton"))
+                    Assert.NotEqual("-1", Text("weaponInfoPanel/nohave/buyButton/diamond/numText"));
+        }
+        Tap("ImageWep1", "ButtonWpRight", "ButtonWpRight");
+        Assert.Equal("SCAR", WeaponName);
+        Assert.Equal("200", Text("weaponInfoPanel/nohave/buyButton/diamond/numText"));
+        Tap("weaponInfoPanel/nohave/buyButton");
+        Assert.Equal(100, (int)Pdm.Diamonds);
+        Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1103));
+        Tap("BackBtn", "Imagefuc5", "bottmBg/Button1", "scoll1/content/goodCell(Clone)/buy", "scoll1/content/goodCell(Clone)/buy", "BackBtn");
+        Tap("Imagefuc1", "ImageWep1", "ButtonWpRight", "ButtonWpRight", "weaponInfoPanel/nohave/buyButton", "dress/dressButton");
+        Assert.Equal(20, (int)Pdm.Diamonds);
+        Assert.Equal(1103, Pdm.GetFirstWeaponIDs() / 1000);
+    }
+
     [Fact]
     public void MainScreenWeaponSlotsOpenTheirWeaponOrTheShop()
     {
