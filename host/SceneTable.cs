@@ -100,7 +100,7 @@ public static partial class SceneTable
         Set(equip, "m_effect", Prefab("effect"));
         Set(equip, "m_effectSmall", Prefab("effect"));
         Put(equip.gameObject, "equipBg/grid/materItem", typeof(EquipMaterItem));
-        Put(equip.gameObject, "ItemGetUi", typeof(ItemGet)).GetComponent<ItemGet>().m_itemGetPrefab = Prefab("itemGetRow", typeof(ItemSingleGet));
+        ItemGetBoard(Put(equip.gameObject, "ItemGetUi"));
         for (int i = 0; i < 5; i++)
         {
             int n = i;
@@ -151,7 +151,7 @@ public static partial class SceneTable
         EngineLoop.Assets["mainUI/ItemCanvas"] = g =>
         {
             Put(g, "", typeof(ItemUiControl)).GetComponent<ItemUiControl>().m_itemPrefab = Prefab("itemCell", typeof(ItemSingleControl));
-            Put(g, "ItemGetUi", typeof(ItemGet)).GetComponent<ItemGet>().m_itemGetPrefab = Prefab("itemGetRow", typeof(ItemSingleGet));
+            ItemGetBoard(Put(g, "ItemGetUi"));
             Put(g, "ItemSellUi", typeof(ItemSell));
             for (int i = 0; i < 5; i++)
             {
@@ -200,7 +200,7 @@ public static partial class SceneTable
             for (int i = 1; i <= 6; i++) Put(g, "weaponUpgradePanel/start/star" + i);
             Put(g, "weaponUpgradePanel/partInfo/grid/materItem", typeof(EquipMaterItem));
             Put(g, "weaponUpgradePanel", typeof(WeaponPartUI)).GetComponent<WeaponPartUI>().UpgradeEffectPrefab = Prefab("effect");
-            Put(g, "ItemGetUi", typeof(ItemGet)).GetComponent<ItemGet>().m_itemGetPrefab = Prefab("itemGetRow", typeof(ItemSingleGet));
+            ItemGetBoard(Put(g, "ItemGetUi"));
         };
         EngineLoop.Assets["common/PresentModel"] = g =>
         {
@@ -236,6 +236,14 @@ public static partial class SceneTable
             Put(g, "board/leftBoard/month", typeof(AttendanceMonth)).GetComponent<AttendanceMonth>().m_itemPrefab = Prefab("attendace/attItem", typeof(AttendanceItem));
             Click(Put(g, "board/closeButton"), b => b.transform.root.GetComponentInChildren<AttendanceMonth>().CloseAttendance());
         };
+    }
+
+    // A where-to-get board (ItemGet): its rows' panel (PanelItemGet, resized to them) and its close button.
+    static void ItemGetBoard(GameObject board)
+    {
+        Put(board, "", typeof(ItemGet)).GetComponent<ItemGet>().m_itemGetPrefab = Prefab("itemGetRow", typeof(ItemSingleGet));
+        Put(board, "Panel/Panel/PanelItemGet", typeof(Image));
+        Click(Put(board, "Panel/Button"), b => b.GetComponentInParent<ItemGet>().gameObject.SetActive(false));
     }
 
     // A battle: the player's rig (Player/Police with the camera root), its covers and cannons, the enemies'
@@ -535,7 +543,7 @@ public static partial class SceneTable
     {
         internal static readonly System.Collections.Generic.List<Action<GameObject>> s_calls = new System.Collections.Generic.List<Action<GameObject>>();
         public int m_call;
-        void Awake() { GetComponent<Button>().onClick.AddListener(() => s_calls[m_call](gameObject)); }
+        void Awake() { GetComponent<Button>().onClick.AddPersistentListener(() => s_calls[m_call](gameObject)); }
     }
 
     static void Show(Transform parent, bool on, params string[] children)

@@ -402,4 +402,20 @@ public class MenuTests
         Tap("lvUp/closeButton");
         Assert.False(Shown("PlayerLvUpUi(Clone)"));
     }
+
+    // The weapon screen's where-to-get board holds its rows in its own PanelItemGet, and its Panel/Button closes it,
+    // again after the screen's own listener on that button (the gun model's return) removed the listeners once.
+    [Fact]
+    public void WhereToGetBoardHoldsItsRowsAndItsButtonClosesIt()
+    {
+        NewGame();
+        Tap("Imagefuc1", "upgrade/upgradeButton");
+        for (int i = 0; i < 2; i++)
+        {
+            Tap("partInfo/grid/materItem(Clone)");
+            Assert.Equal(2, Program.Find("WeaponCanvas/ItemGetUi/Panel/Panel/PanelItemGet").GetComponentsInChildren<ItemSingleGet>().Length);
+            Tap("WeaponCanvas/ItemGetUi/Panel/Button");
+            Assert.False(Shown("WeaponCanvas/ItemGetUi"));
+        }
+    }
 }
