@@ -257,4 +257,24 @@ public class BattleTests
         Assert.True(Player.Hero_CurHP > hp);
         Assert.Equal(2, ItemManager.instance.getItemNumById(403));
     }
+
+    // The shop's M4A1 and FRF2 in the two slots (level 6): the switch swaps back and forth, and each time the weapon
+    // in hand changes and fires.
+    [Fact]
+    public void TheWeaponSwitchSwapsBackAndForthAndEachWeaponFires()
+    {
+        Battle(() => { Veteran(); Pdm.P_weaponData[0].m_weaponID = 1102001; Pdm.P_weaponData[1].m_weaponID = 1203001; Pdm.initWeapenData(); }, 6);
+        foreach (int wpn in new[] { 1203, 1102, 1203, 1102 })
+        {
+            Program.Tap("wp_change");
+            EngineLoop.RunSeconds(1);
+            Assert.Equal(wpn, (int)Player.WeaponData.wpn_ID);
+            Program.Tap("fireButton");
+            EngineLoop.RunSeconds(1);
+            int before = Clip.getCurrentBullet();
+            Program.Drag("fireButton", 0, 0, 10);
+            Assert.True(Clip.getCurrentBullet() < before);
+            EngineLoop.RunSeconds(Player.WeaponData.Weapon_reload_speed + 0.5f);
+        }
+    }
 }
