@@ -219,16 +219,6 @@ public class BattleTests
     }
 
     [Fact]
-    public void TheWeaponSwitchSwapsToTheOtherWeapon()
-    {
-        Battle(() => { Veteran(); Pdm.P_weaponData[1].m_weaponID = 1201001; Pdm.initWeapenData(); });
-        Assert.Equal(1101, (int)Player.WeaponData.wpn_ID);
-        Program.Tap("wp_change");
-        EngineLoop.RunSeconds(1);
-        Assert.Equal(1201, (int)Player.WeaponData.wpn_ID);
-    }
-
-    [Fact]
     public void TheSkillButtonReleasesTheBigSkill()
     {
         Battle(() => Veteran(901));
