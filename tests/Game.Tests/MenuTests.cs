@@ -136,6 +136,7 @@ public class MenuTests
 
     // The weapon screen writes the weapon's name into its typeNameText (WeaponCanvasUI.SetUiData).
     static string WeaponName => Text("weaponInfoPanel/name/typeNameText");
+    static string WeaponPrice => Text("weaponInfoPanel/nohave/buyButton/diamond/numText");
 
     [Fact]
     public void WeaponScreenBrowsesAndEquips()
@@ -179,11 +180,11 @@ public class MenuTests
             Tap(tab);
             for (int i = 0; i < WeaponDataManager.WEAPONNUM; i++, Tap("ButtonWpRight"))
                 if (Shown("weaponInfoPanel/nohave/buyButton"))
-                    Assert.NotEqual("-1", Text("weaponInfoPanel/nohave/buyButton/diamond/numText"));
+                    Assert.NotEqual("-1", WeaponPrice);
         }
         Tap("ImageWep1", "ButtonWpRight", "ButtonWpRight");
         Assert.Equal("SCAR", WeaponName);
-        Assert.Equal("200", Text("weaponInfoPanel/nohave/buyButton/diamond/numText"));
+        Assert.Equal("200", WeaponPrice);
         Tap("weaponInfoPanel/nohave/buyButton");
         Assert.Equal(100, (int)Pdm.Diamonds);
         Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1103));
