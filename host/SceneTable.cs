@@ -81,11 +81,23 @@ public static partial class SceneTable
         Click(Put("MainCanvas/PanelPresent/VipButton"), g => g.GetComponentInParent<MainUiControl>().BuyVip());
         Click(Put("MainCanvas/SettingButton"), g => g.GetComponentInParent<MainUiControl>().GoSetting());
         Click(Put("MainCanvas/SettingPanel/closeButton"), g => g.GetComponentInParent<MainUiControl>().BackTitle());
+        // Its help and about panels (blank: their content is art), each with its return to the settings; the about text
+        // gets the version where it says gameversion.
+        Click(Put("MainCanvas/SettingPanel/helpButton"), g => g.GetComponentInParent<MainUiControl>().GoHelp());
+        Click(Put("MainCanvas/SettingPanel/aboutButton"), g => g.GetComponentInParent<MainUiControl>().GoAbout());
+        Click(Put("MainCanvas/HelpPanel/backButton"), g => g.GetComponentInParent<MainUiControl>().BackSetting());
+        Click(Put("MainCanvas/AboutPanel/backButton"), g => g.GetComponentInParent<MainUiControl>().BackSetting());
+        Put("MainCanvas/AboutPanel/aboutInfo").GetComponent<Text>().text = "Version: gameversion";
         foreach (string s in new[] { "musicVol", "musicEffect", "aimSwitch" }) Put("MainCanvas/SettingPanel/" + s, typeof(SwitchManager));
         Click(Put("MainCanvas/PanelPresent/PresentCenter"), g => g.GetComponentInParent<MainUiControl>().OpenActCenter());
         for (int i = 1; i <= 6; i++) Put("MainCanvas/PanelBtm/Imagefuc" + i, typeof(MainFunc));
-        // The main screen's weapon slots: each opens the weapon screen on its equipped weapon (or the shop's weapons).
-        for (int i = 0; i < 3; i++) Put("MainCanvas/PanelWeapon/Weapon" + i, typeof(MianWeaponSwitch)).GetComponent<MianWeaponSwitch>().m_index = i;
+        // The main screen's weapon slots: each shows its equipped weapon (MainWeaponData) and opens the weapon screen on it
+        // (or the shop's weapons).
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject slot = Put("MainCanvas/PanelWeapon/Weapon" + i, typeof(MianWeaponSwitch), typeof(MainWeaponData));
+            slot.GetComponent<MianWeaponSwitch>().m_index = slot.GetComponent<MainWeaponData>().m_weaponIndexId = i;
+        }
         Put("MainCanvas/PanelInfo", typeof(PlayerDetail));
         Put("MainCanvas/SelectMode", typeof(SelectModeUI));
         Put("MainCanvas/OnlineInfo/ActivityItem/awardItem", typeof(AwardItem));
@@ -131,6 +143,8 @@ public static partial class SceneTable
 
     static void MenuAssets()
     {
+        // The weapons' pictures (wpnConfig's wpn_config), loaded as textures.
+        for (int i = 0; i < wpnConfig.Instance().num(); i++) EngineLoop.AssetTypes[wpnConfig.Instance().get(i, "wpn_config")] = typeof(Texture2D);
         EngineLoop.Assets["mainUI/ShopCanvas"] = g =>
         {
             GoodModel cell = Prefab("goodCell", typeof(GoodModel)).GetComponent<GoodModel>();
@@ -161,6 +175,7 @@ public static partial class SceneTable
             // The sell and where-to-get boards open on the events ItemUiControl registers for them.
             Click(Put(g, "Panel/Panel/ButtonSellShow"), b => vp_GlobalEvent.Send(EventName.ITEMSHOWSELL));
             Click(Put(g, "Panel/Panel/ButtonItemGet"), b => vp_GlobalEvent.Send(EventName.ITEMSHOWGET));
+            Click(Put(g, "Panel/Panel/ButtonItemUse"), b => b.GetComponentInParent<ItemUiControl>().useGoto());
             Click(Put(g, "ItemSellUi/ButtonAdd"), b => b.GetComponentInParent<ItemSell>().changeSellNum(1));
             Click(Put(g, "ItemSellUi/ButtonMinus"), b => b.GetComponentInParent<ItemSell>().changeSellNum(2));
             Click(Put(g, "ItemSellUi/ButtonSell"), b =>
@@ -238,10 +253,12 @@ public static partial class SceneTable
         };
     }
 
-    // A where-to-get board (ItemGet): its rows' panel (PanelItemGet, resized to them) and its close button.
+    // A where-to-get board (ItemGet): its rows (the boards' one row asset, whose go button opens the map on the row's
+    // level), their panel (PanelItemGet, resized to them) and its close button.
     static void ItemGetBoard(GameObject board)
     {
-        Put(board, "", typeof(ItemGet)).GetComponent<ItemGet>().m_itemGetPrefab = Prefab("itemGetRow", typeof(ItemSingleGet));
+        EngineLoop.Assets["host/itemGetRow"] = g => Click(Put(Put(g, "", typeof(ItemSingleGet)), "ButtonGet"), b => b.GetComponentInParent<ItemSingleGet>().goLevel());
+        Put(board, "", typeof(ItemGet)).GetComponent<ItemGet>().m_itemGetPrefab = Resources.Load<GameObject>("host/itemGetRow");
         Put(board, "Panel/Panel/PanelItemGet", typeof(Image));
         Click(Put(board, "Panel/Button"), b => b.GetComponentInParent<ItemGet>().gameObject.SetActive(false));
     }
@@ -473,6 +490,19 @@ public static partial class SceneTable
         });
         // Its buttons wait for the rewards to be counted (SucessBoardManager.EnableButton makes them interactable).
         foreach (string b in new[] { "exitButtonFirst", "nextLevel" }) Put(ui, "Canvas/resultSucess/resultSucessImage/" + b).GetComponent<Button>().interactable = false;
+        // The next level: its board beside the success board (InfoBoardManager, as the map's) shown, filled with the next
+        // level by the button's NextLevelManager, then its start shown with that level's energy; it starts as the retry does.
+        GameObject next = Put(ui, "Canvas/resultSucess/nextLevelBoard", typeof(InfoBoardManager));
+        Click(Put(next, "unlockInfo/battleStart", typeof(RsetScene)), g => g.GetComponent<RsetScene>().ReSetScene());
+        Show(next.transform, false, "unlockInfo/battleStart");
+        next.SetActive(false);
+        Click(Put(ui, "Canvas/resultSucess/resultSucessImage/nextLevel", typeof(NextLevelManager)), g =>
+        {
+            Transform board = g.transform.parent.parent.Find("nextLevelBoard");
+            board.gameObject.SetActive(true);
+            g.GetComponent<NextLevelManager>().RefreshNextLeve();
+            Show(board, true, "unlockInfo/battleStart");
+        });
         Put(ui, "Canvas/dropDiamond", typeof(DropItemHandle)).GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_diamond;
         Put(ui, "Canvas/dropItem", typeof(DropItemHandle)).GetComponent<DropItemHandle>().type = DropItemDataManger.EN_DropItemType.e_equip;
         // The endless battle's board: back to the menu or again, as the fail board's buttons do; they too wait for its count.

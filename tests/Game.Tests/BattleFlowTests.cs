@@ -189,6 +189,25 @@ public class BattleFlowTests
         Assert.Equal("MenuScene", EngineLoop.CurrentScene);
     }
 
+    // The success board's next level shows that level's board (its name, its energy), whose start begins it as the retry does.
+    [Fact]
+    public void SuccessBoardsNextLevelShowsTheNextLevelsBoardWhoseStartBeginsIt()
+    {
+        ToBattle();
+        Learn();
+        KillAll();
+        EngineLoop.RunSeconds(7.5f);
+        Assert.True(Program.Tap("nextLevel"));
+        EngineLoop.RunFrames(30);
+        Assert.Equal(level.Instance().getById("2", "name"), Text("nextLevelBoard/Image/info_text"));
+        Assert.Equal("-5", Text("nextLevelBoard/unlockInfo/battleStart/Energy/Text"));
+        int energy = EnergyMgr.Instance.getCurrentEnergy();
+        Assert.True(Program.Tap("nextLevelBoard/unlockInfo/battleStart"));
+        EngineLoop.RunFrames(120);
+        Assert.Equal("PlayScene_2", EngineLoop.CurrentScene);
+        Assert.Equal(energy - 5, EnergyMgr.Instance.getCurrentEnergy());
+    }
+
     [Fact]
     public void ALevelUpPastLevelThreeOpensItsBoardWhoseCloseStartsTheGuidesLastStep()
     {

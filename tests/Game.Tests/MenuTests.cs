@@ -114,6 +114,33 @@ public class MenuTests
         Assert.Equal(level.Instance().getById("1", "name"), rows[0].transform.Find("TextGetLevel").GetComponent<Text>().text);
     }
 
+    // A where-to-get row's go opens the map on its level when that level is open (then its battle), else does nothing.
+    [Fact]
+    public void WhereToGetRowGoesToItsLevelOnlyWhenItIsOpen()
+    {
+        NewGame(() => ItemManager.instance.AddItem(3001, 1));
+        Tap("Imagefuc3", "ButtonItemGet", "PanelItemGet/itemGetRow(Clone)/ButtonGet#2");
+        Assert.StartsWith("ItemCanvas", MainFunc.m_currentMenu.name);
+        Tap("PanelItemGet/itemGetRow(Clone)/ButtonGet");
+        Assert.StartsWith("LevelCanvas", MainFunc.m_currentMenu.name);
+        Assert.Equal(level.Instance().getById("1", "name"), Text("infoBoard/Image/info_text"));
+        Tap("battleStart", "itemBattleButton");
+        EngineLoop.RunFrames(120);
+        Assert.Equal("PlayScene_1", EngineLoop.CurrentScene);
+    }
+
+    // The bag's use sends a part material to the weapon screen; an item the bag sends nowhere greys it.
+    [Fact]
+    public void BagUseSendsPartsToTheWeaponScreen()
+    {
+        NewGame(() => { ItemManager.instance.AddItem(401, 1); ItemManager.instance.AddItem(3001, 1); });
+        Tap("Imagefuc3");
+        Assert.Equal(401, ItemManager.instance.getCurrentItemId());
+        Assert.False(Program.Find("ButtonItemUse").GetComponent<Button>().interactable);
+        Tap("itemBtn3", "ButtonItemUse");
+        Assert.StartsWith("WeaponCanvas", MainFunc.m_currentMenu.name);
+    }
+
     [Fact]
     public void ItemChoiceBeforeABattleBuysItemsAndABuff()
     {
@@ -151,6 +178,21 @@ public class MenuTests
         Assert.Equal(1102, Pdm.GetFirstWeaponIDs() / 1000);
         Tap("ButtonWpLeft");
         Assert.Equal("AK47", WeaponName);
+    }
+
+    // The main screen's cards show the equipped weapons (name, power with its parts, level, stars), an empty slot its
+    // cover; back from equipping, card 0 shows the new weapon.
+    [Fact]
+    public void MainScreenWeaponCardsShowTheEquippedWeapons()
+    {
+        NewGame();
+        Assert.Equal("AK47 155 Lv.1", Text("Weapon0/gunName") + " " + Text("Weapon0/TextWpower2") + " " + Text("Weapon0/lvText"));
+        Assert.Equal(2, Array.FindAll(Program.Find("Weapon0/ImageStar").GetComponentsInChildren<Image>(), i => i.enabled).Length);
+        Assert.True(Shown("Weapon1/PanelCover") && Shown("Weapon2/PanelCover"));
+        Assert.Equal("", Text("Weapon1/gunName"));
+        BuyM4A1();
+        Tap("Imagefuc1", "ButtonWpRight", "dress/dressButton", "BackBtn");
+        Assert.Equal("M4A1 175", Text("Weapon0/gunName") + " " + Text("Weapon0/TextWpower2"));
     }
 
     // The AWP and the M200 from earlier games (the first sniper owned is put in the second slot).
@@ -369,6 +411,20 @@ public class MenuTests
         Assert.Equal("OFF", Text("musicEffect/Text"));
         Assert.Equal("OFF", Text("musicVol/Text"));
         Assert.Equal(aim, !Pdm.IsAssistAim);
+    }
+
+    // The settings panel's help and about switch to their panels (the about with the version) and back.
+    [Fact]
+    public void SettingsHelpAndAboutOpenTheirPanelsAndReturn()
+    {
+        NewGame();
+        Tap("SettingButton", "helpButton");
+        Assert.True(Shown("MainCanvas/HelpPanel") && !Shown("MainCanvas/SettingPanel"));
+        Tap("HelpPanel/backButton", "aboutButton");
+        Assert.True(Shown("MainCanvas/AboutPanel") && !Shown("MainCanvas/HelpPanel"));
+        Assert.Equal("Version: " + FunctionSwitch.VERSION, Text("AboutPanel/aboutInfo"));
+        Tap("AboutPanel/backButton");
+        Assert.True(Shown("MainCanvas/SettingPanel") && !Shown("MainCanvas/AboutPanel"));
     }
 
     [Fact]
