@@ -184,6 +184,8 @@ public static partial class SceneTable
                 b.transform.parent.gameObject.SetActive(false);
             });
         };
+        // The where-to-get boards' row (one asset for the three boards): its go button opens the map on the row's level.
+        EngineLoop.Assets["host/itemGetRow"] = g => Click(Put(Put(g, "", typeof(ItemSingleGet)), "ButtonGet"), b => b.GetComponentInParent<ItemSingleGet>().goLevel());
         EngineLoop.Assets["mainUI/RoleCanvas"] = g => Put(g, "", typeof(RoleUI));
         EngineLoop.Assets["mainUI/MissionCanvas"] = g =>
         {
@@ -253,11 +255,10 @@ public static partial class SceneTable
         };
     }
 
-    // A where-to-get board (ItemGet): its rows (the boards' one row asset, whose go button opens the map on the row's
-    // level), their panel (PanelItemGet, resized to them) and its close button.
+    // A where-to-get board (ItemGet): its rows (the boards' one row asset), their panel (PanelItemGet, resized to them)
+    // and its close button.
     static void ItemGetBoard(GameObject board)
     {
-        EngineLoop.Assets["host/itemGetRow"] = g => Click(Put(Put(g, "", typeof(ItemSingleGet)), "ButtonGet"), b => b.GetComponentInParent<ItemSingleGet>().goLevel());
         Put(board, "", typeof(ItemGet)).GetComponent<ItemGet>().m_itemGetPrefab = Resources.Load<GameObject>("host/itemGetRow");
         Put(board, "Panel/Panel/PanelItemGet", typeof(Image));
         Click(Put(board, "Panel/Button"), b => b.GetComponentInParent<ItemGet>().gameObject.SetActive(false));
