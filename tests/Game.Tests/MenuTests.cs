@@ -165,10 +165,16 @@ public class MenuTests
     static string WeaponName => Text("weaponInfoPanel/name/typeNameText");
     static string WeaponPrice => Text("weaponInfoPanel/nohave/buyButton/diamond/numText");
 
+    // The main screen's cards show the equipped weapons (name, power with its parts, level, stars), an empty slot its
+    // cover; back from equipping on the weapon screen, card 0 shows the new weapon.
     [Fact]
-    public void WeaponScreenBrowsesAndEquips()
+    public void WeaponScreenBrowsesAndEquipsWhatTheMainScreensCardsShow()
     {
         NewGame();
+        Assert.Equal("AK47 155 Lv.1", Text("Weapon0/gunName") + " " + Text("Weapon0/TextWpower2") + " " + Text("Weapon0/lvText"));
+        Assert.Equal(2, Array.FindAll(Program.Find("Weapon0/ImageStar").GetComponentsInChildren<Image>(), i => i.enabled).Length);
+        Assert.True(Shown("Weapon1/PanelCover") && Shown("Weapon2/PanelCover"));
+        Assert.Equal("", Text("Weapon1/gunName"));
         BuyM4A1();
         Tap("Imagefuc1");
         Assert.Equal("AK47", WeaponName);
@@ -178,20 +184,7 @@ public class MenuTests
         Assert.Equal(1102, Pdm.GetFirstWeaponIDs() / 1000);
         Tap("ButtonWpLeft");
         Assert.Equal("AK47", WeaponName);
-    }
-
-    // The main screen's cards show the equipped weapons (name, power with its parts, level, stars), an empty slot its
-    // cover; back from equipping, card 0 shows the new weapon.
-    [Fact]
-    public void MainScreenWeaponCardsShowTheEquippedWeapons()
-    {
-        NewGame();
-        Assert.Equal("AK47 155 Lv.1", Text("Weapon0/gunName") + " " + Text("Weapon0/TextWpower2") + " " + Text("Weapon0/lvText"));
-        Assert.Equal(2, Array.FindAll(Program.Find("Weapon0/ImageStar").GetComponentsInChildren<Image>(), i => i.enabled).Length);
-        Assert.True(Shown("Weapon1/PanelCover") && Shown("Weapon2/PanelCover"));
-        Assert.Equal("", Text("Weapon1/gunName"));
-        BuyM4A1();
-        Tap("Imagefuc1", "ButtonWpRight", "dress/dressButton", "BackBtn");
+        Tap("BackBtn");
         Assert.Equal("M4A1 175", Text("Weapon0/gunName") + " " + Text("Weapon0/TextWpower2"));
     }
 
