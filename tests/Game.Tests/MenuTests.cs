@@ -223,7 +223,9 @@ public class MenuTests
         Tap("weaponInfoPanel/nohave/buyButton");
         Assert.Equal(100, (int)Pdm.Diamonds);
         Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1103));
-        Tap("BackBtn", "Imagefuc5", "bottmBg/Button1", "scoll1/content/goodCell(Clone)/buy", "scoll1/content/goodCell(Clone)/buy", "BackBtn");
+        // Refused, it offers the diamond gift, whose close returns to the weapon screen.
+        Assert.True(Shown("PresentModel(Clone)"));
+        Tap("CurUi/PreBoard/CloseButton", "BackBtn", "Imagefuc5", "bottmBg/Button1", "scoll1/content/goodCell(Clone)/buy", "scoll1/content/goodCell(Clone)/buy", "BackBtn");
         Tap("Imagefuc1", "ImageWep1", "ButtonWpRight", "ButtonWpRight", "weaponInfoPanel/nohave/buyButton", "dress/dressButton");
         Assert.Equal(20, (int)Pdm.Diamonds);
         Assert.Equal(1103, Pdm.GetFirstWeaponIDs() / 1000);

@@ -111,6 +111,7 @@ public class PopUiManager
                 ShowPresentPopUI(type);
                 break;
             default:
+                ShowPresentPopUI(type);
                 break;
 
         }
