@@ -32,7 +32,7 @@ public static class Tools
         Decimal arg0 = Convert.ToDecimal(value);
         Decimal arg1 = Convert.ToDecimal(100);
 
-        return (arg0 * arg1).ToString().TrimEnd('0').TrimEnd('.') + "%";
+        return (arg0 * arg1).ToString("0.############################") + "%";
     }
 
     /// <summary>
@@ -43,7 +43,7 @@ public static class Tools
         Decimal value0 = Convert.ToDecimal(arg0);
         Decimal value1 = Convert.ToDecimal(arg1);
 
-        return (value0 + value1).ToString().TrimEnd('0').TrimEnd('.');
+        return (value0 + value1).ToString("0.############################");
     }
     #endregion
 
