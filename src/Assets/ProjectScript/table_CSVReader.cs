@@ -163,7 +163,7 @@ public class CSVReader
         {
             item.TryGetValue(typeName, out value);
         }
-		if (value ==string.Empty)
+		if (string.IsNullOrEmpty(value))
 		{
 			value="-1";
 		}
