@@ -193,7 +193,7 @@ public class CoversManager : MonoBehaviour
             if (curIndex + 1 > m_endPosList.Count - 1)
             {
                 runDir *= -1;
-                curIndex--;
+                curIndex = Mathf.Max(curIndex - 1, 0);
                 return m_endPosList[curIndex];
             }
             else
@@ -207,7 +207,7 @@ public class CoversManager : MonoBehaviour
             if (curIndex - 1 < 0)
             {
                 runDir *= -1;
-                curIndex++;
+                curIndex = Mathf.Min(curIndex + 1, m_endPosList.Count - 1);
                 return m_endPosList[curIndex];
             }
             else

@@ -160,7 +160,7 @@ public class CannonsManager : MonoBehaviour
 			if (this.curIndex + 1 > this.m_endPosList.Count - 1)
 			{
 				this.runDir *= -1;
-				this.curIndex--;
+				this.curIndex = Mathf.Max(this.curIndex - 1, 0);
 				result = this.m_endPosList[this.curIndex];
 			}
 			else
@@ -172,7 +172,7 @@ public class CannonsManager : MonoBehaviour
 		else if (this.curIndex - 1 < 0)
 		{
 			this.runDir *= -1;
-			this.curIndex++;
+			this.curIndex = Mathf.Min(this.curIndex + 1, this.m_endPosList.Count - 1);
 			result = this.m_endPosList[this.curIndex];
 		}
 		else
