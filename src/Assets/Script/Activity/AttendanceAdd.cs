@@ -140,7 +140,8 @@ public class AttendanceAdd : MonoBehaviour {
     public void GetAward() {
         m_checkText.gameObject.SetActive(true);
         m_checkText.DOLocalMoveY(m_checkText.localPosition.y + 120, 1.5f).OnComplete(HideCheckText);
-        for (int i = 1; i <= 3; i++) {
+        int iAddItemCount = sign_in_total.Instance().getIntById(m_awardID + "", "items_nub");
+        for (int i = 1; i <= iAddItemCount; i++) {
             GameDefine.ObjectInfo info;
             info.objectId = sign_in_total.Instance().getIntById(m_awardID + "", "items_ID" + i);
             info.objectType = (GameDefine.EN_ObjectType)sign_in_total.Instance().getIntById(m_awardID + "", "items_type" + i);
