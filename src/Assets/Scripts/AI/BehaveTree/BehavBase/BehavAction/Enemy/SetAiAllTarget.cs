@@ -71,7 +71,7 @@ namespace BehaviorDesigner.Runtime.Tasks
             {
                 for (int i = 0; i < m_enemyModel.attack_pos.Length; i++)
                 {
-                    if (i > 0 && (i == (m_enemyModel.attack_pos.Length - 2)))
+                    if (i > 0 && (i == (m_enemyModel.attack_pos.Length - 2)) && m_allTarget.Value.Count > 0)
                     {
                         Vector3 lastTarget = m_allTarget.Value[m_allTarget.Value.Count - 1];
                         Owner.SetVariableValue("m_lastTarget", lastTarget);
@@ -98,6 +98,7 @@ namespace BehaviorDesigner.Runtime.Tasks
                         if (blindagePoint == null)
                         {
                             LogSystem.Logger.Log("can not find " + blindage);
+                            continue;
                         }
                         var target = blindagePoint.transform.position + blindagePoint.transform.rotation * (Vector3.back * m_back_distance + temp);
                         m_allTarget.Value.Add(target);

@@ -29,6 +29,8 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
             if (m_enemy.Loaded)
             {
                 Transform TargetTrans = EnemyBornManager.Instance.Blindage.Find("blindage_" + m_enemy.attack_pos[0]);
+                if (TargetTrans == null)
+                    return;
                 m_target = TargetTrans.position;
                 this.Owner.SetVariableValue("m_target", m_target);
                 m_dir = (m_target - transform.position).normalized;

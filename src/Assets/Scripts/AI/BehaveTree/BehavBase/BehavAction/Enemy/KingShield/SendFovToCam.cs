@@ -25,6 +25,8 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
             if (m_tar.Value == Vector3.zero)
             {
                 var blindagePoint = EnemyBornManager.Instance.Blindage.Find("blindage_" + m_enemy.attack_pos[0]);
+                if (blindagePoint == null)
+                    return;
                 m_tar = blindagePoint.transform.position;
                 Owner.SetVariableValue("m_target", m_tar.Value);
             }
