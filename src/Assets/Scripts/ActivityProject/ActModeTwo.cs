@@ -109,7 +109,7 @@ public class ActModeTwo : UIActMode
 
     private void CanGetAward(HTTPRequest originalRequest, HTTPResponse response)
     {
-        if (response != null)
+        if (response != null && m_act.m_mission.m_tasksStates[0] == 2)
         {
             System.DateTime data = HttpUtility.StrToDateTime(response.DataAsText);
             System.DateTime beginDt = System.Convert.ToDateTime(m_act.m_beginTime);
