@@ -248,7 +248,7 @@ public class CameraAction : MonoBehaviour
 
     IEnumerator RorateCamera(Transform _target, float _time)
     {
-        while (Vector3.Distance(m_camera.transform.eulerAngles, _target.eulerAngles) > 1.0f)
+        while (Quaternion.Angle(m_camera.transform.rotation, _target.rotation) > 1.0f)
         {
             m_camera.transform.rotation = Quaternion.Lerp(m_camera.transform.rotation, _target.rotation, Time.deltaTime * _time);
             yield return null;
@@ -271,7 +271,7 @@ public class CameraAction : MonoBehaviour
 
     IEnumerator FadeCamera(float _target)
     {
-        while (Mathf.Abs(m_curFadeAlpha - _target) > 0.5f)
+        while ((_target - m_curFadeAlpha) * m_FadeDir > 0f)
         {
             m_color = GUI.color;
             m_curFadeAlpha += m_FadeDir * 0.1f;
@@ -332,7 +332,7 @@ public class CameraAction : MonoBehaviour
         while (tim > 0)
         {
             tim -= Time.deltaTime;
-            _fov += _speed * Time.deltaTime / _time;
+            _fov += _speed * Time.deltaTime;
             _fov = Mathf.Clamp(_fov, _down, _up);
             m_camera.fieldOfView = _fov;
 
