@@ -60,6 +60,7 @@ public class AvatarBomb : MonoBehaviour
     {
         AudioMusicManager.PlayEffectByID("fight_rocket", base.GetComponent<AudioSource>());
         m_IsFire = true;
+        m_pos = m_transform.position;
         m_transform.forward = (m_target - m_transform.position).normalized;
     }
 
