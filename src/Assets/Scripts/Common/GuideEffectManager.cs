@@ -44,6 +44,11 @@ public class GuideEffectManager : MonoBehaviour, IPointerClickHandler
 		showJoystickPause();
 		showMasking();
 		showHighlightButton();
+		if(guide.Instance().getIntById(m_currentID.ToString(),"button") != -1 && m_Highlightbutton == null)
+		{
+			GuideManager.is_guideing = false;
+			return;
+		}
 		showHand();
 		showTipsBoard();
 		showCloseUp();
@@ -66,7 +71,14 @@ public class GuideEffectManager : MonoBehaviour, IPointerClickHandler
 	{
 		if(guide.Instance().getIntById(m_currentID.ToString(),"button") != -1)
 		{
-			m_Highlightbutton = ReturnHighLightButton();
+			try
+			{
+				m_Highlightbutton = ReturnHighLightButton();
+			}
+			catch(System.NullReferenceException)
+			{
+				m_Highlightbutton = null;
+			}
 			if(m_Highlightbutton == null)
 			{
 				LogSystem.Logger.LogError("Get m_Highlightbutton Fialed!!!!");
@@ -118,8 +130,11 @@ public class GuideEffectManager : MonoBehaviour, IPointerClickHandler
 			hand_parent.gameObject.SetActive(true);
 			int pos_x = guide.Instance().getIntById(m_currentID.ToString(),"finger_X");
 			int pos_y = guide.Instance().getIntById(m_currentID.ToString(),"finger_Y");
-			hand_parent.localPosition = new Vector3(m_Highlightbutton.localPosition.x + pos_x,m_Highlightbutton.localPosition.y+pos_y,m_Highlightbutton.localPosition.z);
-			hand_parent.SetSiblingIndex(m_Highlightbutton.GetSiblingIndex()+1);
+			if(m_Highlightbutton)
+			{
+				hand_parent.localPosition = new Vector3(m_Highlightbutton.localPosition.x + pos_x,m_Highlightbutton.localPosition.y+pos_y,m_Highlightbutton.localPosition.z);
+				hand_parent.SetSiblingIndex(m_Highlightbutton.GetSiblingIndex()+1);
+			}
 
 			if(guide.Instance ().getIntById (m_currentID.ToString (), "finger_ctrl") == (int)GuideFingerMove.GUIDE_FINGER_UP_DOWN) {
 				hand_parent.Find ("handImage").GetComponent<Animator>().SetBool ("isSlider", false);
