@@ -150,6 +150,7 @@ public class PlayerDataManager
 
     public void SetPlayerData(P_RoleData _data)
     {
+        P_playerData = _data;
         if (m_playerData != null)
         {
             m_playerData.initAllData(P_playerData.m_roleID, P_playerData.m_level, P_weaponData[0].m_weaponID, P_playerData.m_equipID);
@@ -432,7 +433,7 @@ public class PlayerDataManager
         {
             if ((int)P_itemData[i].m_itemID == (int)_id)
             {
-                P_itemData[i].m_itemNum = _num;
+                P_itemData[i].m_itemNum += _num;
             }
         }
     }
