@@ -548,7 +548,7 @@ public class FPSCameraController : MonoBehaviour
          while (Mathf.Abs(m_transform.localPosition.x - _value.x) > 0.05f)
         {
             Vector3 per_value;
-            if (_value.x > 0)
+            if (_value.x > m_transform.localPosition.x)
             {
                 per_value.x = Mathf.Abs(m_transform.localPosition.x - _value.x) / 10;
                 per_value.y = 0;
@@ -577,7 +577,7 @@ public class FPSCameraController : MonoBehaviour
             m_moveper_value.x = Mathf.Abs(m_transform.localPosition.x - m_TargetPosition.x) / 10;
             m_moveper_value.y = 0;
             m_moveper_value.z = 0;
-            if (m_TargetPosition.x > 0)
+            if (m_TargetPosition.x > m_transform.localPosition.x)
             {
                 m_transform.localPosition += m_moveper_value;
             }
