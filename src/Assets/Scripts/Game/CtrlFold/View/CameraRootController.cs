@@ -190,7 +190,7 @@ public class CameraRootController : MonoBehaviour
 		{
 			BattleUIManager.Instance.SetTouchEnable(false);
 			this.m_transform.rotation = Quaternion.Lerp(this.m_transform.rotation, Quaternion.Euler(this.m_targetRotation), Time.deltaTime * 10f);
-			if (Vector3.Distance(this.m_transform.rotation.eulerAngles, this.m_targetRotation) < 4.5f)
+			if (Quaternion.Angle(this.m_transform.rotation, Quaternion.Euler(this.m_targetRotation)) < 4.5f)
 			{
 				BattleUIManager.Instance.HideEventMask(true, BattleUIManager.HideMaskType.E_CameraRoot);
 				BattleUIManager.Instance.SetTouchEnable(true);
