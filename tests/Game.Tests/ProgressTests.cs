@@ -155,8 +155,11 @@ public class ProgressTests
         Assert.True(Shown(At("ActCenter/ScrollRect/Grid").GetChild(3), "Past"));
         Transform task = At("TaskItem(Clone)/GetButton").parent;
         Assert.Equal("X1000", task.Find("RewardItem_1/Text").GetComponent<Text>().text);
+        // Tapped twice before the server's answer: rewarded once.
+        Program.Tap("TaskItem(Clone)/GetButton");
         Tap("TaskItem(Clone)/GetButton");
-        Until(() => Shown(task, "GotButton"));
+        Until(() => EngineLoop.RequestsInFlight == 0 && Shown(task, "GotButton"));
+        EngineLoop.Frame();
         Assert.Equal(gold + 1000, Gold);
         Assert.Equal((gold + 1000).ToString(), Text("TextGold"));
 

@@ -94,6 +94,9 @@ public class UITaskItem : MonoBehaviour {
 	
 	private void CanGetAward(HTTPRequest originalRequest, HTTPResponse response) {
 		if (response != null) {
+			if (m_act.m_mission.m_tasksStates[m_index] != (ObscuredInt)(int)UDActMgr.State.k_canGet) {
+				return;
+			}
 			System.DateTime nowTime = HttpUtility.StrToDateTime(response.DataAsText);
 			System.DateTime beginTime = System.Convert.ToDateTime(m_act.m_beginTime);
 			System.DateTime endTime = System.Convert.ToDateTime(m_act.m_endTime);
