@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public class Joystick : MonoBehaviour, IDragHandler, IDropHandler
+public class Joystick : MonoBehaviour, IDragHandler, IDropHandler, IEndDragHandler
 {
     private bool m_UseMobileInput;
     private Vector2 m_direction = Vector2.zero;
@@ -89,6 +89,11 @@ public class Joystick : MonoBehaviour, IDragHandler, IDropHandler
         {
             m_camera.OnDrop(eventData);
         }
+    }
+
+    public void OnEndDrag(PointerEventData eventData)
+    {
+        OnDrop(eventData);
     }
 
     public void OnDrag(PointerEventData eventData)
