@@ -62,12 +62,14 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop, playOnAwake = true;
         public float dopplerLevel = 1;
-        [NonSerialized] bool playing; [NonSerialized] float start;
+        [NonSerialized] bool playing, paused; [NonSerialized] float start;
         // A clip sounds for a nominal 1 s unless it loops.
         public bool isPlaying => playing && (loop || Time.time - start < 1);
-        public void Play() { playing = clip != null; start = Time.time; }
-        public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
+        public void Play() { playing = clip != null; paused = false; start = Time.time; }
+        public void Stop() { playing = paused = false; }
+        public void Pause() { if (isPlaying) { paused = true; playing = false; start = Time.time - start; } }
+        // Resumes only what Pause stopped while it still sounded.
+        public void UnPause() { if (paused) { playing = true; start = Time.time - start; } paused = false; }
     }
     public class ParticleSystem : Component { public void Play() { } }
 

@@ -111,7 +111,7 @@ public static class AudioMusicManager
         {
             if (source != null && source.clip != null)
             {
-                source.Play();
+                source.UnPause();
             }
         }
     }
