@@ -92,7 +92,7 @@ public class PlayerRootController : MonoBehaviour
         if (m_IsSmoothRotate)
         {
             m_transform.rotation = Quaternion.Lerp(transform.rotation, m_targetRotation, Time.deltaTime * 5);
-            if (Vector3.Distance(m_transform.rotation.eulerAngles, m_targetRotation.eulerAngles) < 1)
+            if (Quaternion.Angle(m_transform.rotation, m_targetRotation) < 1)
             {
                 m_IsSmoothRotate = false;
                 if (m_RotateTag == 2)
@@ -143,6 +143,7 @@ public class PlayerRootController : MonoBehaviour
         {
             m_IsShakeSnip = _value;
             m_SniperShake = playerdata.WeaponData.stability_angle;
+            StopCoroutine("SniperShakeFrame");
             SniperShake();
         }
         else
