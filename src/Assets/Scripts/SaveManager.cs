@@ -274,7 +274,7 @@ public class SaveManager
         }
         int[] tempStates = SaveUtilty.GetIntArray("PowerStages");
         int[] tempReward = SaveUtilty.GetIntArray("PowerStages_reward");
-        if (tempStates.Length <= 0 || tempReward.Length <=0)
+        if (tempStates.Length < num || tempReward.Length < num || tempStates.Length <= 0 || tempReward.Length <=0)
         {
             //初始化奖励
             for (int i = 0; i < num; i++)
@@ -289,6 +289,11 @@ public class SaveManager
                 {
                     int reward2 = endless_reward.Instance().getIntById((i + 1).ToString(), "reward_ID2");
                     powerStage[i].m_rewardID = UnityEngine.Random.Range(reward1, reward2+1);
+                }
+                if (i < tempStates.Length && i < tempReward.Length)
+                {
+                    powerStage[i].m_state = tempStates[i];
+                    powerStage[i].m_rewardID = tempReward[i];
                 }
             }
             return powerStage;
@@ -330,7 +335,7 @@ public class SaveManager
         }
         int[] rankStates = SaveUtilty.GetIntArray("RankAwards");
         int[] rankReward = SaveUtilty.GetIntArray("RankAwards_reward");
-        if (rankStates.Length <= 0)
+        if (rankStates.Length <= 0 || rankStates.Length < num || rankReward.Length < num)
         {
             for (int i = 0; i < num; i++)
             {
@@ -354,6 +359,11 @@ public class SaveManager
                     {
                         rankAward[i].m_rewardID = 10500;
                     }
+                }
+                if (i < rankStates.Length && i < rankReward.Length)
+                {
+                    rankAward[i].m_state = rankStates[i];
+                    rankAward[i].m_rewardID = (i == 0 && WeaponDataManager.instance.IsNoHaveGunById(1304)) ? 10100 : rankReward[i];
                 }
             }
             return rankAward;
@@ -841,6 +851,7 @@ public class SaveManager
     //保存引导
     public void saveGuide(ObscuredInt type,ObscuredInt guideStep)
     {
+        if (m_guide == null) { loadGuide(type); }
         if (m_guide.Length == 0)
         {
             m_guide = loadLevelStatus();
