@@ -96,7 +96,7 @@ public class ScanEnemy : MonoBehaviour
             case ShowType.T_Scaning:
                 if (m_TScaningPlane)
                 {
-                    m_TScaningPlane.gameObject.SetActive(false);
+                    m_TScaningPlane.gameObject.SetActive(true);
                 }
                 if (m_TNotTarget)
                 {
