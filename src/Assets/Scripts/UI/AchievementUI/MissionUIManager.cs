@@ -232,7 +232,7 @@ public class MissionUIManager : MonoBehaviour
         if (m_currentContent.condition.conditionId == MissionDataManager.EN_missionConditionId.e_buyVip)
         {
             System.DateTime totalTime = System.DateTime.Now;
-            if (totalTime > SaveManager.Instance.getLastGetVipAwardDate().Date)
+            if (totalTime.Date > SaveManager.Instance.getLastGetVipAwardDate().Date)
             {
                 ReceiveAward();
                 SaveManager.Instance.saveLastGetVipAwardDate(System.DateTime.Now);
