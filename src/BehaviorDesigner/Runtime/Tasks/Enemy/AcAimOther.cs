@@ -48,7 +48,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
 
         void TurnToTarget()
         {
-            if (m_target != null)
+            if (m_target != null && m_target.Value != null)
             {
                 this.transform.LookAt(m_target.Value.position + Vector3.down * Mathf.Abs(m_head.position.y - this.transform.position.y));
                 if (m_slot)
