@@ -45,6 +45,7 @@ public class GameCommomHandle
     }
     public void LerpPosition(Transform _transform, Vector3 _target, float time, float _pretime, ArgCallback func, object arguments)
     {
+        m_CallBack = null;
         m_ArgCallBack = func;
         m_Arguments = arguments;
         m_TargetTransform = _transform;
@@ -74,6 +75,8 @@ public class GameCommomHandle
             {
                 m_CallBack();
             }
+            m_ArgCallBack = null;
+            m_CallBack = null;
         }
         m_TimeCount -= m_PreTime;
         if (m_TimeCount <= 0)
@@ -125,12 +128,13 @@ public class GameCommomHandle
     }
     public void CTLerpRotation(Transform _transform, Quaternion _target, float time, float _pretime, ArgCallback func)
     {
-        CTLerpRotation(_transform, _target, time, _pretime, null, null);
+        CTLerpRotation(_transform, _target, time, _pretime, func, null);
     }
     public void CTLerpRotation(Transform _transform, Quaternion _target, float time, float _pretime, ArgCallback func, object arguments)
     {
         m_ArgCallBack = func;
         m_Arguments = arguments;
+        m_CallBack = null;
         m_TargetTransform = _transform;
         m_TargetRotation = _target;
         m_TimeCount = time;
@@ -140,9 +144,9 @@ public class GameCommomHandle
     void RotationUpdate()
     {
         m_TargetTransform.localRotation = Quaternion.Lerp(m_TargetTransform.localRotation, m_TargetRotation, m_TimeCount);
-        if (Vector3.Distance(m_TargetTransform.rotation.eulerAngles, m_TargetRotation.eulerAngles) < 1)
+        if (Quaternion.Angle(m_TargetTransform.localRotation, m_TargetRotation) < 1)
         {
-            if (m_Arguments != null && m_ArgCallBack != null)
+            if (m_ArgCallBack != null)
             {
                 m_ArgCallBack(m_Arguments);
             }
@@ -150,6 +154,8 @@ public class GameCommomHandle
             {
                 m_CallBack();
             }
+            m_ArgCallBack = null;
+            m_CallBack = null;
         }
         m_TimeCount -= m_PreTime;
         if (m_TimeCount <= 0)
