@@ -140,7 +140,7 @@ public class BaseEnemy : MonoBehaviour
     //角色蹲下
     public void RoleCrouch(bool _Crouch = true)
     {
-        if (m_RoleActionType == GameDefine.RoleActionType.E_CrouchLeft || m_RoleActionType == GameDefine.RoleActionType.E_CrouchRight)
+        if (_Crouch && (m_RoleActionType == GameDefine.RoleActionType.E_CrouchLeft || m_RoleActionType == GameDefine.RoleActionType.E_CrouchRight))
             return;
         if (_Crouch)
         {
@@ -158,6 +158,7 @@ public class BaseEnemy : MonoBehaviour
         else
         {
             ChangeStateRecover(GameDefine.RoleActionType.E_Idle);
+            m_RoleActionType = GameDefine.RoleActionType.E_Idle;
         }
 
     }
@@ -173,7 +174,10 @@ public class BaseEnemy : MonoBehaviour
         if (_fire)
             ChangeStateRecover(GameDefine.RoleActionType.E_Fire);
         else
+        {
             ChangeStateRecover(GameDefine.RoleActionType.E_Idle);
+            m_RoleActionType = GameDefine.RoleActionType.E_Idle;
+        }
     }
     //角色死亡
     public void RoleDead()
