@@ -49,6 +49,7 @@ public class EffectOnRole : MonoBehaviour
 
             m_effect.SetActive(true);
         }
+        if (m_curEffctType == _value)
         switch (_value)
         {
             case GameDefine.E_EffectType.E_BulletLine:
@@ -64,6 +65,7 @@ public class EffectOnRole : MonoBehaviour
         {
             m_effect.SetActive(false);
         }
+        if (m_curEffctType == _value)
         switch (_value)
         {
             case GameDefine.E_EffectType.E_BulletLine:
