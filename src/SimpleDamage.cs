@@ -36,6 +36,7 @@ public class SimpleDamage : MonoBehaviour
         {
             m_renders[j].enabled = true;
         }
+        this.gameObject.GetComponent<Collider>().enabled = true;
         this.gameObject.SetActive(true);
        
     }

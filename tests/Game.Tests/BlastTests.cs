@@ -96,6 +96,9 @@ public class BlastTests
         Assert.True(drum.isDie());
         Assert.True(near - e[0].Enemy_CurrentHp >= 100 || e[0].Enemy_CurrentHp == 0);
         Assert.Equal(far, e[1].Enemy_CurrentHp);
+        // The next wave (EnemyBornManager's NEWLEVEL, as endless mode sends it) puts the drum back, to be shot again.
+        vp_GlobalEvent.Send(EventName.NEWLEVEL);
+        Assert.True(drum.GetComponent<Collider>().enabled);
     }
 
     // Level 1's cannon: its tree takes the enemy nearest the cannon (when in its sight), turns the turret's barrel
