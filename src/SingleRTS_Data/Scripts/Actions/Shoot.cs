@@ -59,8 +59,10 @@ public class Shoot : MonoBehaviour
         }
 		InitByData ();
        
-        m_line = Instantiate(Resources.Load("effect/BulletLine"), fire.position, gun.rotation) as GameObject;
-        m_Whiteline = Instantiate(Resources.Load("effect/Laser_Player")) as GameObject;
+        if (m_line == null)
+            m_line = Instantiate(Resources.Load("effect/BulletLine"), fire.position, gun.rotation) as GameObject;
+        if (m_Whiteline == null)
+            m_Whiteline = Instantiate(Resources.Load("effect/Laser_Player")) as GameObject;
         m_Whiteline.transform.parent = fire;
         m_Whiteline.SetActive(true);
         if (BulletPrefab != null) {
