@@ -144,6 +144,7 @@ public class UIChapterItem : MonoBehaviour
     
     private void CanGetAward(HTTPRequest originalRequest, HTTPResponse response)
     {
+        if (m_act.m_mission.m_tasksStates[m_index * 2] != 2 || m_act.m_mission.m_tasksStates[m_index * 2 + 1] != 2) return;
         if(response != null)
         {
             DateTime timeNow = HttpUtility.StrToDateTime(response.DataAsText);
