@@ -405,7 +405,7 @@ public class PlayerData : MonoBehaviour {
     /// </summary>
     /// <param name="_value"></param>
     public void ChangeHp(ObscuredInt _value) {
-        Hero_CurHP = Hero_CurHP + _value;
+        Hero_CurHP = Mathf.Min((int)(Hero_CurHP + _value), (int)HeroData1.hero_total_HP);
         if (Hero_CurHP > HeroData1.hero_total_HP) {
 
             Hero_CurHP = HeroData1.hero_total_HP;
