@@ -341,9 +341,16 @@ public class ChangeWeapon : MonoBehaviour
         switch (m_WeaponNum)
         {
             case 2:
-                _temp = m_BattleWeapons[m_changePos].m_pos; //拿到要切入的武器位置
-                m_BattleWeapons[m_changePos].m_pos = m_BattleWeapons[0].m_pos;
-                m_BattleWeapons[0].m_pos = _temp;
+                _temp = GetCurWeaponIndex(); //拿到当前武器序号
+                for (int i = 0; i < 3; ++i)
+                {
+                    if (m_BattleWeapons[i].m_pos == m_changePos)
+                    {
+                        m_BattleWeapons[i].m_pos = 0;
+                        break;
+                    }
+                }
+                m_BattleWeapons[_temp].m_pos = m_changePos;
                 break;
             case 3:
                 _temp = m_BattleWeapons[2].m_pos;
