@@ -289,12 +289,12 @@ public class RankUI : MonoBehaviour
             }
         }
 
+        m_weaponShowGo.SetActive(false);
         for (int i = 0; i < itemList.Count; i++)
         {
 
             if (m_curPopAwards[i].objectType!=GameDefine.EN_ObjectType.ObjectWeapen)
             {
-                m_weaponShowGo.SetActive(false);
                 itemList[i].gameObject.SetActive(true);
                 itemList[i].UpdateUI(m_curPopAwards[i]);
             }
@@ -418,6 +418,7 @@ public class RankUI : MonoBehaviour
 
         for (int i = 0; i < itemList.Count; i++)
         {
+            itemList[i].gameObject.SetActive(true);
             itemList[i].UpdateUI(m_curPowerAwards[i]);
         }
     }
