@@ -99,6 +99,12 @@ namespace DG.Tweening
         public static void Clear(bool destroy = false) { active.Clear(); }
     }
 
+    public static class DOVirtual
+    {
+        // A tween of nothing: calls back once its delay has passed.
+        public static Tween DelayedCall(float delay, TweenCallback callback) { return new Tweener(null, delay, () => p => { }).OnComplete(callback); }
+    }
+
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }

@@ -12,6 +12,7 @@ namespace UnityEngine
         public AnimationClip this[string name] { get => clips.TryGetValue(name, out var c) ? c : null; set => clips[name] = value; }
     }
     public class AnimationClip : Object { }
+    public class AnimationState { public float length; }
 
     public struct AnimatorStateInfo
     {
@@ -109,6 +110,7 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public bool Play(string animation) => true;
+        public AnimationState this[string name] => new AnimationState();
         public void Stop() { }
     }
 }

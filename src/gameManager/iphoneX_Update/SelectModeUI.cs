@@ -100,5 +100,9 @@ public class SelectModeUI : MonoBehaviour
     public void PlayExitAnimation(TweenCallback action=null)
     {
         m_anim.Play("SelectMode_tui");
+        if (action != null)
+        {
+            DOVirtual.DelayedCall(m_anim["SelectMode_tui"].length, action);
+        }
     }
 }
