@@ -100,10 +100,10 @@ public class ActionManager : MonoBehaviour
             m_ActionList[i].m_RoleID = (int)m_RoleID;
             m_ActionList[i].m_RoleController = m_RoleController;
         }
-        RegisterAll1();
+        RegisterAll();
         m_reborn = true;
     }
-    public void RegisterAll1()
+    public void RegisterAll()
     {
         vp_GlobalEvent<float, int>.Register(EventName.ROLEACTIONDIR, EventSetRoleDir);
         vp_GlobalEvent<GameDefine.ActionEvent, int>.Register(EventName.ACTIONEVENT, EventReceve);

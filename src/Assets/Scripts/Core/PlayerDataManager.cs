@@ -82,7 +82,7 @@ public class PlayerDataManager
 
     public bool IsAssistAim { get { return m_isAssistAnim; } set { SetIsAssistAim(value); } }
 
-    private void RegisterAll1()
+    private void RegisterAll()
     {
 
         vp_GlobalEvent.Register(EventName.GAMEOVER, BattleOver);
@@ -90,7 +90,7 @@ public class PlayerDataManager
         vp_GlobalEvent<bool>.Register(EventName.EFFECT, SwitchEffect);
     }
 
-    private void UnregisterAll1()
+    private void UnregisterAll()
     {
         vp_GlobalEvent.Unregister(EventName.GAMEOVER, BattleOver);
         vp_GlobalEvent<bool>.Unregister(EventName.MUSIC, SwitchMusic);
@@ -114,7 +114,7 @@ public class PlayerDataManager
         initPlayerData();
         initWeapenData();
         initItemData();
-        RegisterAll1();
+        RegisterAll();
     }
 
     public void initPlayerData()
@@ -551,6 +551,6 @@ public class PlayerDataManager
 
     public void Destory()
     {
-        UnregisterAll1();
+        UnregisterAll();
     }
 }

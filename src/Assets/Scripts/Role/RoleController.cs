@@ -104,7 +104,7 @@ public class RoleController : MonoBehaviour
         m_playerGun = gameObject.transform.GetComponentInChildren<PlayerGun>().gameObject;
         ChangeWeaponByCurID();
 
-        RegisterAll1();
+        RegisterAll();
         GameStatistics.setOnlyUseWeapon(true);
         ReBornToNormal();
         PopUiManager.GetInstance().m_exeLv = (int)PlayerDataManager.GetInstance().P_playerData.m_level;
@@ -1123,9 +1123,9 @@ public class RoleController : MonoBehaviour
 
     void OnDestroy()
     {
-        UnregisterAll1();
+        UnregisterAll();
     }
-    public void RegisterAll1()
+    public void RegisterAll()
     {
         vp_GlobalEvent<int>.Register(EventName.SWAPWEAPON, SetChangeWeaponPos);
         vp_GlobalEvent<bool>.Register(EventName.CROUCH, EventRoleCrouch);
@@ -1161,7 +1161,7 @@ public class RoleController : MonoBehaviour
         vp_GlobalEventReturn<GameDefine.RoleActionType>.Register(EventName.ROLESTATE, GetCurState);
         vp_GlobalEvent<int>.Register("GUIDE_STATE", GuideState);
     }
-    private void UnregisterAll1()
+    private void UnregisterAll()
     {
         vp_GlobalEvent<int>.Unregister(EventName.SWAPWEAPON, SetChangeWeaponPos);
         vp_GlobalEvent<bool>.Unregister(EventName.CROUCH, EventRoleCrouch);
