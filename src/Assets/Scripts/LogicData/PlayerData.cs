@@ -54,7 +54,7 @@ public class PlayerData : MonoBehaviour {
     public bool m_IsFirst;
 
 
-    public HeroData HeroData1 {
+    public HeroData HeroData {
         get {
             return m_heroData;
         }
@@ -130,7 +130,7 @@ public class PlayerData : MonoBehaviour {
             }
             hero_CurHP = value;
 
-            if (hero_CurHP <= HeroData1.hero_total_HP * 0.3) { //生命值 < 30%
+            if (hero_CurHP <= HeroData.hero_total_HP * 0.3) { //生命值 < 30%
 
                 if (!AudioMusicManager.CheckIsPlayingEffect("fight_heart") && !PlayerDataManager.GetInstance().m_IsGameOver) {
                     if (!this.GetComponent<AudioSource>().loop) {
@@ -252,20 +252,20 @@ public class PlayerData : MonoBehaviour {
         LoadWeapenData();
 
         m_IsFirst = false;
-        hero_CurHP = HeroData1.hero_total_HP;
-        HeroData1.hero_cur_weaponID = PlayerDataManager.GetInstance().P_weaponData[0].m_weaponID;
+        hero_CurHP = HeroData.hero_total_HP;
+        HeroData.hero_cur_weaponID = PlayerDataManager.GetInstance().P_weaponData[0].m_weaponID;
         hero_CurEXP = 0;
         hero_Damage = 0;
 
         m_itemData1 = new ItemUseData();
         m_itemData1.LoadDataById("401");
-        m_itemData1.AddFactor += HeroData1.hero_total_item_power;
+        m_itemData1.AddFactor += HeroData.hero_total_item_power;
         m_itemData2 = new ItemUseData();
         m_itemData2.LoadDataById("402");
-        m_itemData2.AddFactor += HeroData1.hero_total_item_power;
+        m_itemData2.AddFactor += HeroData.hero_total_item_power;
         m_itemData3 = new ItemUseData();
         m_itemData3.LoadDataById("403");
-        m_itemData3.AddFactor += HeroData1.hero_total_item_power;
+        m_itemData3.AddFactor += HeroData.hero_total_item_power;
     }
 
 
@@ -274,12 +274,12 @@ public class PlayerData : MonoBehaviour {
     /// </summary>
     public void ResurgenceInit() {
         m_IsFirst = false;
-        hero_CurHP = HeroData1.hero_total_HP;
+        hero_CurHP = HeroData.hero_total_HP;
         if (hero_CurHP < 0)
         {
             LogSystem.Logger.LogWarning("HP == 0");
         }
-        vp_GlobalEvent<float>.Send(EventName.UPDATEPROGRESS, HeroData1.hero_total_HP);
+        vp_GlobalEvent<float>.Send(EventName.UPDATEPROGRESS, HeroData.hero_total_HP);
     }
 
 
@@ -302,14 +302,14 @@ public class PlayerData : MonoBehaviour {
 
         m_itemData1 = new ItemUseData();
         m_itemData1.LoadDataById("401");
-        m_itemData1.AddFactor += HeroData1.hero_total_item_power;
+        m_itemData1.AddFactor += HeroData.hero_total_item_power;
         m_itemData2 = new ItemUseData();
         m_itemData2.LoadDataById("402");
-        m_itemData2.AddFactor += HeroData1.hero_total_item_power;
+        m_itemData2.AddFactor += HeroData.hero_total_item_power;
         m_itemData3 = new ItemUseData();
         m_itemData3.LoadDataById("403");
-        m_itemData3.AddFactor += HeroData1.hero_total_item_power;
-        hero_CurHP = HeroData1.hero_total_HP;
+        m_itemData3.AddFactor += HeroData.hero_total_item_power;
+        hero_CurHP = HeroData.hero_total_HP;
         hero_Damage = 0;
         m_IsFirst = false;
     }
@@ -337,7 +337,7 @@ public class PlayerData : MonoBehaviour {
     void Damage(DamageInfo damage) {
         BattleUtil.AttackStu stu = new BattleUtil.AttackStu();
         BattleUtil.Instance.GetAttackStu(damage, stu);
-        damage.DamageF = Mathf.Max(stu.attack - HeroData1.hero_total_def, 1) * stu.attackWeight * stu.critDamage;
+        damage.DamageF = Mathf.Max(stu.attack - HeroData.hero_total_def, 1) * stu.attackWeight * stu.critDamage;
         ChangeHp(-(int)damage.DamageF);
         if (DamageInfo.IsEnemy(damage.AttackSource)) {
             vp_GlobalEvent<GameObject>.Send(EventName.ENEMYHITPLAYER, ((EnemyModel)damage.AttackSource).gameObject);
@@ -371,9 +371,9 @@ public class PlayerData : MonoBehaviour {
     /// </summary>
     /// <param name="_heroID"></param>
     public void LoadPlayerData(int _heroID) {
-        HeroData1 = new HeroData(PlayerDataManager.GetInstance().P_playerData.m_roleID, PlayerDataManager.GetInstance().P_playerData.m_level
+        HeroData = new HeroData(PlayerDataManager.GetInstance().P_playerData.m_roleID, PlayerDataManager.GetInstance().P_playerData.m_level
             , P_weapondata[0].m_weaponID, P_playerdata.m_equipID);
-        HeroData1.hero_cur_weaponID = P_weapondata[0].m_weaponID;
+        HeroData.hero_cur_weaponID = P_weapondata[0].m_weaponID;
         AddBattlebuff(PlayerDataManager.GetInstance().m_battlebuffID, PlayerDataManager.GetInstance().m_battlebuffValue);
     }
 
@@ -386,11 +386,11 @@ public class PlayerData : MonoBehaviour {
             m_weaponData = new HeroWeaponData();
         }
 
-        if (HeroData1.hero_cur_weaponID % 1000 > 1) {
-            m_weaponData.LoadDataById(HeroData1.hero_cur_weaponID.ToString());
+        if (HeroData.hero_cur_weaponID % 1000 > 1) {
+            m_weaponData.LoadDataById(HeroData.hero_cur_weaponID.ToString());
         }
         else {
-            m_weaponData.LoadDataById((HeroData1.hero_cur_weaponID / 1000) + string.Empty);
+            m_weaponData.LoadDataById((HeroData.hero_cur_weaponID / 1000) + string.Empty);
         }
 
         m_weaponData.PlayerAdd(m_heroData);
@@ -405,10 +405,10 @@ public class PlayerData : MonoBehaviour {
     /// </summary>
     /// <param name="_value"></param>
     public void ChangeHp(ObscuredInt _value) {
-        Hero_CurHP = Mathf.Min((int)(Hero_CurHP + _value), (int)HeroData1.hero_total_HP);
-        if (Hero_CurHP > HeroData1.hero_total_HP) {
+        Hero_CurHP = Mathf.Min((int)(Hero_CurHP + _value), (int)HeroData.hero_total_HP);
+        if (Hero_CurHP > HeroData.hero_total_HP) {
 
-            Hero_CurHP = HeroData1.hero_total_HP;
+            Hero_CurHP = HeroData.hero_total_HP;
         }
 
         vp_GlobalEvent<float>.Send(EventName.UPDATEPROGRESS, Hero_CurHP);
@@ -420,7 +420,7 @@ public class PlayerData : MonoBehaviour {
     /// <param name="_exp"></param>
     /// <returns>True升级，false没升级</returns>
     public bool AddExp(float _exp) {
-        HeroData1.HeroAddExp(_exp);
+        HeroData.HeroAddExp(_exp);
         vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
         return false;
     }
@@ -431,11 +431,11 @@ public class PlayerData : MonoBehaviour {
     /// <param name="_crit">是否暴击</param>
     /// <returns>本次伤害值</returns>
     public float GetDamage(bool _crit) {
-        float damage = m_weaponData.Weapon_fire_power * UnityEngine.Random.Range(1.0f, HeroData1.hero_cur_crit);
+        float damage = m_weaponData.Weapon_fire_power * UnityEngine.Random.Range(1.0f, HeroData.hero_cur_crit);
 
         if (_crit) {
 
-            damage = damage * HeroData1.hero_cur_crit * (HeroData1.hero_total_crit + 1);
+            damage = damage * HeroData.hero_cur_crit * (HeroData.hero_total_crit + 1);
 
         }
         else {
@@ -446,7 +446,7 @@ public class PlayerData : MonoBehaviour {
     }
 
     public float GetDamage() {
-        float damage = m_weaponData.Weapon_fire_power * UnityEngine.Random.Range(1.0f, HeroData1.hero_cur_crit);
+        float damage = m_weaponData.Weapon_fire_power * UnityEngine.Random.Range(1.0f, HeroData.hero_cur_crit);
         return damage;
     }
 
@@ -466,13 +466,13 @@ public class PlayerData : MonoBehaviour {
     /// <param name="_value"></param>
     public void ChangeWeapon(int _value) {
         if (P_weapondata.Length > 1) {
-            HeroData1.hero_cur_weaponID = P_weapondata[_value].m_weaponID;
+            HeroData.hero_cur_weaponID = P_weapondata[_value].m_weaponID;
         }
         LoadWeapenData();
     }
 
     public void ChangeWeaponByID(int _id) {
-        HeroData1.hero_cur_weaponID = _id;
+        HeroData.hero_cur_weaponID = _id;
         LoadWeapenData();
     }
 
@@ -487,22 +487,22 @@ public class PlayerData : MonoBehaviour {
         m_itemData4.LoadDataById(_id.ToString());
         switch (_id) {
             case 601:
-                HeroData1.hero_total_HP = (int)(HeroData1.hero_total_HP * (1 + m_buffvalue));
+                HeroData.hero_total_HP = (int)(HeroData.hero_total_HP * (1 + m_buffvalue));
                 break;
             case 602:
-                HeroData1.hero_total_def = HeroData1.hero_total_def + m_buffvalue;
+                HeroData.hero_total_def = HeroData.hero_total_def + m_buffvalue;
                 break;
             case 603:
-                HeroData1.hero_total_wpn = HeroData1.hero_total_wpn + m_buffvalue;
+                HeroData.hero_total_wpn = HeroData.hero_total_wpn + m_buffvalue;
                 break;
             case 604:
-                HeroData1.hero_total_crit = HeroData1.hero_total_crit + m_buffvalue;
+                HeroData.hero_total_crit = HeroData.hero_total_crit + m_buffvalue;
                 break;
             case 605:
-                HeroData1.hero_total_ExpAdd = HeroData1.hero_total_ExpAdd + m_buffvalue;
+                HeroData.hero_total_ExpAdd = HeroData.hero_total_ExpAdd + m_buffvalue;
                 break;
             case 606:
-                HeroData1.hero_total_HP = 9999;
+                HeroData.hero_total_HP = 9999;
                 break;
             case 607:
                 break;
@@ -516,6 +516,6 @@ public class PlayerData : MonoBehaviour {
     }
 
     public void DataGameOver() {
-        HeroData1.InitTotalData();
+        HeroData.InitTotalData();
     }
 }

@@ -811,7 +811,7 @@ public class RoleController : MonoBehaviour
     /// </summary>
     public void ChangeWeaponByCurID()
     {
-        ChangeWeaponByID((int)m_PlayerData.HeroData1.hero_cur_weaponID);
+        ChangeWeaponByID((int)m_PlayerData.HeroData.hero_cur_weaponID);
     }
 
     /// <summary>
@@ -984,7 +984,7 @@ public class RoleController : MonoBehaviour
 
     int GetWeaponType()
     {
-        return (int)m_PlayerData.HeroData1.hero_cur_weaponID;
+        return (int)m_PlayerData.HeroData.hero_cur_weaponID;
     }
 
 
@@ -1032,7 +1032,7 @@ public class RoleController : MonoBehaviour
 
     void EventRPGGiveUp()
     {
-        ChangeWeaponByID((int)m_PlayerData.HeroData1.hero_cur_weaponID);
+        ChangeWeaponByID((int)m_PlayerData.HeroData.hero_cur_weaponID);
         DestoryRPG();
     }
 
@@ -1055,7 +1055,7 @@ public class RoleController : MonoBehaviour
         AudioMusicManager.PlayEffectByID("fight_add_hp", GetComponent<AudioSource>());
         vp_GlobalEvent.Send(EventName.UIADDHP);
         float _num = m_PlayerData.ItemData3.AddFactor*UnityEngine.Random.Range(m_PlayerData.ItemData3.Item_damage_lower, m_PlayerData.ItemData3.Item_damage_upper);
-        m_PlayerData.ChangeHp((int)(m_PlayerData.HeroData1.GetHeroMaxHP()*_num));
+        m_PlayerData.ChangeHp((int)(m_PlayerData.HeroData.GetHeroMaxHP()*_num));
        
     }
 

@@ -48,7 +48,7 @@ public class HPProgressUpdate : MonoBehaviour {
 		m_progressText = GameObject.Find ("hpProgressText").GetComponent<Text> ();
 
 		if (m_playerData != null) {
-			m_maxHP = (int)m_playerData.HeroData1.hero_total_HP;
+			m_maxHP = (int)m_playerData.HeroData.hero_total_HP;
 		}
 		HpProgress (m_maxHP);
 	}

@@ -229,7 +229,7 @@ internal class BattleUtil
                 specialBulletPercentDamage = AttackSource.WeaponData.BulletItem.Percent_damage;
                 specialBulletFixDamage = (int)(AttackSource.WeaponData.BulletItem.fixed_damage);
             }
-            attack = (float)AttackSource.WeaponData.Weapon_fire_power * (1 + (float)AttackSource.HeroData1.hero_total_wpn + specialBulletPercentDamage) + specialBulletFixDamage;
+            attack = (float)AttackSource.WeaponData.Weapon_fire_power * (1 + (float)AttackSource.HeroData.hero_total_wpn + specialBulletPercentDamage) + specialBulletFixDamage;
 
             float _crit = 0f;
             _crit = (float)AttackSource.WeaponData.Weapon_crit;

@@ -107,7 +107,7 @@ public class PlaySkills : MonoBehaviour {
         m_itemData.Item_range = item_use.Instance().getIntById(901.ToString(), "item_range");
         m_itemData.Item_damage_lower = item_use.Instance().getIntById(901.ToString(), "item_damage_lower");
         m_itemData.Item_damage_upper = item_use.Instance().getIntById(901.ToString(), "item_damage_upper");
-        m_itemData.AddFactor += m_playerdata.HeroData1.hero_total_item_power;
+        m_itemData.AddFactor += m_playerdata.HeroData.hero_total_item_power;
         Vector3 m_basepos = m_playerdata.transform.position + m_playerdata.transform.forward * 6f;
         m_basepos -= m_playerdata.transform.right * 4f;
         Vector3 m_target = Vector3.zero;
