@@ -35,7 +35,7 @@ public class ShockScreenCtrl
     private ShockData[] m_shock = new ShockData[3];
 
     static ShockScreenCtrl ms_shockScreenCtrl = null;
-    private FPSCameraController m_tpcm;
+    private FPSCameraController m_cameraController;
 
     public ShockScreenCtrl()
     {
@@ -135,8 +135,8 @@ public class ShockScreenCtrl
                 break;
             }
         }
-        if (m_tpcm != null)
-            m_tpcm.EndDetlaShack();
+        if (m_cameraController != null)
+            m_cameraController.EndDetlaShack();
     }
 
     public void AddShock(uint id, int shockType)
@@ -194,7 +194,7 @@ public class ShockScreenCtrl
             obj.transform.parent = m_cameraObject.transform;
             t = obj.transform;
         }
-        m_tpcm = CameraObject.GetComponentInChildren<FPSCameraController>();
+        m_cameraController = CameraObject.GetComponentInChildren<FPSCameraController>();
         for (int i = 0; i < m_shock.Length; ++i)
         {
             m_shock[i].state = eShockState.eNone;
@@ -209,10 +209,10 @@ public class ShockScreenCtrl
 
     private void UpdateCameraPos()
     {
-        if (m_shakeObject != null && m_tpcm != null)
+        if (m_shakeObject != null && m_cameraController != null)
         {
             Vector3 pos = m_shakeObject.transform.localPosition;
-            m_tpcm.AddDetlaPos(pos);
+            m_cameraController.AddDetlaPos(pos);
         }
     }
 
