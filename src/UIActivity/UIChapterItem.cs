@@ -88,8 +88,8 @@ public class UIChapterItem : MonoBehaviour
             m_task_1_ContentText.text = m_act.m_mission.m_tasks[index * 2].m_Desciption;
             m_task_2_ContentText.text = m_act.m_mission.m_tasks[index * 2 + 1].m_Desciption;
         }
-        m_getButton.gameObject.SetActive(m_act.m_mission.m_tasksStates[index * 2] == 2 && m_act.m_mission.m_tasksStates[index * 2 + 1] == 2);
-        m_gotButton.gameObject.SetActive(m_act.m_mission.m_tasksStates[index * 2] == 3 && m_act.m_mission.m_tasksStates[index * 2 + 1] == 3);
+        m_getButton.gameObject.SetActive(m_act.m_mission.m_tasksStates[index * 2] == (int)UDActMgr.State.k_canGet && m_act.m_mission.m_tasksStates[index * 2 + 1] == (int)UDActMgr.State.k_canGet);
+        m_gotButton.gameObject.SetActive(m_act.m_mission.m_tasksStates[index * 2] == (int)UDActMgr.State.k_hadGot && m_act.m_mission.m_tasksStates[index * 2 + 1] == (int)UDActMgr.State.k_hadGot);
         
         if(act.m_mission.m_chapterTime.Date == DateTime.Now.Date && m_act.m_mission.m_chapterIndex == m_act.m_mission.m_tasks[index * 2].m_chapter && m_act.m_mission.m_chapterIndex != 1)
         {
@@ -144,7 +144,7 @@ public class UIChapterItem : MonoBehaviour
     
     private void CanGetAward(HTTPRequest originalRequest, HTTPResponse response)
     {
-        if (m_act.m_mission.m_tasksStates[m_index * 2] != 2 || m_act.m_mission.m_tasksStates[m_index * 2 + 1] != 2) return;
+        if (m_act.m_mission.m_tasksStates[m_index * 2] != (int)UDActMgr.State.k_canGet || m_act.m_mission.m_tasksStates[m_index * 2 + 1] != (int)UDActMgr.State.k_canGet) return;
         if(response != null)
         {
             DateTime timeNow = HttpUtility.StrToDateTime(response.DataAsText);
@@ -153,8 +153,8 @@ public class UIChapterItem : MonoBehaviour
             if(DateTime.Compare(timeNow, beginTime) >= 0 && DateTime.Compare(timeNow, endTime) <= 0)
             {
                 AddObjectManager.Instance.AddObjectByObjectInfoList(m_awards);
-                m_act.m_mission.m_tasksStates[m_index * 2] = 3;
-                m_act.m_mission.m_tasksStates[m_index * 2 + 1] = 3;
+                m_act.m_mission.m_tasksStates[m_index * 2] = (int)UDActMgr.State.k_hadGot;
+                m_act.m_mission.m_tasksStates[m_index * 2 + 1] = (int)UDActMgr.State.k_hadGot;
                 PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomDialog, "领 取 成 功");
                 Refresh(m_act, m_index);
             

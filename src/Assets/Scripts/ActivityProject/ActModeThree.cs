@@ -75,11 +75,11 @@ public class ActModeThree : UIActMode
         }
         else
         {
-            if (act.m_mission.m_tasksStates[0] == 2)
+            if (act.m_mission.m_tasksStates[0] == (int)UDActMgr.State.k_canGet)
             {
                 m_getButton.gameObject.SetActive(true);
             }
-            else if (act.m_mission.m_tasksStates[0] == 3)
+            else if (act.m_mission.m_tasksStates[0] == (int)UDActMgr.State.k_hadGot)
             {
                 m_gotButton.gameObject.SetActive(true);
             }
@@ -109,7 +109,7 @@ public class ActModeThree : UIActMode
 
     private void CanGetAward(HTTPRequest originalRequest, HTTPResponse response)
     {
-        if (response != null && m_act.m_mission.m_tasksStates[0] == 2)
+        if (response != null && m_act.m_mission.m_tasksStates[0] == (int)UDActMgr.State.k_canGet)
         {
             System.DateTime data = HttpUtility.StrToDateTime(response.DataAsText);
             System.DateTime beginDt = System.Convert.ToDateTime(m_act.m_beginTime);
@@ -118,7 +118,7 @@ public class ActModeThree : UIActMode
             if (System.DateTime.Compare(data, beginDt) >= 0 && System.DateTime.Compare(data, endDt) <= 0)
             {
                 AddObjectManager.Instance.AddObjectByObjectInfoList(m_awards);
-                m_act.m_mission.m_tasksStates[0] = 3;
+                m_act.m_mission.m_tasksStates[0] = (int)UDActMgr.State.k_hadGot;
                 PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomDialog, "领 取 成 功");
                 Refresh(m_act);
                 UDActMgr.Instance.SaveDate();

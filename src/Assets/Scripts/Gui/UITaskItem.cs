@@ -51,9 +51,9 @@ public class UITaskItem : MonoBehaviour {
 		m_index = index;
 		m_titleText.text = m_act.m_mission.m_tasks[index].m_Desciption;
 		
-		m_getButton.gameObject.SetActive(m_act.m_mission.m_tasksStates[index] == (ObscuredInt)(int)UDActMgr.State.k_canGet); 
-		m_gotButton.gameObject.SetActive(m_act.m_mission.m_tasksStates[index] == (ObscuredInt)(int)UDActMgr.State.k_hadGot); 
-		m_uncompleteButton.gameObject.SetActive(m_act.m_mission.m_tasksStates[index] == (ObscuredInt)(int)UDActMgr.State.k_uncomplete); 
+		m_getButton.gameObject.SetActive(m_act.m_mission.m_tasksStates[index] == (int)UDActMgr.State.k_canGet); 
+		m_gotButton.gameObject.SetActive(m_act.m_mission.m_tasksStates[index] == (int)UDActMgr.State.k_hadGot); 
+		m_uncompleteButton.gameObject.SetActive(m_act.m_mission.m_tasksStates[index] == (int)UDActMgr.State.k_uncomplete); 
 		
 		m_reward_1_Go.SetActive(false);
 		m_reward_2_Go.SetActive(false);
@@ -94,7 +94,7 @@ public class UITaskItem : MonoBehaviour {
 	
 	private void CanGetAward(HTTPRequest originalRequest, HTTPResponse response) {
 		if (response != null) {
-			if (m_act.m_mission.m_tasksStates[m_index] != (ObscuredInt)(int)UDActMgr.State.k_canGet) {
+			if (m_act.m_mission.m_tasksStates[m_index] != (int)UDActMgr.State.k_canGet) {
 				return;
 			}
 			System.DateTime nowTime = HttpUtility.StrToDateTime(response.DataAsText);
