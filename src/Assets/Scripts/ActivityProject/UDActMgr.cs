@@ -379,9 +379,9 @@ public class UDActMgr
                     {
                         if (act.m_mission.m_chapterIndex == act.m_mission.m_tasks[i].m_chapter)
                         {
-                            if (act.m_mission.m_tasksStates[i] == 0 || act.m_mission.m_tasksStates[i] == 1)
+                            if (act.m_mission.m_tasksStates[i] == 0 || act.m_mission.m_tasksStates[i] == (int)State.k_uncomplete)
                             {
-                                act.m_mission.m_tasksStates[i] = 1;
+                                act.m_mission.m_tasksStates[i] = (int)State.k_uncomplete;
                             }
                         }
                     }
@@ -391,9 +391,9 @@ public class UDActMgr
                         {
                             if (act.m_mission.m_chapterIndex == act.m_mission.m_tasks[i].m_chapter)
                             {
-                                if (act.m_mission.m_tasksStates[i] == 0 || act.m_mission.m_tasksStates[i] == 1)
+                                if (act.m_mission.m_tasksStates[i] == 0 || act.m_mission.m_tasksStates[i] == (int)State.k_uncomplete)
                                 {
-                                    act.m_mission.m_tasksStates[i] = 1;
+                                    act.m_mission.m_tasksStates[i] = (int)State.k_uncomplete;
                                 }
                             }
                         }
@@ -403,9 +403,9 @@ public class UDActMgr
             default:
                 for (int i = 0; i < act.m_mission.m_tasks.Length; i++)
                 {
-                    if (act.m_mission.m_tasksStates[i] == 0 || act.m_mission.m_tasksStates[i] == 1)
+                    if (act.m_mission.m_tasksStates[i] == 0 || act.m_mission.m_tasksStates[i] == (int)State.k_uncomplete)
                     {
-                        act.m_mission.m_tasksStates[i] = 1;
+                        act.m_mission.m_tasksStates[i] = (int)State.k_uncomplete;
                     }
                 }
                 break;
@@ -434,14 +434,14 @@ public class UDActMgr
                 {
                     if (mission.m_chapterIndex == mission.m_tasks[i].m_chapter)
                     {
-                        if (mission.m_tasksStates[i] == 1)
+                        if (mission.m_tasksStates[i] == (int)State.k_uncomplete)
                         {
                             if (mission.m_taskCount[i] >= mission.m_tasks[i].m_cdtCount)
                             {
-                                mission.m_tasksStates[i] = 2;
+                                mission.m_tasksStates[i] = (int)State.k_canGet;
                             }
                         }
-                        if (mission.m_tasksStates[i] == 2)
+                        if (mission.m_tasksStates[i] == (int)State.k_canGet)
                         {
                             completeTask++;
                         }
@@ -457,11 +457,11 @@ public class UDActMgr
             default:
                 for (int i = 0; i < mission.m_tasks.Length; i++)
                 {
-                    if (mission.m_tasksStates[i] == 1)
+                    if (mission.m_tasksStates[i] == (int)State.k_uncomplete)
                     {
                         if (mission.m_taskCount[i] >= mission.m_tasks[i].m_cdtCount)
                         {
-                            mission.m_tasksStates[i] = 2;
+                            mission.m_tasksStates[i] = (int)State.k_canGet;
                         }
                     }
                 }
@@ -499,7 +499,7 @@ public class UDActMgr
     {
         for (int i = 0; i < mission.m_tasks.Length; i++)
         {
-            if (mission.m_tasksStates[i] != 1)
+            if (mission.m_tasksStates[i] != (int)State.k_uncomplete)
             {
                 continue;
             }
@@ -565,7 +565,7 @@ public class UDActMgr
                 {
                     if (mission.m_chapterIndex - 1 == mission.m_tasks[i].m_chapter)
                     {
-                        if (mission.m_tasksStates[i] == 2)
+                        if (mission.m_tasksStates[i] == (int)State.k_canGet)
                         {
                             completeTask++;
                         }
@@ -582,9 +582,9 @@ public class UDActMgr
             default:
                 for (int i = 0; i < mission.m_tasks.Length; i++)
                 {
-                    if (mission.m_tasksStates[i] == 2)
+                    if (mission.m_tasksStates[i] == (int)State.k_canGet)
                     {
-                        mission.m_tasksStates[i] = 2;
+                        mission.m_tasksStates[i] = (int)State.k_canGet;
                         return true;
                     }
                 }
