@@ -123,7 +123,7 @@ public class ActivityItem : MonoBehaviour {
 			AddObjectManager.Instance.AddObjectByObjectInfo(m_awards[i]);
 		}
 		
-		SaveManager.Instance.SetOnlineStates(m_id,3);
+		SaveManager.Instance.SetOnlineStates(m_id,(int)EN_ACTIVITYSTATE.GetOver);
 		UpdateUI((int)SaveManager.Instance.OnlineStates[m_id],m_id);
 		
 		AudioMusicManager.PlayEffectByID("UI_button");

@@ -279,7 +279,7 @@ public class SaveManager
             //初始化奖励
             for (int i = 0; i < num; i++)
             {
-                powerStage[i].m_state = 0;
+                powerStage[i].m_state = PowerStageState.EN_Nonactivated;
                 int reward1 = endless_reward.Instance().getIntById((i + 1).ToString(), "reward_ID1");
                 if (reward1 == -1)
                 {
@@ -339,12 +339,12 @@ public class SaveManager
         {
             for (int i = 0; i < num; i++)
             {
-                rankAward[i].m_state = 0;
+                rankAward[i].m_state = RankAwardState.EN_Nonactivated;
                 int reward1 = ranking_list.Instance().getIntById(rankAward[i].m_rank.ToString(), "reward_ID1");
                 if (reward1 == -1)
                 {
                     rankAward[i].m_rewardID = -1;
-                    rankAward[i].m_state = 3;
+                    rankAward[i].m_state = RankAwardState.EN_InValid;
                 }
                 else
                 {
@@ -444,7 +444,7 @@ public class SaveManager
             OnlineTime = 0;
             for (int i = 0; i < OnlineStates.Length; i++)
             {
-                OnlineStates[i] = 0;
+                OnlineStates[i] = (int)EN_ACTIVITYSTATE.UnBegin;
             }
         }
         else
@@ -485,18 +485,18 @@ public class SaveManager
             if (OnlineTime < m_onlineCondition[i])
             {
                 //如果这一项是未解锁的
-                if (OnlineStates[i] == 0)
+                if (OnlineStates[i] == (int)EN_ACTIVITYSTATE.UnBegin)
                 {
-                    SetOnlineStates(i, 1);
+                    SetOnlineStates(i, (int)EN_ACTIVITYSTATE.Begin);
                 }
                 //需要等待后面的才能解锁
                 break;
             }
             else
             {
-                if (OnlineStates[i] == 1)
+                if (OnlineStates[i] == (int)EN_ACTIVITYSTATE.Begin)
                 {
-                    SetOnlineStates(i, 2);
+                    SetOnlineStates(i, (int)EN_ACTIVITYSTATE.CanGet);
                 }
             }
         }
@@ -506,7 +506,7 @@ public class SaveManager
     {
         for (int i = 0; i < OnlineStates.Length;i++ )
         {
-            OnlineStates[i] = 0;
+            OnlineStates[i] = (int)EN_ACTIVITYSTATE.UnBegin;
         }
         OnlineTime = 0;
         SaveOnlineData();
