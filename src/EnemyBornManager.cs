@@ -142,7 +142,7 @@ public class EnemyBornManager : MonoBehaviour
 
         vp_GlobalEvent<EnemyModel>.Register(EventName.ENEMYDEAD, EnemyDieEvent);
         vp_GlobalEventReturn<bool>.Register(EventName.ISLASTENMEY, EventIsLastEnemy);
-        if (GameModeManager.GameMode == 5)
+        if (GameModeManager.GameMode == (int)GameModeManager.E_MODE.GUARD)
         {
             vp_GlobalEvent.Register(EventName.PEOPLE_ARRIVED, ActiveEnemys);
         }
@@ -235,7 +235,7 @@ public class EnemyBornManager : MonoBehaviour
         ClearEnemy();
         vp_GlobalEvent<EnemyModel>.Unregister(EventName.ENEMYDEAD, EnemyDieEvent);
         vp_GlobalEventReturn<bool>.Unregister(EventName.ISLASTENMEY, EventIsLastEnemy);
-        if (GameModeManager.GameMode == 5)
+        if (GameModeManager.GameMode == (int)GameModeManager.E_MODE.GUARD)
         {
             vp_GlobalEvent.Unregister(EventName.PEOPLE_ARRIVED, ActiveEnemys);
         }
@@ -622,7 +622,7 @@ public class EnemyBornManager : MonoBehaviour
 
         enemy.DelayActive = spawn_delay;
 
-		if (GameModeManager.GameMode != 5)
+		if (GameModeManager.GameMode != (int)GameModeManager.E_MODE.GUARD)
         {
             TimerUtil.In(spawn_delay, ActiveEnemy, enemy);
         }
@@ -829,7 +829,7 @@ public class EnemyBornManager : MonoBehaviour
     {
         foreach (EnemyModel e in m_enemys)
         {
-            if (e.enemy_type == 13)
+            if (e.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.KINGSHIELD)
             {
                 continue;
             }

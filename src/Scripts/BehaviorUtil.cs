@@ -8,8 +8,8 @@ public class BehaviorUtil
 		int enemy_type = enemyModel.enemy_type;
         if (behavior)
         {
-			if(enemy_type == 1 || enemy_type == 2 || enemy_type == 4 || enemy_type == 5 
-				|| enemy_type == 6 || enemy_type == 3)
+			if(enemy_type == (int)EnemyModel.E_ENEMY_TYPE.NORMAL || enemy_type == (int)EnemyModel.E_ENEMY_TYPE.CURE || enemy_type == (int)EnemyModel.E_ENEMY_TYPE.GRENADE || enemy_type == (int)EnemyModel.E_ENEMY_TYPE.MACHI 
+				|| enemy_type == (int)EnemyModel.E_ENEMY_TYPE.RPG || enemy_type == (int)EnemyModel.E_ENEMY_TYPE.SNIPE)
 			{	
 
 	            SharedInt aiState = behavior.GetVariable("m_aiState") as SharedInt;

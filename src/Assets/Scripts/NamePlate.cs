@@ -198,12 +198,12 @@ public class NamePlate : MonoBehaviour
         if (m_enemyModel.Enemy_CurrentHp <= 0)
         {
             m_ScanUI.ShowScanUI(ScanEnemyUI.EnemyType.T_None);
-            if(m_enemyModel.enemy_type == 9)
+            if(m_enemyModel.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.ESCAPEENMEY)
             {
                 m_ScanUI.ShowWarning(false);
             }
         }
-        else if(m_enemyModel.enemy_type == 9)
+        else if(m_enemyModel.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.ESCAPEENMEY)
         {
             if(PlayerDataManager.GetInstance().m_IsPlayerShoot == true)
             {
@@ -350,7 +350,7 @@ public class NamePlate : MonoBehaviour
     private void ScanDone()
     {
         m_IsScanDone = true;
-        if (m_enemyModel.enemy_type == 9)
+        if (m_enemyModel.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.ESCAPEENMEY)
         {
             m_enemyState = EnemyState.T_Target;
         }

@@ -209,7 +209,7 @@ public class ScanEnemy : MonoBehaviour
     private void ScanDone()
     {
         m_IsScanDone = true;
-        if(m_enemyModel.enemy_type == 9)
+        if(m_enemyModel.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.ESCAPEENMEY)
         {
             m_enemyType = EnemyType.T_Target;
             ShowPlaneByType(ShowType.T_ComfireTarget);

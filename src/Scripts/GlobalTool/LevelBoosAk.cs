@@ -35,7 +35,7 @@ public class LevelBoosAk : MonoBehaviour
         	GuideManager.Instance().GetCurrentID();
             vp_GlobalEvent<int>.Send("GUIDE_START", blood1_guide);
         }
-        if(!m_special && m_model.Loaded && !GuideManager.Instance().isGuide() && m_model.Enemy_CurrentHp > 0 && m_model.Enemy_CurrentHp < 0.099999994f*m_model.enemy_HP&&!m_inspecial&&GlobalData.levelNum == 1&&m_model.enemy_type == 13)
+        if(!m_special && m_model.Loaded && !GuideManager.Instance().isGuide() && m_model.Enemy_CurrentHp > 0 && m_model.Enemy_CurrentHp < 0.099999994f*m_model.enemy_HP&&!m_inspecial&&GlobalData.levelNum == 1&&m_model.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.KINGSHIELD)
         {
         	m_inspecial = true;
             m_model.State = EnemyModel.E_ENEMY_STATE.Invincible;

@@ -24,7 +24,7 @@ public class HitHand : MonoBehaviour
 
     private void ChangeHp(float hp)
     {
-        if (m_model.enemy_type == 13 || m_model.enemy_type == 14 || m_model.enemy_type == 15)
+        if (m_model.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.KINGSHIELD || m_model.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.BOSSSHOOTER || m_model.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.COWBOY)
         {
             BattleUIManager.Instance.BossUIMgr.KingBlood.Cur = hp;
         }

@@ -46,7 +46,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         void SpecialCtl()
         {
-            if (m_enemyModel.enemy_type == 14)
+            if (m_enemyModel.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.BOSSSHOOTER)
             {
                 Transform rpg = m_enemyModel.RpgGun.transform;
                 Transform warn = rpg.GetChild(0);
