@@ -84,23 +84,23 @@ public class GameStatistics
     public static void addHitHeadCount(int hitEnemyCount, int enemyType)
     {
         m_hitHeadCount += hitEnemyCount;
-        if(enemyType == 2)
+        if(enemyType == (int)EnemyModel.E_ENEMY_TYPE.CURE)
         {
             m_addHPHitHeadCount += hitEnemyCount;
         }
-        else if (enemyType == 3)
+        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.SNIPE)
         {
             m_snipeHitHeadCount += hitEnemyCount;
         }
-        else if (enemyType == 4)
+        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.GRENADE)
         {
             m_grenadeHitHeadCount += hitEnemyCount;
         }
-        else if (enemyType == 6)
+        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.RPG)
         {
             m_rpgHitHeadCount += hitEnemyCount;
         }
-        else if (enemyType == 5)
+        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.MACHI)
         {
             m_MACHI_HitHeadCount += hitEnemyCount;
         }
