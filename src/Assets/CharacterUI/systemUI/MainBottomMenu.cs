@@ -285,7 +285,7 @@ public class MainFunc : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         }
         if (m_objName.Equals("Imagefuc1"))     // 武器
         {
-            vp_GlobalEvent<int>.Send("GUIDE_FINISH", 35);
+            vp_GlobalEvent<int>.Send("GUIDE_FINISH", (int)GlobalData.GUIDE_DES.DES_35);
             m_weponMenu = MainSceneControl.Instance.InstantiateWeapon();
             m_currentMenu = m_weponMenu;
             WeaponDataManager.instance.weponChangeType(0);

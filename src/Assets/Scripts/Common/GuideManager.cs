@@ -27,7 +27,7 @@ public class GuideManager
 			m_guideStep = SaveManager.Instance.loadGuide(1);
 			if(is_guide_debug)
 			{
-				SaveManager.Instance.saveGuide(1,42);
+				SaveManager.Instance.saveGuide(1,GlobalData.ENTERENCE_GUIDE_END);
 				m_guideStep = SaveManager.Instance.loadGuide(1);
 			}
 			m_guideOrder = guide.Instance().getIntById(m_guideStep.ToString(),"guide_order");
