@@ -189,7 +189,7 @@ public class NamePlate : MonoBehaviour
         }
         else
         {
-            if(m_PlayerData.WeaponData.wpn_type != 2 || !m_PlayerData.m_IsFirst)
+            if(m_PlayerData.WeaponData.wpn_type != (int)GameDefine.EN_WPN_TYPE.E_SNIPE || !m_PlayerData.m_IsFirst)
             {
                 m_ScanUI.ShowScanUI(ScanEnemyUI.EnemyType.T_None);
             }
@@ -211,7 +211,7 @@ public class NamePlate : MonoBehaviour
             }
         }
 
-        if(m_PlayerData.m_IsFirst && m_PlayerData.WeaponData.wpn_type == 2)
+        if(m_PlayerData.m_IsFirst && m_PlayerData.WeaponData.wpn_type == (int)GameDefine.EN_WPN_TYPE.E_SNIPE)
         {
             m_ScanUI.ShowKillNum(false);
         }
@@ -288,7 +288,7 @@ public class NamePlate : MonoBehaviour
     {
         if (m_CurMode == GameModeManager.E_MODE.DARK_KILL)
         {
-            if (m_PlayerData.WeaponData.wpn_type != 2 || !m_PlayerData.m_IsFirst)
+            if (m_PlayerData.WeaponData.wpn_type != (int)GameDefine.EN_WPN_TYPE.E_SNIPE || !m_PlayerData.m_IsFirst)
             {
                 m_lastAimed = 0;
                 return;

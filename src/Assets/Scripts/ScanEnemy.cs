@@ -154,7 +154,7 @@ public class ScanEnemy : MonoBehaviour
 
     protected void Aimed(int aimed)
     {
-        if(m_PlayerData.WeaponData.wpn_type != 2 || !m_PlayerData.m_IsFirst)
+        if(m_PlayerData.WeaponData.wpn_type != (int)GameDefine.EN_WPN_TYPE.E_SNIPE || !m_PlayerData.m_IsFirst)
         {
             m_ScanUI.ShowScanUI(ScanEnemyUI.EnemyType.T_None);
             return;

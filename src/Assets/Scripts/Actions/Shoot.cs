@@ -134,7 +134,7 @@ public class Shoot : MonoBehaviour
     protected virtual void ShowMuzzleFlash()
     {
         PlayerData playerData = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
-        if (playerData.WeaponData.wpn_type == 5)
+        if (playerData.WeaponData.wpn_type == (int)GameDefine.EN_WPN_TYPE.E_KNIFE)
         {
             return;
         }

@@ -329,7 +329,7 @@ public class RoleController : MonoBehaviour
     {
         if (m_PlayerData != null)
         {
-            if ((int)m_PlayerData.WeaponData.wpn_type == 2)
+            if ((int)m_PlayerData.WeaponData.wpn_type == (int)GameDefine.EN_WPN_TYPE.E_SNIPE)
             {
                 //开启或关闭狙击镜
                 if (m_PlayerData.m_IsFirst)
@@ -431,7 +431,7 @@ public class RoleController : MonoBehaviour
             case 1:
                 vp_GlobalEvent<bool>.Send(EventName.CROUCH,true);
                 m_PlayerData.P_weapondata[0].m_weaponID = _wpnId;
-                if ((int)m_PlayerData.WeaponData.wpn_type == 2)
+                if ((int)m_PlayerData.WeaponData.wpn_type == (int)GameDefine.EN_WPN_TYPE.E_SNIPE)
                 {
                     vp_GlobalEvent<int>.Send(EventName.SWAPWEAPON, 0);
                 }
@@ -454,7 +454,7 @@ public class RoleController : MonoBehaviour
             case 2:
                 vp_GlobalEvent<bool>.Send(EventName.CROUCH, true);
                 m_PlayerData.P_weapondata[0].m_weaponID = _wpnId;
-                if ((int)m_PlayerData.WeaponData.wpn_type == 2)
+                if ((int)m_PlayerData.WeaponData.wpn_type == (int)GameDefine.EN_WPN_TYPE.E_SNIPE)
                 {
                     vp_GlobalEvent<int>.Send(EventName.SWAPWEAPON, 0);
                 }
@@ -767,7 +767,7 @@ public class RoleController : MonoBehaviour
 
     public void SwapWeaponEnd()
     {
-        if ((int)m_PlayerData.WeaponData.wpn_type == 2)//狙击枪
+        if ((int)m_PlayerData.WeaponData.wpn_type == (int)GameDefine.EN_WPN_TYPE.E_SNIPE)//狙击枪
         {
             if (m_PlayerData.m_IsFirst)
             {
@@ -848,7 +848,7 @@ public class RoleController : MonoBehaviour
         {
             m_weaponPath.Append(path);
             m_weaponPath.Append(m_PlayerData.WeaponData.wpn_model);
-            if ((int)m_PlayerData.WeaponData.wpn_type == 2)//狙击枪
+            if ((int)m_PlayerData.WeaponData.wpn_type == (int)GameDefine.EN_WPN_TYPE.E_SNIPE)//狙击枪
             {
                 m_curweapon = CurWeapon.E_Sniper;
             }
