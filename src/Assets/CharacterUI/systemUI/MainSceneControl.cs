@@ -50,7 +50,7 @@ public class MainSceneControl : MonoBehaviour
     {
         if (menu == null)
         {
-            menu = (GameObject)Instantiate(Resources.Load<GameObject>(path));
+            menu = Instantiate(Resources.Load<GameObject>(path));
             menu.name = path.Substring(path.IndexOf('/') + 1);
             menu.SetActive(false);
         }

@@ -32,7 +32,7 @@ public class DamageManager : MonoBehaviour
             {
                 mask = Layers.Mask.PlayerBlockers;
             }
-            float damage = _item.AddFactor * Random.Range((float)_item.Item_damage_lower, (float)_item.Item_damage_upper);
+            float damage = _item.AddFactor * Random.Range(_item.Item_damage_lower, _item.Item_damage_upper);
             BattleUtil.AttackMulti(new DamageInfo(this, _damagetype, base.transform, damage), _item.Item_range, mask);
         }
         else
@@ -51,7 +51,7 @@ public class DamageManager : MonoBehaviour
             return;
         }
         m_totaltime -= 1f;
-        float damage = Random.Range((float)m_itemData.Item_damage_lower, (float)m_itemData.Item_damage_upper);
+        float damage = Random.Range(m_itemData.Item_damage_lower, m_itemData.Item_damage_upper);
         BattleUtil.AttackMulti(new DamageInfo(this, m_damageType, base.transform, damage), m_itemData.Item_range, Layers.Mask.Players, m_itemData);
     }
 }

@@ -36,8 +36,8 @@ public class FireBomb : Grenades
         m_checkTime -= Time.deltaTime;
         if (m_checkTime <= 0)
         {
-            m_checkTime = Mathf.Max((float)m_itemData.Shot_gap, 0.5f);
-            float damage = Random.Range((float)m_itemData.Item_damage_lower, (float)m_itemData.Item_damage_upper);
+            m_checkTime = Mathf.Max(m_itemData.Shot_gap, 0.5f);
+            float damage = Random.Range(m_itemData.Item_damage_lower, m_itemData.Item_damage_upper);
             BattleUtil.AttackMulti(new DamageInfo(this, m_damageType, transform, damage), m_itemData.Item_range, Layers.Mask.Players);
         }
         if (m_burnTime <= 0)

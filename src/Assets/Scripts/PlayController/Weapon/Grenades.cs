@@ -64,7 +64,7 @@ public class Grenades : MonoBehaviour
     /// </summary>
     protected virtual void DoExplosion()
     {
-        float damage = m_itemData.AddFactor * Random.Range((float)m_itemData.Item_damage_lower, (float)m_itemData.Item_damage_upper);
+        float damage = m_itemData.AddFactor * Random.Range(m_itemData.Item_damage_lower, m_itemData.Item_damage_upper);
         int mask = m_damageType == DamageInfo.DamageType.PlayerExplosion ? Layers.Mask.PlayerBlockers : Layers.Mask.Players;
         BattleUtil.AttackMulti(new DamageInfo(this, m_damageType, transform, damage), m_itemData.Item_range, mask);
         vp_GlobalEvent.Send(EventName.GRENADERBOOM);
