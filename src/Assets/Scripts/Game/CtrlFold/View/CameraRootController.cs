@@ -231,10 +231,10 @@ public class CameraRootController : MonoBehaviour
 		if (Physics.SphereCast(ray, this.SphereRadius, out this.hitInfo, this.detectDistance, 1 << Layers.Enemy) && this.AimMoveEnable())
 		{
 			EnemyModel component = ColliderCache.Instance.GetRoot(this.hitInfo.collider.gameObject).GetComponent<EnemyModel>();
-			Vector2 b = new Vector2(component.transform.position.x, component.transform.position.z);
-			Vector2 a = new Vector2(Camera.main.transform.position.x, Camera.main.transform.position.z);
-			float num = Vector2.Distance(b, a);
-			if (component.Enemy_CurrentHp <= 0f || num < 5f)
+			Vector2 enemyPos = new Vector2(component.transform.position.x, component.transform.position.z);
+			Vector2 cameraPos = new Vector2(Camera.main.transform.position.x, Camera.main.transform.position.z);
+			float distance = Vector2.Distance(enemyPos, cameraPos);
+			if (component.Enemy_CurrentHp <= 0f || distance < 5f)
 			{
 				this.aimStatus = CameraRootController.AssistAimStatus.None;
 				this.m_TargetTransform = null;
@@ -266,8 +266,7 @@ public class CameraRootController : MonoBehaviour
 					this.targetRot = Quaternion.LookRotation(forward);
 					Vector3 eulerAngles = this.targetRot.eulerAngles;
 					Vector3 localEulerAngles = Camera.main.transform.localEulerAngles;
-					Vector3 vector = eulerAngles - localEulerAngles;
-					this.targetAngle = vector;
+					this.targetAngle = eulerAngles - localEulerAngles;
 					this.aimStatus = CameraRootController.AssistAimStatus.Move;
 					this.m_IsArrTarget = false;
 				}
@@ -368,25 +367,25 @@ public class CameraRootController : MonoBehaviour
 		{
 			return;
 		}
-		float num = 0f;
+		float angleSpeed = 0f;
 		if (this.m_playerData.m_IsFirst)
 		{
 			this.m_cameraSpeedFactor = 1f;
 			this.m_DownAngle = (float)this.m_playerData.WeaponData.aim_angle;
-			num = this.m_DownAngle;
+			angleSpeed = this.m_DownAngle;
 		}
 		else
 		{
 			this.m_cameraSpeedFactor = 1f;
-			num = this.m_UpAngle;
+			angleSpeed = this.m_UpAngle;
 		}
 		if (_value != Vector2.zero)
 		{
-			float num2 = this.m_RootAngle.x - _value.y * (num * Mathf.Pow(2f, this.m_cameraMoveSpeed / 50f)) * this.yFactor;
-			num2 = this.limitValue(num2, this.m_limitAnglesUp.x + this.m_limitOrgAngles.x, this.m_limitAnglesDown.x + this.m_limitOrgAngles.x, this.m_limitOrgAngles.x);
-			float num3 = this.m_RootAngle.y + _value.x * (num * Mathf.Pow(2f, this.m_cameraMoveSpeed / 50f));
-			num3 = this.limitValue(num3, this.m_limitAnglesUp.y + this.m_limitOrgAngles.y, this.m_limitAnglesDown.y + this.m_limitOrgAngles.y, this.m_limitOrgAngles.y);
-			this.m_RootAngle = new Vector3(num2, num3, 0f);
+			float pitch = this.m_RootAngle.x - _value.y * (angleSpeed * Mathf.Pow(2f, this.m_cameraMoveSpeed / 50f)) * this.yFactor;
+			pitch = this.limitValue(pitch, this.m_limitAnglesUp.x + this.m_limitOrgAngles.x, this.m_limitAnglesDown.x + this.m_limitOrgAngles.x, this.m_limitOrgAngles.x);
+			float yaw = this.m_RootAngle.y + _value.x * (angleSpeed * Mathf.Pow(2f, this.m_cameraMoveSpeed / 50f));
+			yaw = this.limitValue(yaw, this.m_limitAnglesUp.y + this.m_limitOrgAngles.y, this.m_limitAnglesDown.y + this.m_limitOrgAngles.y, this.m_limitOrgAngles.y);
+			this.m_RootAngle = new Vector3(pitch, yaw, 0f);
 			base.transform.localEulerAngles = this.m_RootAngle;
 			this.m_playerData.m_cureentOrAngles = this.m_RootAngle - this.m_limitOrgAngles;
 		}
@@ -398,10 +397,10 @@ public class CameraRootController : MonoBehaviour
 		{
 			if (curvalue > limitOrg + 180f)
 			{
-				float num = this.limitValue(curvalue - 360f, limitvalueup, limitvaluedown, limitOrg);
-				if (num <= limitvalueup + 0.5f && num >= limitvaluedown - 0.5f)
+				float wrapped = this.limitValue(curvalue - 360f, limitvalueup, limitvaluedown, limitOrg);
+				if (wrapped <= limitvalueup + 0.5f && wrapped >= limitvaluedown - 0.5f)
 				{
-					return num;
+					return wrapped;
 				}
 			}
 			return limitvalueup;
@@ -410,10 +409,10 @@ public class CameraRootController : MonoBehaviour
 		{
 			if (curvalue < limitOrg - 180f)
 			{
-				float num2 = this.limitValue(curvalue + 360f, limitvalueup, limitvaluedown, limitOrg);
-				if (num2 <= limitvalueup + 0.5f && num2 >= limitvaluedown - 0.5f)
+				float wrapped = this.limitValue(curvalue + 360f, limitvalueup, limitvaluedown, limitOrg);
+				if (wrapped <= limitvalueup + 0.5f && wrapped >= limitvaluedown - 0.5f)
 				{
-					return num2;
+					return wrapped;
 				}
 			}
 			return limitvaluedown;
