@@ -39,8 +39,8 @@ public class HitHand : MonoBehaviour
     private void ShowEnemyBlood(int type, float damage, Vector3 target)
     {
         GameObject enemyBlood = ResoucesLoading.Instance.Instantiate(ResoucesLoading.ENEMY_BLOOD);
-        float num = Mathf.Abs(Vector3.Distance(base.transform.position, Camera.main.transform.position));
-        enemyBlood.transform.localScale = new Vector3(num / 40f, num / 40f, 1f);
+        float distance = Mathf.Abs(Vector3.Distance(base.transform.position, Camera.main.transform.position));
+        enemyBlood.transform.localScale = new Vector3(distance / 40f, distance / 40f, 1f);
         InitPosition(enemyBlood, type, damage, target);
     }
 
@@ -65,15 +65,15 @@ public class HitHand : MonoBehaviour
             component.color = new Color(1f, 0f, 0f, 0f);
         }
 
-        float num = 1f;
+        float duration = 1f;
         blood.transform.LookAt(Camera.main.transform.position);
-        float num2 = UnityEngine.Random.Range(0f, 1f);
-        int num3 = (num2 > 0.5) ? 1 : -1;
+        float side = UnityEngine.Random.Range(0f, 1f);
+        int sign = (side > 0.5) ? 1 : -1;
         Vector3[] path = new Vector3[3];
         path[0] = blood.transform.position + blood.transform.rotation * new Vector3(0f, 0f, 0f);
-        path[1] = blood.transform.position + blood.transform.rotation * new Vector3(UnityEngine.Random.Range(0.2f, 0.5f) * (float)num3, 0.2f, 0f);
-        path[2] = blood.transform.position + blood.transform.rotation * new Vector3(UnityEngine.Random.Range(0.5f, 0.8f) * (float)num3, UnityEngine.Random.Range(-0.2f, 0f), 0f);
-        blood.transform.DOPath(path, num, PathType.Linear, PathMode.Full3D, 10, null);
+        path[1] = blood.transform.position + blood.transform.rotation * new Vector3(UnityEngine.Random.Range(0.2f, 0.5f) * sign, 0.2f, 0f);
+        path[2] = blood.transform.position + blood.transform.rotation * new Vector3(UnityEngine.Random.Range(0.5f, 0.8f) * sign, UnityEngine.Random.Range(-0.2f, 0f), 0f);
+        blood.transform.DOPath(path, duration, PathType.Linear, PathMode.Full3D, 10, null);
         DOTween.Sequence().Append(component.DOFade(1f, 0.2f)).Append(component.DOFade(1f, 0.3f)).Append(component.DOFade(0f, 0.5f));
         TimerUtil.In(1f, Disapear, blood.transform);
     }

@@ -60,8 +60,8 @@ public class CameraFeatureCtl : MonoBehaviour
 	{
 		if (this.rotate == 1)
 		{
-			float num = Quaternion.Angle(this.m_mainCam.rotation, this.m_tarRot);
-			if (num > 0.1f)
+			float angleLeft = Quaternion.Angle(this.m_mainCam.rotation, this.m_tarRot);
+			if (angleLeft > 0.1f)
 			{
 				this.m_mainCam.rotation = Quaternion.Slerp(this.m_mainCam.rotation, this.m_tarRot, this.m_rSpeed * Time.deltaTime);
 			}
@@ -69,8 +69,8 @@ public class CameraFeatureCtl : MonoBehaviour
 			{
 				this.m_mainCam.rotation = this.m_tarRot;
 			}
-			float num2 = Mathf.Abs(Camera.main.fieldOfView - this.m_fovTo);
-			if (num2 > 0.1f)
+			float fovLeft = Mathf.Abs(Camera.main.fieldOfView - this.m_fovTo);
+			if (fovLeft > 0.1f)
 			{
 				this.m_fovSpeed += this.m_Aspeed * Time.deltaTime;
 				Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, this.m_fovTo, this.m_fovSpeed * Time.deltaTime);
@@ -79,7 +79,7 @@ public class CameraFeatureCtl : MonoBehaviour
 			{
 				Camera.main.fieldOfView = this.m_fovTo;
 			}
-			if (num <= 0.1f && num2 <= 0.1f)
+			if (angleLeft <= 0.1f && fovLeft <= 0.1f)
 			{
 				this.rotate = 2;
 			}
