@@ -419,8 +419,8 @@ public class EnemyBornManager : MonoBehaviour
 
                 if(enemy.GuidBlood1 != -1)
                 {
-                    LevelBoosAk m_LB = enemy.gameObject.AddComponent<LevelBoosAk>();
-                    m_LB.setBlood(enemy.GuidBlood1, enemy.GuidBlood1Guide);
+                    LevelBoosAk bossAk = enemy.gameObject.AddComponent<LevelBoosAk>();
+                    bossAk.setBlood(enemy.GuidBlood1, enemy.GuidBlood1Guide);
                 }
             }
         }

@@ -109,15 +109,15 @@ public class UIPlayerController : MonoBehaviour
 
     public void ChangeUIPlayerWeapon()
     {
-        StringBuilder m_sb = new StringBuilder();
-        m_sb.Append("items/");
-        m_sb.Append(PlayerDataManager.GetInstance().m_weaponData[0].wpn_model);
+        StringBuilder path = new StringBuilder();
+        path.Append("items/");
+        path.Append(PlayerDataManager.GetInstance().m_weaponData[0].wpn_model);
         //销毁之前武器模型
         if (m_gun)
         {
             Destroy(m_gun);
         }
-        m_gun = Instantiate(Resources.Load(m_sb.ToString())) as GameObject;
+        m_gun = Instantiate(Resources.Load(path.ToString())) as GameObject;
         m_gun.transform.SetParent(m_UIplayerGun.transform.parent);
         m_gun.transform.localPosition = m_UIplayerGun.transform.localPosition;
         m_gun.transform.localRotation = m_UIplayerGun.transform.localRotation;
