@@ -405,7 +405,7 @@ public class PlayerData : MonoBehaviour {
     /// </summary>
     /// <param name="_value"></param>
     public void ChangeHp(ObscuredInt _value) {
-        Hero_CurHP = Mathf.Min((int)(Hero_CurHP + _value), (int)HeroData.hero_total_HP);
+        Hero_CurHP = Mathf.Min(Hero_CurHP + _value, HeroData.hero_total_HP);
         if (Hero_CurHP > HeroData.hero_total_HP) {
 
             Hero_CurHP = HeroData.hero_total_HP;
