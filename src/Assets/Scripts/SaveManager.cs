@@ -274,7 +274,7 @@ public class SaveManager
         }
         int[] tempStates = SaveUtilty.GetIntArray("PowerStages");
         int[] tempReward = SaveUtilty.GetIntArray("PowerStages_reward");
-        if (tempStates.Length < num || tempReward.Length < num || tempStates.Length <= 0 || tempReward.Length <=0)
+        if (tempStates.Length < num || tempReward.Length < num)
         {
             //初始化奖励
             for (int i = 0; i < num; i++)
@@ -335,7 +335,7 @@ public class SaveManager
         }
         int[] rankStates = SaveUtilty.GetIntArray("RankAwards");
         int[] rankReward = SaveUtilty.GetIntArray("RankAwards_reward");
-        if (rankStates.Length <= 0 || rankStates.Length < num || rankReward.Length < num)
+        if (rankStates.Length < num || rankReward.Length < num)
         {
             for (int i = 0; i < num; i++)
             {
