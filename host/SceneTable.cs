@@ -296,9 +296,13 @@ public static partial class SceneTable
         GameObject cannon = Put("cannons/cannon1", typeof(SceneCannon), typeof(BehaviorTree), typeof(Cannon));
         cannon.GetComponent<SceneCannon>().m_tag = 1;
         cannon.transform.position = new Vector3(-6, 1, 10);
-        // The turret the cannon's tasks turn: its down axis is the barrel (as the model's), the gun at its muzzle.
+        // The turret the cannon's tasks turn: its down axis is the barrel (as the model's), the gun at its muzzle. The
+        // model stands turned half round, so the turret rests at yaw 180 (as BackToNormal's) and its scan sweeps 30° to
+        // either side of it.
+        Put(cannon, "m010_cannon").transform.localRotation = Quaternion.Euler(0, 180, 0);
         GameObject turret = Put(cannon, "m010_cannon/up");
-        turret.transform.localRotation = Quaternion.Euler(-90, 0, 0);
+        turret.transform.localRotation = Quaternion.Euler(-90, 180, 0);
+        cannon.GetComponent<Cannon>().m_ScanLimitLF = new Vector3(150, 210, 0);
         Put(turret, "hand", typeof(RightHand), typeof(AudioSource), typeof(Shooter));
         Put(turret, "hand/flash", typeof(MuzzleFlashOwer)).transform.localRotation = Quaternion.Euler(90, 0, 0);
         for (int i = 1; i <= 7; i++) Put("bornPoint/spawnPoint_" + i).transform.position = new Vector3(i * 4 - 16, 0, 30);

@@ -113,7 +113,8 @@ public class BlastTests
         for (int i = 0; i < 150 && e[0].Enemy_CurrentHp > 0 && e[1].Enemy_CurrentHp > 0; i++)
         {
             EngineLoop.RunSeconds(1);
-            if (cannon.m_scanTarget == null) continue;
+            // It holds one at each look: while none is in its sight, its scan sweeps the turret until one is.
+            Assert.NotNull(cannon.m_scanTarget);
             // The nearest as of the cannon's scan this frame (the enemies have moved a step since).
             Transform target = cannon.m_scanTarget;
             float nearest = EnemyBornManager.Instance.GetActiveEnemys().Min(t => Vector3.Distance(t.position, cannon.transform.position));

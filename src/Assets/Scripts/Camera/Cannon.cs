@@ -153,7 +153,7 @@ public class Cannon : MonoBehaviour
             case GameDefine.CannonState.S_UnLock:
                 break;
             case GameDefine.CannonState.S_Scan:
-                m_IsScanTurret = false;
+                m_IsScanTurret = true;
                 m_scanTarget = UpdateTurret();
                 break;
             case GameDefine.CannonState.S_Idle:
