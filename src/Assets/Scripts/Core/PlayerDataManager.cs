@@ -192,7 +192,7 @@ public class PlayerDataManager
             {
                 if (m_weaponData[i] == null)
                     m_weaponData[i] = new HeroWeaponData();
-                float tmpID = (int)_data[i].m_weaponID * 1000 + _data[i].m_level;
+                int tmpID = _data[i].m_weaponID;
                 m_weaponData[i].LoadDataById(tmpID.ToString());
                 m_weaponData[i].PlayerAdd(m_playerData);
             }
