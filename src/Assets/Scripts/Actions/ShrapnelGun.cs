@@ -64,8 +64,10 @@ public class ShrapnelGun : MonoBehaviour {
 			m_ShrapnelProjectile.transform.localPosition=new Vector3(-0.085f,0f,0.5f);
 			vp_TargetEvent<DamageInfo.DamageType,ItemUseData>.Send(m_ShrapnelProjectile,EventName.CREATE_RPG,dt,m_itemData,vp_TargetEventOptions.DontRequireReceiver);
 
-			m_fireEf.transform.position = m_ShrapnelProjectile.transform.position;
-			m_fireEf.transform.rotation = m_ShrapnelProjectile.transform.rotation;
+			if(m_fireEf!=null){
+				m_fireEf.transform.position = m_ShrapnelProjectile.transform.position;
+				m_fireEf.transform.rotation = m_ShrapnelProjectile.transform.rotation;
+			}
 
 		}
 	}
@@ -84,7 +86,8 @@ public class ShrapnelGun : MonoBehaviour {
 	}
 	private void PlayFireEf(object fire){
 		bool isfire = (bool)fire;
-		this.m_fireEf.SetActive (isfire);
+		if(this.m_fireEf!=null)
+			this.m_fireEf.SetActive (isfire);
 	}
 	public void SetActiveFale(){
 		PlayFireEf (false);	
