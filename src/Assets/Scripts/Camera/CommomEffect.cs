@@ -15,6 +15,7 @@ public class CommomEffect
     //创建特效
     public void CreateEffect(Transform _parent, int _id)
     {
+        m_transform = _parent;
         m_effectinfo = new EffectInfo(_id);
         if (m_effect == null)
         {
@@ -104,11 +105,11 @@ public class EffectInfo
         int reply = effectConfig.Instance().getIntById(m_ID.ToString(), "relyon");
         if (reply == 1)
         {
-            m_IsLoop = true;
+            m_IsRelyOn = true;
         }
         else
         {
-            m_IsLoop = false;
+            m_IsRelyOn = false;
         }
 
         
@@ -122,11 +123,11 @@ public class EffectInfo
         int loop = effectConfig.Instance().getIntById(m_ID.ToString(), "loop");
         if (loop == 1)
         {
-            m_IsRelyOn = true;
+            m_IsLoop = true;
         }
         else
         {
-            m_IsRelyOn = false;
+            m_IsLoop = false;
         }
 
         m_effectVoice = effectConfig.Instance().getById(m_ID.ToString(), "effectVoice");
